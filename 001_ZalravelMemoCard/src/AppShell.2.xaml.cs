@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace Zalravel.MemoCard
+{
+    public partial class AppShell : Xamarin.Forms.Shell
+    {
+    }
+}

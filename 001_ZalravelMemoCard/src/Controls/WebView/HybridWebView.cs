@@ -1,0 +1,57 @@
+using System;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+
+namespace Zalravel.MemoCard.Controls.WebView
+{
+    public class HybridWebView : Xamarin.Forms.WebView
+    {
+        public static readonly BindableProperty UriProperty = BindableProperty.Create(
+            propertyName: nameof(Uri),
+            returnType: typeof(string),
+            declaringType: typeof(HybridWebView),
+            defaultValue: default(string),
+            defaultBindingMode: BindingMode.TwoWay);
+
+        /// <summary>
+        /// Holds only one callback, and registering a new one replaces the previous one.
+        /// </summary>
+        private Action<string, string> _action;
+
+        public string Uri
+        {
+            get => (string)GetValue(UriProperty);
+            set => SetValue(UriProperty, value);
+        }
+
+        public void RegisterAction(Action<string, string> callback)
+        {
+            _action = callback;
+        }
+
+        public void Cleanup()
+        {
+            _action = null;
+        }
+
+        public void InvokeAction(string param1, string param2)
+        {
+            // Calls with no callback, or with both arguments null, are dropped.
+            if (_action == null || (param1 == null && param2 == null))
+            {
+                return;
+            }
+
+            // Handlers always run on the main thread. Off it, the call is queued and returns
+            // before the handler runs.
+            if (MainThread.IsMainThread)
+            {
+                _action.Invoke(param1, param2);
+            }
+            else
+            {
+                MainThread.BeginInvokeOnMainThread(() => _action.Invoke(param1, param2));
+            }
+        }
+    }
+}

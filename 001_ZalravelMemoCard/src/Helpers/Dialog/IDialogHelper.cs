@@ -1,0 +1,16 @@
+using Acr.UserDialogs;
+using System.Threading.Tasks;
+using Zalravel.MemoCard.Contracts.Enums;
+
+namespace Zalravel.MemoCard.Helpers.Dialog
+{
+    public interface IDialogHelper
+    {
+        void ShowToast(string message, ToastPosition toastPosition,AlertType alertType,string iconPath, string okText, int duration = 15);
+        Task AlertAsync(string title, string message, string okText, System.Action onAction);
+        Task ConfirmAsync(string title, string message, string okText, string cancelText, System.Action<bool> onAction);
+
+        void ShowNoConnectionToast(string message);
+        Task ShowGeneralError(string title, string message);
+    }
+}

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Zalravel.MemoCard.Themes
+{
+    [XamlFilePath("Themes/FenmeTorDarkTheme.xaml")]
+    public partial class FenmeTorDarkTheme : ResourceDictionary
+    {
+        /// <summary>
+        /// Theme dictionary; merge into application resources to apply these keys.
+        /// </summary>
+        public FenmeTorDarkTheme()
+        {
+            // Loads the paired XAML; keys are missing until this runs.
+            InitializeComponent();
+        }
+    }
+}

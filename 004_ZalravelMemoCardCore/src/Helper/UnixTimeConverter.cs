@@ -1,0 +1,19 @@
+using System;
+
+namespace Zalravel.MemoCard.Core.Helper
+{
+    public class UnixTimeConverter
+    {
+        /// <summary>
+        /// Treats the input as UTC regardless of its Kind; Convert.ToInt32 throws OverflowException
+        /// for dates beyond early 2038.
+        /// </summary>
+        public static int ConvertDateToUnixTimestam(DateTime now)
+        {
+            var start = new DateTime(1970, 1, 1);
+            var diff = new TimeSpan(now.Ticks - start.Ticks);
+
+            return Convert.ToInt32(diff.TotalSeconds);
+        }
+    }
+}
