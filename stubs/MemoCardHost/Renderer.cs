@@ -1,0 +1,447 @@
+// Stand-in for the Xamarin.Forms Android renderers: shows the current page as text, numbering what takes input,
+// and hands taps and typing to the elements as the renderers do. It also plays the Shell renderer's part:
+// it creates the current ShellContent's page, shows the flyout and the tabs, and sends the back button.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Zalravel.MemoCard.Controls.WebView;
+
+namespace MemoCardHost
+{
+    internal sealed class Renderer
+    {
+        private const int PageSize = 10;
+        private static readonly BindablePropertyKey IsFocusedKey = (BindablePropertyKey)typeof(VisualElement)
+            .GetField("IsFocusedPropertyKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+        private readonly List<object> _targets = new List<object>();
+        private readonly List<Element> _menu = new List<Element>();
+        private readonly ConditionalWeakTable<object, object> _appeared = new ConditionalWeakTable<object, object>();
+        private readonly ConditionalWeakTable<VisualElement, StrongBox<int>> _shown = new ConditionalWeakTable<VisualElement, StrongBox<int>>();
+        private readonly ConditionalWeakTable<object, View> _itemViews = new ConditionalWeakTable<object, View>();
+        private bool _raised;
+
+        private Shell Shell => Application.Current?.MainPage as Shell;
+
+        #region Shell
+
+        /// <summary>
+        /// Creates the page of the shown ShellContent, as the Shell renderer does when a section is shown.
+        /// </summary>
+        public bool CreateCurrentPage()
+        {
+            if (Shell?.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content && content.Page == null)
+            {
+                content.GetOrCreateContent();
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The page on the screen: the top modal page, else the shell's presented page, else the main page.
+        /// </summary>
+        private Page CurrentPage
+        {
+            get
+            {
+                var main = Application.Current?.MainPage;
+                var page = main?.Navigation.ModalStack.LastOrDefault() ?? (main is Shell shell ? shell.CurrentPage : main);
+                while (page is IPageContainer<Page> container && container.CurrentPage != null && !(page is TabbedPage))
+                    page = container.CurrentPage;
+                return page;
+            }
+        }
+
+        public void Menu()
+        {
+            _menu.Clear();
+            if (Shell == null)
+                return;
+            foreach (var element in ((IShellController)Shell).GenerateFlyoutGrouping().SelectMany(group => group))
+            {
+                _menu.Add(element);
+                var title = element is BaseShellItem item ? item.Title : ((MenuItem)element).Text;
+                var current = element == Shell.CurrentItem || element == Shell.CurrentItem?.CurrentItem ? " *" : "";
+                Console.WriteLine($"[{_menu.Count}] {title}{current}");
+            }
+        }
+
+        public void Go(string number)
+        {
+            if (!int.TryParse(number, out var n) || n < 1 || n > _menu.Count)
+                throw new ArgumentException($"no menu item numbered {number}");
+            ((IShellController)Shell).OnFlyoutItemSelected(_menu[n - 1]);
+        }
+
+        public void Back() => (Application.Current.MainPage).SendBackButtonPressed();
+
+        #endregion
+
+        #region Screen
+
+        /// <summary>
+        /// Prints the current page; first lets the items that come into view raise ItemAppearing, as scrolling does.
+        /// </summary>
+        public void Show(Action waitUntilIdle)
+        {
+            for (var pass = 0; pass < 5; pass++)
+            {
+                _raised = false;
+                Render();
+                if (!_raised)
+                    break;
+                waitUntilIdle();
+            }
+            foreach (var line in Render())
+                Console.WriteLine(line);
+        }
+
+        private List<string> Render()
+        {
+            _targets.Clear();
+            var lines = new List<string>();
+            var page = CurrentPage;
+            if (page == null)
+                return lines;
+            var title = page.Title;
+            if (string.IsNullOrEmpty(title) && Shell?.CurrentItem?.CurrentItem is ShellSection section && section.Stack.Count <= 1)
+                title = section.CurrentItem?.Title ?? section.Title;
+            lines.Add($"== {title} ==");
+            foreach (var item in page.ToolbarItems)
+                lines.Add($"[{Number(item)}] toolbar: {item.Text ?? Icon(item, MenuItem.CommandProperty, item.IconImageSource)}");
+            if (page == Shell?.CurrentPage)
+            {
+                var shellItem = Shell.CurrentItem;
+                AddTabs(lines, shellItem.Items.Where(s => s.IsVisible), shellItem.CurrentItem);
+                AddTabs(lines, shellItem.CurrentItem.Items.Where(c => c.IsVisible), shellItem.CurrentItem.CurrentItem);
+            }
+            if (page is TabbedPage tabbed)
+            {
+                AddTabs(lines, tabbed.Children, tabbed.CurrentPage);
+                page = tabbed.CurrentPage;
+            }
+            Walk(page, lines);
+            return lines;
+        }
+
+        private void AddTabs(List<string> lines, IEnumerable<Element> tabs, Element current)
+        {
+            var list = tabs.ToList();
+            if (list.Count > 1)
+                foreach (var tab in list)
+                    lines.Add($"[{Number(tab)}] tab: {(tab as BaseShellItem)?.Title ?? (tab as Page)?.Title}{(tab == current ? " *" : "")}");
+        }
+
+        private int Number(object target)
+        {
+            _targets.Add(target);
+            return _targets.Count;
+        }
+
+        private void Walk(Element element, List<string> lines)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+                return;
+            if (element is View view && !view.InputTransparent && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
+                && !(element is Button))
+            {
+                var number = Number(view);
+                var inner = new List<string>();
+                WalkOwn(element, inner);
+                lines.Add($"[{number}] " + (inner.Count > 0 ? string.Join(" | ", inner) : "(tap)"));
+                return;
+            }
+            WalkOwn(element, lines);
+        }
+
+        private void WalkOwn(Element element, List<string> lines)
+        {
+            var input = !(element is VisualElement v) || (v.IsEnabled && !v.InputTransparent);
+            string Numbered(object target) => input ? $"[{Number(target)}] " : "";
+            switch (element)
+            {
+                case Label label:
+                    var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+                    if (!string.IsNullOrWhiteSpace(text))
+                        lines.Add(text.Trim());
+                    return;
+                case Button button:
+                    lines.Add($"{Numbered(button)}({(string.IsNullOrEmpty(button.Text) ? Icon(button, Button.CommandProperty, button.ImageSource) : button.Text)})");
+                    return;
+                case ImageButton imageButton:
+                    lines.Add($"{Numbered(imageButton)}({Icon(imageButton, ImageButton.CommandProperty, imageButton.Source)})");
+                    return;
+                case Entry entry:
+                    lines.Add($"{Numbered(entry)}{entry.Placeholder}: {(entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? "****" : entry.Text)}");
+                    return;
+                case Editor editor:
+                    lines.Add($"{Numbered(editor)}{editor.Placeholder}: {editor.Text}");
+                    return;
+                case SearchBar searchBar:
+                    lines.Add($"{Numbered(searchBar)}{searchBar.Placeholder}: {searchBar.Text}");
+                    return;
+                case Switch toggle:
+                    lines.Add($"{Numbered(toggle)}[{(toggle.IsToggled ? "x" : " ")}]");
+                    return;
+                case CheckBox checkBox:
+                    lines.Add($"{Numbered(checkBox)}[{(checkBox.IsChecked ? "x" : " ")}]");
+                    return;
+                case RadioButton radio:
+                    lines.Add($"{Numbered(radio)}[{(radio.IsChecked ? "x" : " ")}] {radio.Content}");
+                    return;
+                case Picker picker:
+                    var selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : picker.Title ?? "-";
+                    lines.Add($"{Numbered(picker)}{selected} of {string.Join(" | ", picker.Items)}");
+                    return;
+                case HybridWebView hybrid:
+                    lines.Add($"[{Number(hybrid)}] web view: {hybrid.Uri}");
+                    return;
+                case WebView web:
+                    var shown = web.Source switch
+                    {
+                        HtmlWebViewSource html => WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html.Html ?? "", "<[^>]*>", " "), @"\s+", " ")).Trim(),
+                        UrlWebViewSource url => "web view: " + url.Url,
+                        _ => ""
+                    };
+                    if (shown.Length > 0)
+                        lines.Add(shown);
+                    return;
+                case ListView list:
+                    WalkList(list, lines);
+                    return;
+                case TableView table:
+                    foreach (var tableSection in table.Root)
+                    {
+                        if (!string.IsNullOrEmpty(tableSection.Title))
+                            lines.Add(tableSection.Title);
+                        foreach (var cell in tableSection)
+                            lines.Add(CellLine(cell, null, -1));
+                    }
+                    return;
+                case ItemsView items:
+                    WalkItems(items, lines);
+                    return;
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                Walk(child, lines);
+        }
+
+        /// <summary>
+        /// A list view: its header, then the shown items built from its template (PageSize more with each scroll).
+        /// </summary>
+        private void WalkList(ListView list, List<string> lines)
+        {
+            if (list.Header is View header)
+                Walk(header, lines);
+            var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            var shown = Math.Min(cells.Count, _shown.GetOrCreateValue(list).Value + PageSize);
+            lines.Add($"[{Number(list)}] list: {shown} of {cells.Count}{(list.IsRefreshing ? " (refreshing)" : "")}");
+            for (var i = 0; i < shown; i++)
+            {
+                var cell = cells[i];
+                lines.Add(CellLine(cell, list, i));
+                if (!_appeared.TryGetValue(cell, out _))
+                {
+                    _appeared.Add(cell, null);
+                    _raised = true;
+                    list.SendCellAppearing(cell);
+                }
+            }
+            if (list.Footer is View footer)
+                Walk(footer, lines);
+        }
+
+        private string CellLine(Cell cell, ListView list, int index)
+        {
+            var number = Number(list == null ? cell : (object)(list, index, cell));
+            var inner = new List<string>();
+            switch (cell)
+            {
+                case ViewCell viewCell when viewCell.View != null:
+                    Walk(viewCell.View, inner);
+                    break;
+                case TextCell textCell:
+                    inner.Add(textCell.Text);
+                    if (!string.IsNullOrEmpty(textCell.Detail))
+                        inner.Add(textCell.Detail);
+                    break;
+                case SwitchCell switchCell:
+                    inner.Add($"[{(switchCell.On ? "x" : " ")}] {switchCell.Text}");
+                    break;
+                case EntryCell entryCell:
+                    inner.Add($"{entryCell.Label} {entryCell.Placeholder}: {entryCell.Text}");
+                    break;
+            }
+            return $"[{number}] " + string.Join(" | ", inner.Where(s => !string.IsNullOrEmpty(s)));
+        }
+
+        /// <summary>
+        /// A collection view: each item built from its template, or shown as its text.
+        /// </summary>
+        private void WalkItems(ItemsView items, List<string> lines)
+        {
+            foreach (var item in items.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>())
+            {
+                var number = Number((items, item));
+                var inner = new List<string>();
+                if (items.ItemTemplate == null)
+                    inner.Add(item?.ToString());
+                else
+                {
+                    if (!_itemViews.TryGetValue(item, out var view))
+                    {
+                        var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate;
+                        view = (View)template.CreateContent();
+                        view.BindingContext = item;
+                        view.Parent = items;
+                        _itemViews.Add(item, view);
+                    }
+                    Walk(view, inner);
+                }
+                var selected = items is SelectableItemsView selectable && Equals(selectable.SelectedItem, item) ? " *" : "";
+                lines.Add($"[{number}] {string.Join(" | ", inner)}{selected}");
+            }
+        }
+
+        /// <summary>
+        /// An icon button shows its command's binding path, else its glyph.
+        /// </summary>
+        private static string Icon(BindableObject bindable, BindableProperty command, ImageSource image)
+        {
+            var context = typeof(BindableObject).GetMethod("GetContext", BindingFlags.NonPublic | BindingFlags.Instance)?.Invoke(bindable, new object[] { command });
+            if (context?.GetType().GetField("Binding")?.GetValue(context) is Binding binding)
+                return binding.Path;
+            if (image is FontImageSource font)
+                return string.Concat(font.Glyph.Select(c => $"\\u{(int)c:x4}"));
+            return "icon";
+        }
+
+        #endregion
+
+        #region Commands
+
+        private T Target<T>(string number) where T : class
+        {
+            if (!int.TryParse(number, out var n) || n < 1 || n > _targets.Count || !(_targets[n - 1] is T target))
+                throw new ArgumentException($"no {typeof(T).Name.ToLowerInvariant()} numbered {number}");
+            return target;
+        }
+
+        public void Tap(string number)
+        {
+            var target = Target<object>(number);
+            switch (target)
+            {
+                case IButtonController button:
+                    button.SendPressed();
+                    button.SendReleased();
+                    button.SendClicked();
+                    break;
+                case Switch toggle:
+                    toggle.IsToggled = !toggle.IsToggled;
+                    break;
+                case CheckBox checkBox:
+                    checkBox.IsChecked = !checkBox.IsChecked;
+                    break;
+                case RadioButton radio:
+                    radio.IsChecked = true;
+                    break;
+                case ToolbarItem toolbarItem:
+                    ((IMenuItemController)toolbarItem).Activate();
+                    break;
+                case ShellSection section:
+                    ((ShellItem)section.Parent).CurrentItem = section;
+                    break;
+                case ShellContent content:
+                    ((ShellSection)content.Parent).CurrentItem = content;
+                    break;
+                case Page page when page.Parent is TabbedPage tabbed:
+                    tabbed.CurrentPage = page;
+                    break;
+                case ValueTuple<ListView, int, Cell> row:
+                    row.Item1.NotifyRowTapped(row.Item2, row.Item3);
+                    break;
+                case SwitchCell switchCell:
+                    switchCell.On = !switchCell.On;
+                    break;
+                case Cell cell:
+                    Element table = cell;
+                    while (table != null && !(table is TableView))
+                        table = table.Parent;
+                    ((ITableViewController)table)?.Model.RowSelected(cell);
+                    break;
+                case ValueTuple<ItemsView, object> item when item.Item1 is SelectableItemsView selectable:
+                    selectable.SelectedItem = item.Item2;
+                    break;
+                case View view:
+                    foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                        gesture.SendTapped(view);
+                    break;
+                default:
+                    throw new ArgumentException($"{number} can't be tapped");
+            }
+        }
+
+        public void Type(string number, string text)
+        {
+            var input = Target<InputView>(number);
+            WhileFocused(input, () => input.Text = text);
+        }
+
+        public void Enter(string number)
+        {
+            switch (Target<InputView>(number))
+            {
+                case Entry entry:
+                    ((IEntryController)entry).SendCompleted();
+                    break;
+                case SearchBar searchBar:
+                    ((ISearchBarController)searchBar).OnSearchButtonPressed();
+                    break;
+                default:
+                    throw new ArgumentException($"{number} has no return key");
+            }
+        }
+
+        public void Pick(string number, string choice)
+        {
+            var picker = Target<Picker>(number);
+            var index = picker.Items.IndexOf(choice);
+            if (index < 0)
+                throw new ArgumentException($"no choice \"{choice}\"");
+            WhileFocused(picker, () => picker.SelectedIndex = index);
+        }
+
+        public void Refresh(string number)
+        {
+            var list = Target<ListView>(number);
+            if (!list.IsPullToRefreshEnabled || !list.RefreshAllowed)
+                throw new ArgumentException($"list {number} can't be refreshed");
+            ((IListViewController)list).SendRefreshing();
+        }
+
+        public void Scroll(string number) => _shown.GetOrCreateValue(Target<ListView>(number)).Value += PageSize;
+
+        public void Post(string number, string first, string second) => Target<HybridWebView>(number).InvokeAction(first, second);
+
+        /// <summary>
+        /// Focuses the element, does the change and takes the focus away, so Focused and Unfocused run as on the phone.
+        /// </summary>
+        private static void WhileFocused(VisualElement element, Action change)
+        {
+            ((IElementController)element).SetValueFromRenderer(IsFocusedKey, true);
+            change();
+            ((IElementController)element).SetValueFromRenderer(IsFocusedKey, false);
+        }
+
+        #endregion
+    }
+}
