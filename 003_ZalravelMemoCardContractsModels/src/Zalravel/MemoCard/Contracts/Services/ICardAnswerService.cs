@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Zalravel.MemoCard.Contracts.DataTable;
+using Zalravel.MemoCard.Contracts.Models.CardAnswerModel;
+
+namespace Zalravel.MemoCard.Contracts.Services
+{
+    public interface ICardAnswerService
+    {
+        IEnumerable<CardAnswer> GetLocalCardAnswer(Guid cardId);
+        Task<IEnumerable<CardAnswer>> GetLocalCardAnswerAsync(Guid cardId);
+        Task<List<ViewCardAnswerModel>> GetLocalCardAnswerForEdit(Guid cardId);
+    }
+}
