@@ -1,5 +1,7 @@
+using System;
 using Zalravel.MemoCard.Contracts.DataTable;
 using Zalravel.MemoCard.Contracts.Models;
+using Zalravel.MemoCard.Contracts.Models.CardAnswerModel;
 
 namespace Zalravel.MemoCard.Core.Extensions
 {
@@ -17,6 +19,21 @@ namespace Zalravel.MemoCard.Core.Extensions
 				AnswerText = syncCardAnswer.AnswerText,
 				IsCorrect = syncCardAnswer.IsCorrect,
 				CreateDate = syncCardAnswer.CreateDate
+			};
+		}
+
+		/// <summary>
+		/// Copies an edited answer into a local CardAnswer; the answer state is not stored.
+		/// </summary>
+		internal static CardAnswer ToCardAnswer(this EditCardAnswer editCardAnswer)
+		{
+			return new CardAnswer
+			{
+				CardAnswerId = editCardAnswer.CardAnswerId,
+				CardId = editCardAnswer.CardId,
+				AnswerText = editCardAnswer.AnswerText,
+				IsCorrect = editCardAnswer.IsCorrect,
+				CreateDate = DateTime.Now
 			};
 		}
 	}

@@ -7,6 +7,14 @@ namespace Zalravel.MemoCard.Core.Helper
 	public static class TextHighlighter
 	{
 		/// <summary>
+		/// Marks every keyword, also inside words, with the search colour.
+		/// </summary>
+		public static string HighlightKeyWords(string text, string keywords)
+		{
+			return HighlightKeyWords(text, keywords, "yellow", false);
+		}
+
+		/// <summary>
 		/// Returns text unchanged if any argument is null or empty; cssClass is used as a
 		/// background colour value.
 		/// </summary>

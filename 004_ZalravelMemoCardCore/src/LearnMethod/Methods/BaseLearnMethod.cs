@@ -481,6 +481,33 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
         }
 
         /// <summary>
+        /// Levels belong to the system method only; the other methods hand the settings back
+        /// unchanged.
+        /// </summary>
+        public Task<LearnSettingInfo> ProcessSystemLearnRestartAsync(LearnSettingInfo learnSettingInfo, bool isConnected)
+        {
+            return Task.FromResult(learnSettingInfo);
+        }
+
+        public Task<LearnSettingInfo> ProcessNewRound(LearnSettingInfo learnSettingInfo)
+        {
+            return Task.FromResult(learnSettingInfo);
+        }
+
+        public Task<LearnSettingInfo> ProcessNextLevel(LearnSettingInfo learnSettingInfo, bool isConnected)
+        {
+            return Task.FromResult(learnSettingInfo);
+        }
+
+        /// <summary>
+        /// Without levels there is no round or level to advance.
+        /// </summary>
+        public Task<LearnProcessStatusType> CheckLearnProcessStatus(LearnSettingInfo learnSettingInfo)
+        {
+            return Task.FromResult(LearnProcessStatusType.Finished);
+        }
+
+        /// <summary>
         /// Deletes from temp learn.
         /// </summary>
         /// <param name="cardSetId">The id of the card set.</param>
