@@ -69,7 +69,8 @@ namespace MemoCardHost
             {
                 _menu.Add(element);
                 var title = element is BaseShellItem item ? item.Title : ((MenuItem)element).Text;
-                var current = element == Shell.CurrentItem || element == Shell.CurrentItem?.CurrentItem ? " *" : "";
+                var current = element == Shell.CurrentItem || element == Shell.CurrentItem?.CurrentItem
+                    || element == Shell.CurrentItem?.CurrentItem?.CurrentItem ? " *" : "";
                 Console.WriteLine($"[{_menu.Count}] {title}{current}");
             }
         }
