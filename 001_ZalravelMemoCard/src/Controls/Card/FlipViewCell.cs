@@ -12,6 +12,7 @@ using Zalravel.MemoCard.Contracts.Enums;
 using Zalravel.MemoCard.Contracts.Models;
 using Zalravel.MemoCard.Contracts.Models.CardModel;
 using Zalravel.MemoCard.Contracts.Services;
+using Zalravel.MemoCard.Control.Enum;
 using Zalravel.MemoCard.Controls.Extensions;
 using Zalravel.MemoCard.Controls.WebView;
 using Zalravel.MemoCard.Core.Service;

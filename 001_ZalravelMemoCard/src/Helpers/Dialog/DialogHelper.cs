@@ -9,7 +9,7 @@ namespace Zalravel.MemoCard.Helpers.Dialog
 {
     public class DialogHelper : IDialogHelper
     {
-        public void ShowToast(string message, ToastPosition toastPosition, AlertType alertType, string iconPath, string okText, int duration = 15)
+        public void ShowToast(string message, ToastPosition toastPosition = ToastPosition.Bottom, AlertType alertType = AlertType.Info, string iconPath = null, string okText = "Ok", int duration = 15)
         {
             // The Xamarin colour is cast to System.Drawing.Color for the toast config. A blank or
             // whitespace icon path becomes null, so no icon is shown. The duration is in seconds.
@@ -22,7 +22,7 @@ namespace Zalravel.MemoCard.Helpers.Dialog
                 .SetAction(x => x.SetText(okText).SetTextColor(XamarinColor.Black)));
         }
 
-        public async Task AlertAsync(string title, string message, string okText, Action onAction)
+        public async Task AlertAsync(string title, string message, string okText = "Ok", Action onAction = null)
         {
             await UserDialogs.Instance.AlertAsync(new AlertConfig
             {

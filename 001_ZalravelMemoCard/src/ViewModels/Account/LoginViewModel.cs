@@ -204,7 +204,7 @@ namespace Zalravel.MemoCard.ViewModels.Account
                     // denied unless the user has CreateCardSet or is an admin.
                     Shell.Current.FlyoutHeader = new FlyoutHeaderFenmeTor();
                     ((AppShell)Shell.Current).IsPublicCardSetDenied = true;
-                    ((AppShell)Shell.Current).IsAddCardSetDenied = !mcUser.CreateCardSet && mcUser.UserRole != (int) RoleTypes.Admin;
+                    ((AppShell)Shell.Current).IsAddCardSetDenied = !mcUser.CreateCardSet && mcUser.UserRole != (int) RoleType.Admin;
                 }
                 else
                 {

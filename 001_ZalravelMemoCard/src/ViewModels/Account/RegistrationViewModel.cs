@@ -12,7 +12,6 @@ using Zalravel.MemoCard.Helpers.Dialog;
 using Zalravel.MemoCard.Helpers.Resource;
 using Zalravel.MemoCard.Helpers.Validation.Roles;
 using Zalravel.MemoCard.ViewModels.Base;
-using Zalravel.MemoCard.ViewModels.Collection;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -224,7 +223,7 @@ namespace Zalravel.MemoCard.ViewModels.Account
 
                                 // A blank server message on success falls back to the translated
                                 // default text, so the user never sees an empty alert.
-                                var message = string.IsNullOrWhiteSpace(payload.UserMessage) ? nameof(RequestType.RegistrationRequestSuccess).GetTranslation() : payload.UserMessage; 
+                                var message = string.IsNullOrWhiteSpace(payload.UserMessage) ? "RegistrationRequestSuccess".GetTranslation() : payload.UserMessage; 
                                 await _dialogHelper.AlertAsync(nameof(Translation.InformationTitle).GetTranslation(), message, "OK");
                                 await Shell.Current.GoToAsync("//Login");
                             }

@@ -29,6 +29,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ChartEntry = Microcharts.ChartEntry;
+using ReverseMode = Zalravel.MemoCard.Control.Enum.ReverseMode;
 
 namespace Zalravel.MemoCard.ViewModels.Base
 {
@@ -360,7 +361,7 @@ namespace Zalravel.MemoCard.ViewModels.Base
             }
         }
 
-        public async Task ProcessRestartAsync(int restartType)
+        public async Task ProcessRestartAsync(int restartType = (int) RestartType.Full)
         {
             _firebaseAnalyticsService.LogEvent("ProcessRestartSimple", "userId", ((AppShell)Shell.Current).McUser?.UserId.ToString() ?? Guid.Empty.ToString());
 

@@ -231,12 +231,12 @@ namespace Zalravel.MemoCard.ViewModels.Overview
                     if (copySuccess)
                     {
                         _dialogHelper.ShowToast(TranslateExtensions.GetTranslation("CopySuccess"),
-                            ToastPosition.Top, AlertType.Success, clickAction: null, clickActionLabel: "Ok");
+                            ToastPosition.Top, AlertType.Success, okText: "Ok");
                     }
                     else
                     {
                         _dialogHelper.ShowToast(TranslateExtensions.GetTranslation("CopyError"), ToastPosition.Top,
-                            AlertType.Error, clickAction: null, clickActionLabel: "Ok");
+                            AlertType.Error, okText: "Ok");
                     }
                 }
                 else
