@@ -41,7 +41,8 @@ namespace Zalravel.MemoCard.Server
 
         #region Accounts
         /// <summary>
-        /// Takes the accounts of a seed file; ids left empty are given new ones.
+        /// Takes the accounts of a seed file; ids left empty are given new ones and the category names
+        /// follow the category ids.
         /// </summary>
         public void Seed(IEnumerable<Account> accounts)
         {
@@ -62,6 +63,8 @@ namespace Zalravel.MemoCard.Server
                     foreach (var cardSet in account.CardSets)
                     {
                         cardSet.CardSetId = NewIdIfEmpty(cardSet.CardSetId);
+                        cardSet.MainCategory = MainCategoryName(cardSet.MainCategoryId);
+                        cardSet.SubCategory = SubCategoryName(cardSet.SubCategoryId);
                         cardSet.SynchCardDto ??= new List<SyncCard>();
                         foreach (var card in cardSet.SynchCardDto)
                         {
@@ -466,7 +469,7 @@ namespace Zalravel.MemoCard.Server
                 var account = FindAccount(input.UserId);
                 var cards = input.ApplyToCardSet && input.CardId == Guid.Empty
                     ? FindCardSet(account, input.CardSetId)?.SynchCardDto
-                    : FindCard(account, input.CardId) is SyncCard card ? new List<SyncCard> { card } : null;
+                    : FindCard(account, input.CardId) is SyncCard found ? new List<SyncCard> { found } : null;
 
                 if (cards == null)
                     return new UpdateCardLevelPayload { SavedSuccessfully = false };
@@ -525,20 +528,30 @@ namespace Zalravel.MemoCard.Server
             cardSet.CardSetDesc = editCardSet.CardSetDesc;
             cardSet.MainCategoryId = editCardSet.MainCategory;
             cardSet.SubCategoryId = editCardSet.SubCategory;
-            cardSet.MainCategory = _mainCategories.FirstOrDefault(x => x.CategoryId == editCardSet.MainCategory)?.Name;
-            cardSet.SubCategory = _subCategories.FirstOrDefault(x => x.CategoryId == editCardSet.SubCategory)?.Name;
+            cardSet.MainCategory = MainCategoryName(editCardSet.MainCategory);
+            cardSet.SubCategory = SubCategoryName(editCardSet.SubCategory);
             cardSet.CardSetFolderId = editCardSet.FolderId == Guid.Empty ? (Guid?)null : editCardSet.FolderId;
             cardSet.LanguageId = editCardSet.MainLanguage.GetValueOrDefault();
             cardSet.IsPublic = editCardSet.IsPublic;
             cardSet.ChangedAt = Now();
         }
 
+        /// <summary>
+        /// Names come from the app's own category list, looked up by CategoryId.
+        /// </summary>
+        private string MainCategoryName(int categoryId) => _mainCategories.FirstOrDefault(x => x.CategoryId == categoryId)?.Name;
+
+        private string SubCategoryName(int categoryId) => _subCategories.FirstOrDefault(x => x.CategoryId == categoryId)?.Name;
+
+        /// <summary>
+        /// The category shown for a set is its sub category, as the sync gives it.
+        /// </summary>
         private static ModifyCardSetPayload ToModifyCardSetPayload(SyncCardSet cardSet, EditCardSet editCardSet) =>
             new ModifyCardSetPayload
             {
                 IsSuccess = true,
                 CardSetId = cardSet.CardSetId,
-                TranslatedCategory = cardSet.MainCategory,
+                TranslatedCategory = cardSet.SubCategory ?? cardSet.MainCategory,
                 CardSetFolderId = editCardSet.FolderId
             };
 

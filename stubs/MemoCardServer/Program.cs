@@ -22,6 +22,8 @@ namespace Zalravel.MemoCard.Server
 
             if (string.IsNullOrEmpty(builder.Configuration["urls"]))
                 builder.WebHost.UseUrls("http://127.0.0.1:5080");
+            // The mails and log entries it prints stay readable without a line for each request.
+            builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
 
             var app = builder.Build();
             var store = new MemoCardStore();
