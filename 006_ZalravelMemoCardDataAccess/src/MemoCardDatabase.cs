@@ -24,8 +24,8 @@ namespace Zalravel.MemoCard.DataAccess
 
         public MemoCardDatabase()
         {
-            var folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            Directory.CreateDirectory(folder);
+            // Create makes the folder on a system where it does not exist yet.
+            var folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
             SqLiteConnection = new SQLiteAsyncConnection(Path.Combine(folder, HttpClientSettings.McDataBaseName));
             SqLiteConnection.CreateTablesAsync(CreateFlags.None, TableTypes).Wait();
         }
