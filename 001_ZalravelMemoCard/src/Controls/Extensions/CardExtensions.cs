@@ -13,7 +13,7 @@ namespace Zalravel.MemoCard.Controls.Extensions
         /// The same modifyState is given to the card and to every answer. A null cardAnswer throws
         /// ArgumentNullException from the Select inside ToEditCardAnswer.
         /// </summary>
-        public static EditCard ToEditCard(this Card card, IEnumerable<CardAnswer> cardAnswer, ModifyState modifyState) =>
+        public static EditCard ToEditCard(this Contracts.DataTable.Card card, IEnumerable<CardAnswer> cardAnswer, ModifyState modifyState = ModifyState.Insert) =>
             new EditCard
             {
                 Active = card.Active,
