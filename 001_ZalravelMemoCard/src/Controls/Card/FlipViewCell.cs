@@ -57,7 +57,7 @@ namespace Zalravel.MemoCard.Controls.Card
                 Padding = new Thickness(0, 0, 0, 5),
                 Margin = new Thickness(0, 5, 0, 5)
             };
-            frameContent.SetDynamicResource(StyleProperty, "DefaultFrameStyle");
+            frameContent.SetDynamicResource(VisualElement.StyleProperty, "DefaultFrameStyle");
 
             // These sources are replaced again inside CreateAutoSizeWebView, so
             // OnBindingContextChanged writes HTML into the instances that are actually attached to

@@ -28,7 +28,7 @@ namespace Zalravel.MemoCard.Controls.Card
                 Margin = new Thickness(0, 5, 0, 5)
             };
 
-            cardFrame.SetDynamicResource(StyleProperty, "DefaultFrameStyle");
+            cardFrame.SetDynamicResource(VisualElement.StyleProperty, "DefaultFrameStyle");
             
             _frontHtmlWebView = new HtmlWebViewSource();
             _backHtmlWebView = new HtmlWebViewSource();
