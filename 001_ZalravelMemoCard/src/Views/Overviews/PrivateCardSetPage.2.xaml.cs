@@ -1,4 +1,3 @@
-using Zalravel.MemoCard.Helpers;
 using Zalravel.MemoCard.Helpers.Resource;
 using Zalravel.MemoCard.Views.Overviews.UIControls.Views;
 using Xamarin.CommunityToolkit.UI.Views;
@@ -7,8 +6,9 @@ using Xamarin.Forms.Xaml;
 using iOSSpecific = Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace Zalravel.MemoCard.Views.Overviews {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class PrivateCardSetPage : ContentPage {
+        private ListView CardSetListView;
+
         /// <summary>
         /// Builds the page in code, for the overview of the user's own card sets. The StackLayout
         /// carries the StateLayout attached properties, so the empty, success and loading views
@@ -18,13 +18,8 @@ namespace Zalravel.MemoCard.Views.Overviews {
         {
             var resources = new ResourceDictionary ();
             DataTemplate itemTemplate = null;
-            // The lambda captures itemTemplate itself, so the variable is declared null first and
-            // assigned afterwards. The template then reaches p through parentValues when a row is
-            // created.
-            itemTemplate = new DataTemplate (() => new p {
-                parentValues = new object[] { itemTemplate, resources, this },
-                root = this
-            }.LoadDataTemplate ());
+            // Each row gets a fresh cell from the nested CardSetItemTemplate when it is created.
+            itemTemplate = new DataTemplate (() => new CardSetItemTemplate ().LoadDataTemplate ());
             // Added under "ItemTemplate" before Resources is set, so the whole dictionary is in
             // place when the page takes it.
             resources.Add ("ItemTemplate", itemTemplate);
@@ -165,13 +160,8 @@ namespace Zalravel.MemoCard.Views.Overviews {
                 RepeatCount = 4
             };
             DataTemplate loadingTemplate = null;
-            // As with itemTemplate, the lambda captures loadingTemplate, so the variable is
-            // declared null first. q also receives the loading view, the layout, the scroll view
-            // and the page through parentValues.
-            loadingTemplate = new DataTemplate (() => new q {
-                parentValues = new object[] { loadingTemplate, loadingView, mainLayout, scrollView, this },
-                root = this
-            }.LoadDataTemplate ());
+            // The skeleton placeholder template comes from LoadDataTemplate.
+            loadingTemplate = LoadDataTemplate ();
             loadingView.Template = loadingTemplate;
             StateLayout.GetStateViews (mainLayout).Add (loadingView);
 

@@ -1,7 +1,5 @@
 using System;
 
-using Zalravel.MemoCard.DataAccess;
-
 using Zalravel.MemoCard.Helpers.Resource;
 using Zalravel.MemoCard.ViewModels.Overview;
 using Xamarin.Forms;

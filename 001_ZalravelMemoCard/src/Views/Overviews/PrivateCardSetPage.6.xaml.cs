@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Zalravel.MemoCard.Views.Overviews
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PrivateCardSetPage : ContentPage
 	{
 		public DataTemplate LoadDataTemplate()

@@ -13,19 +13,7 @@ namespace Zalravel.MemoCard.Views.Overviews
 {
     public partial class PublicCardSetPage : ContentPage
     {
-        public PublicCardSetPage()
-        {
-            InitializeComponent();
-            // The view model comes from the app's service container, so this page only works once
-            // the App has built that container.
-            BindingContext = ((App)Application.Current).Container.GetRequiredService<PublicCardSetViewModel>();
-        }
-
-        /// <summary>
-        /// The search command runs on Return here, on every text change through the behavior, and
-        /// from the button.
-        /// </summary>
-        async void Entry_SearchForResult(object sender, EventArgs e) => await ((PublicCardSetViewModel) BindingContext).SearchPublicCardSetCommand.ExecuteAsync();
+        private PublicCardSetPage PublicCardSetView;
 
         static BindingBase Translate(string key) =>
             ((IMarkupExtension<BindingBase>)new TranslateExtensions { Text = key }).ProvideValue(null);
@@ -36,7 +24,7 @@ namespace Zalravel.MemoCard.Views.Overviews
         private void InitializeComponent()
         {
             PublicCardSetView = this;
-            Resources = new ResourceDictionary { { "ItemTemplate", new DataTemplate(LoadItemTemplate) } };
+            Resources = new ResourceDictionary { { "ItemTemplate", new DataTemplate(typeof(PublicCardSetItemCell)) } };
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
             SetBinding(TitleProperty, Translate("PublicCardSetsTitle"));
             Visual = VisualMarker.Material;
@@ -111,7 +99,7 @@ namespace Zalravel.MemoCard.Views.Overviews
                 BackgroundColor = Color.Transparent,
                 VerticalOptions = LayoutOptions.Center,
                 RepeatCount = 4,
-                Template = new DataTemplate(LoadLoadingTemplate)
+                Template = new DataTemplate(LoadSkeletonTemplate)
             };
 
             var emptyIcon = new FontImageSource { Size = 100, Glyph = "\uF002", Color = Color.White };

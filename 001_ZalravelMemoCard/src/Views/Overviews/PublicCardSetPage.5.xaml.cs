@@ -3,27 +3,12 @@ using Microcharts;
 using Newtonsoft.Json;
 using Zalravel.MemoCard.Controls;
 using Zalravel.MemoCard.Core;
-using Zalravel.MemoCard.Core.System.Diagnostic;
-using Zalravel.MemoCard.Extensions.Avail;
-using Zalravel.MemoCard.Extensions.System;
-using Zalravel.MemoCard.Extensions.System.Collections.Generic;
-using Zalravel.MemoCard.Extensions.Xamarin.Forms.Page;
 using Zalravel.MemoCard.Localization;
-using Zalravel.MemoCard.Services.Storage;
-using Zalravel.MemoCard.Views.Editable;
 using Zalravel.MemoCard.Contracts.Models;
-using Zalravel.MemoCard.Services.Data;
-using Zalravel.MemoCard.Entities.Public;
-using Zalravel.MemoCard.Entities.Enums;
-using Zalravel.MemoCard.Core.Enums;
-using Zalravel.MemoCard.Core.Extensions.System;
-using Zalravel.MemoCard.Extensions.Xamarin.Forms.ListView;
-using Zalravel.MemoCard.Views.Enums;
 
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Zalravel.MemoCard.Views.Study;
 using Xamarin.CommunityToolkit.Helpers;
 
 namespace Zalravel.MemoCard.Views.Overviews

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Zalravel.MemoCard.Views.Overviews
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PublicCardSetPage : ContentPage
     {
         /// <summary>
@@ -12,13 +11,6 @@ namespace Zalravel.MemoCard.Views.Overviews
         /// resources resolve to.
         /// </summary>
         private static readonly Color SkeletonColor = Color.FromHex("#A7A7A7");
-
-        public PublicCardSetPage()
-        {
-            InitializeComponent();
-            NavigationPage.SetHasNavigationBar(this, false);
-            Title = Helpers.Resource.Resource.PageTitle_PublicCards;
-        }
 
         // Placeholder entry shown while the public card sets are loading.
         private static object LoadSkeletonTemplate()
