@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Zalravel.MemoCard.Themes
 {
-    [XamlFilePath("Themes/FenmeTorDarkTheme.xaml")]
     public partial class FenmeTorDarkTheme : ResourceDictionary
     {
         /// <summary>

@@ -2,17 +2,12 @@ using System;
 using System.Collections.Generic;
 using Acr.UserDialogs;
 using Zalravel.MemoCard.Controls;
-using Zalravel.MemoCard.Helpers.Constants;
-using Zalravel.MemoCard.Resources;
 using Zalravel.MemoCard.ViewModels.Overview;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Microcharts;
-using Zalravel.MemoCard.Contracts.DataAccess;
 using SkiaSharp;
-using Zalravel.MemoCard.Constants;
-using Zalravel.MemoCard.Services.Web.CloudStorage;
 using Xamarin.Forms.Xaml;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.UI.Views;
@@ -21,11 +16,9 @@ using Zalravel.MemoCard.Helpers.Resource;
 
 namespace Zalravel.MemoCard.Views.Overviews
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PublicCardSetDetailPage : ContentPage
     {
         readonly PublicCardSetDetailViewModel _vm;
-        private static IAppSettings AppSettings => ViewModelResolver.Resolve<IAppSettings>();
 
         private PublicCardSetDetailPage PublicCardSetDetailView;
 
@@ -56,7 +49,7 @@ namespace Zalravel.MemoCard.Views.Overviews
                 StateKey = LayoutState.Loading,
                 BackgroundColor = Color.Transparent,
                 VerticalOptions = LayoutOptions.Center,
-                Template = new DataTemplate(LoadDataTemplate)
+                Template = new DataTemplate(new SkeletonTemplateLoader().LoadDataTemplate)
             };
             ((ICollection<StateView>)stateContainer.GetValue(StateLayout.StateViewsProperty)).Add(loadingView);
 

@@ -4,7 +4,6 @@ using Xamarin.Essentials;
 using Zalravel.MemoCard.ViewModels.Base;
 
 namespace Zalravel.MemoCard.Views.Learn.Controls.BackViews {
-    [XamlFilePath("Views/Learn/Controls/BackViews/BackCheckBoxQuestion.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BackCheckBoxQuestion : Grid
     {

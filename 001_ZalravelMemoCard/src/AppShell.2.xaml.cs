@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace Zalravel.MemoCard
-{
-    public partial class AppShell : Xamarin.Forms.Shell
-    {
-    }
-}
