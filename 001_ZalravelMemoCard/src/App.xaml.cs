@@ -38,7 +38,7 @@ namespace Zalravel.MemoCard
             // constructor resolves IIdentityService from the container.
             ServiceCollectionExtension.InitServiceCollection(Database.SqLiteConnection, Device.RuntimePlatform);
             InitializeComponent();
-            MainPage = new AppShell(Container.Current.Services.GetService<IIdentityService>());
+            MainPage = new AppShell(Container.Current.Services.GetRequiredService<IIdentityService>());
         }
 
         protected override void OnStart()
@@ -73,7 +73,7 @@ namespace Zalravel.MemoCard
         /// </summary>
         private async Task<bool> SetUserProfileSettings()
         {
-            var appSettingService = Container.Current.Services.GetService<IAppSettingService>();
+            var appSettingService = Container.Current.Services.GetRequiredService<IAppSettingService>();
             var appSetting = await appSettingService.GetAppSettingAsync();
 
             if (appSetting.PreferredLanguage is null)

@@ -6,6 +6,7 @@ using Zalravel.MemoCard.Contracts.Models.CardModel;
 using Zalravel.MemoCard.Contracts.Services;
 using Zalravel.MemoCard.Views.Account;
 using Zalravel.MemoCard.Views.CardSet;
+using Zalravel.MemoCard.Views.CardSetLearn;
 using Zalravel.MemoCard.Views.Learn;
 using Zalravel.MemoCard.Views.Learn.Exam;
 using Zalravel.MemoCard.Views.Learn.Simple;
@@ -99,7 +100,6 @@ namespace Zalravel.MemoCard
             // routes pushed onto the current stack.
             Routing.RegisterRoute("//Login/Registration", typeof(RegistrationPage));
             Routing.RegisterRoute("//Login/ForgotPassword", typeof(ForgotPasswordPage));
-            Routing.RegisterRoute("//Login", typeof(LoginPage));
 
             Routing.RegisterRoute("TappedCardSetEdit", typeof(TappedCardSetEditPage));
             Routing.RegisterRoute("EditCard", typeof(EditCardPage));
