@@ -1,11 +1,8 @@
 using System;
 using Acr.UserDialogs;
-using Zalravel.MemoCard.Core.Data;
-using Zalravel.MemoCard.Core.Utils;
-using Zalravel.MemoCard.Types.DataTypes;
-using Zalravel.MemoCard.Types.Enums;
+using Microsoft.Extensions.DependencyInjection;
+using Zalravel.MemoCard.Core.Service;
 using Zalravel.MemoCard.ViewModels.CardSets;
-using Zalravel.MemoCard.ViewModels.Category;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -22,9 +19,12 @@ namespace Zalravel.MemoCard.Views.CardSet
         // Define the selected image path
         private string CardSetImgPreviewPath;
 
+        private AddCardSetViewModel ViewModel { get; } = Container.Current.Services.GetRequiredService<AddCardSetViewModel>();
+
         public AddCardSetPage()
 		{
 			InitializeComponent();
+            BindingContext = ViewModel;
 
             // Set up image path
             CardSetImgPreviewPath = "";
@@ -69,6 +69,12 @@ namespace Zalravel.MemoCard.Views.CardSet
             // the tap recognizers are wired up only in the parameterless constructor.
             InitializeComponent();
             this.BindingContext = vm;
+        }
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+            await ViewModel.OnAppearing();
         }
 
         // Handler for the WebView it is always showing and waiting for the user to click on the image selection button.

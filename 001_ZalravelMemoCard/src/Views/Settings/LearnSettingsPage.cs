@@ -1,4 +1,7 @@
+using Microsoft.Extensions.DependencyInjection;
+using Zalravel.MemoCard.Core.Service;
 using Zalravel.MemoCard.Helpers.Resource;
+using Zalravel.MemoCard.ViewModels.Settings;
 using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Forms;
@@ -9,6 +12,24 @@ namespace Zalravel.MemoCard.Views.Settings
 {
     public partial class LearnSettingsPage : ContentPage
     {
+        private Label VibratingOnError, ShuffleQuestion, LearningDirection, WriteAnswer;
+
+        private LearnSettingsViewModel ViewModel { get; } = Container.Current.Services.GetRequiredService<LearnSettingsViewModel>();
+
+        public LearnSettingsPage()
+        {
+            InitializeComponent();
+
+            BindingContext = ViewModel;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            ViewModel.OnAppearing();
+        }
+
         /// <summary>
         /// The busy indicator and scroll view share row 0; their visibility bindings are inverses
         /// of IsBusy, so only one shows at a time.
