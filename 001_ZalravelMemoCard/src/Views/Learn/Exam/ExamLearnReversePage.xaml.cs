@@ -18,7 +18,7 @@ namespace Zalravel.MemoCard.Views.Learn.Exam
         /// Resolved when the page is constructed, before BindingContext is set; the XAML triggers
         /// and bindings read FinishedLearn, CurrentCard and ProgressStatus from this object.
         /// </summary>
-        SimpleLearnViewModel ViewModel { get; set; } = Container.Current.Services.GetRequiredService<SimpleLearnViewModel>();
+        ExamLearnViewModel ViewModel { get; set; } = Container.Current.Services.GetRequiredService<ExamLearnViewModel>();
         
         public ExamLearnReversePage()
         {
@@ -44,7 +44,7 @@ namespace Zalravel.MemoCard.Views.Learn.Exam
         /// async void because it is an event handler; an exception thrown by ProcessRestartAsync is
         /// not returned to any caller.
         /// </summary>
-        async void RestartClicked(object e, System.EventArgs args)
+        async void RestartClicked(object e, global::System.EventArgs args)
         {
             await ViewModel.ProcessRestartAsync();
         }

@@ -35,7 +35,7 @@ namespace Zalravel.MemoCard.Views.Learn.Simple
             AddRestartButtonToToolbar();
         }
 
-        private async void RestartClicked(object e, System.EventArgs args)
+        private async void RestartClicked(object e, global::System.EventArgs args)
         {
             // Restarts the session by passing 0 to ProcessRestartAsync.
             await ViewModel.ProcessRestartAsync(0);

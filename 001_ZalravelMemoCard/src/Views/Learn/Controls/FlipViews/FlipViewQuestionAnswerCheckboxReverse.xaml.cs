@@ -1,6 +1,5 @@
 namespace Zalravel.MemoCard.Views.Learn.Controls.FlipViews
 {
-    using Zalravel.MemoCard.Localization.Resources;
     using Xamarin.Forms.Xaml;
 
     /// <summary>

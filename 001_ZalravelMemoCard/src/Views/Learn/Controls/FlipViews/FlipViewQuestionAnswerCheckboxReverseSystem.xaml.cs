@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Zalravel.MemoCard.Core.XamarinForms.Extensions;
 
 namespace Zalravel.MemoCard.Views.Learn.Controls.FlipViews
 {
