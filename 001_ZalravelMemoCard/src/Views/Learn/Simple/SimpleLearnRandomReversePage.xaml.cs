@@ -35,9 +35,8 @@ namespace Zalravel.MemoCard.Views.Learn.Simple
 
         private async void RestartClicked(object e, EventArgs args)
         {
-            // default(ControlType) is the enum's zero value, which matches neither 1 nor 2 used by
-            // the card triggers in the XAML.
-            await ViewModel.ProcessRestartAsync(default(ControlType));
+            // Restarts the whole session by passing 0 to ProcessRestartAsync.
+            await ViewModel.ProcessRestartAsync(0);
         }
 
         private void AddRestartButtonToToolbar()

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Microsoft.Extensions.DependencyInjection;
-using Zalravel.MemoCard.Core.Service;
+using Container = Zalravel.MemoCard.Core.Service.Container;
 using Zalravel.MemoCard.Helpers.Resource;
 using Zalravel.MemoCard.ViewModels.Learn;
 using Xamarin.Forms;
