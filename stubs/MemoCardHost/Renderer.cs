@@ -170,7 +170,8 @@ namespace MemoCardHost
             switch (element)
             {
                 case Label label:
-                    var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+                    var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text))
+                        : label.TextType == TextType.Html ? Html(label.Text) : label.Text;
                     if (!string.IsNullOrWhiteSpace(text))
                         lines.Add(text.Trim());
                     return;
@@ -208,7 +209,7 @@ namespace MemoCardHost
                 case WebView web:
                     var shown = web.Source switch
                     {
-                        HtmlWebViewSource html => WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html.Html ?? "", "<[^>]*>", " "), @"\s+", " ")).Trim(),
+                        HtmlWebViewSource html => Html(html.Html),
                         UrlWebViewSource url => "web view: " + url.Url,
                         _ => ""
                     };
@@ -311,6 +312,11 @@ namespace MemoCardHost
                 lines.Add($"[{number}] {string.Join(" | ", inner)}{selected}");
             }
         }
+
+        /// <summary>
+        /// The text that HTML shows.
+        /// </summary>
+        private static string Html(string html) => WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html ?? "", "<[^>]*>", " "), @"\s+", " ")).Trim();
 
         /// <summary>
         /// An icon button shows its command's binding path, else its glyph.
