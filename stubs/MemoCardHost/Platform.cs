@@ -23,6 +23,12 @@ namespace MemoCardHost
         private readonly int _threadId = Environment.CurrentManagedThreadId;
         private static int _requests;
 
+        /// <summary>
+        /// The animation clock's tick while an animation runs; it runs when the queue is empty, at most 50 times a wait,
+        /// so an endless animation doesn't keep the app busy.
+        /// </summary>
+        public Action Tick { get; set; }
+
         public static UiThread Current { get; } = new UiThread();
 
         public bool IsCurrent => Environment.CurrentManagedThreadId == _threadId;
@@ -66,12 +72,18 @@ namespace MemoCardHost
         public void RunUntilIdle(int quietMilliseconds = 150)
         {
             var deadline = DateTime.UtcNow.AddMinutes(1);
+            var ticks = 0;
             while (true)
             {
                 var completed = ThreadPool.CompletedWorkItemCount;
-                if (_queue.TryTake(out var item, quietMilliseconds))
+                if (_queue.TryTake(out var item, Tick != null && ticks < 50 ? 0 : quietMilliseconds))
                 {
                     Run(item.Callback, item.State);
+                    continue;
+                }
+                if (Tick != null && ticks++ < 50)
+                {
+                    Tick();
                     continue;
                 }
                 ThreadPool.GetMaxThreads(out var maxWorkers, out _);
@@ -178,24 +190,9 @@ namespace MemoCardHost
     /// </summary>
     internal sealed class ImmediateTicker : Ticker
     {
-        private bool _enabled;
+        protected override void EnableTimer() => UiThread.Current.Tick = () => SendSignals(60000);
 
-        protected override void EnableTimer()
-        {
-            _enabled = true;
-            UiThread.Current.Post(Tick, null);
-        }
-
-        protected override void DisableTimer() => _enabled = false;
-
-        private void Tick(object state)
-        {
-            if (!_enabled)
-                return;
-            SendSignals(60000);
-            if (_enabled)
-                UiThread.Current.Post(Tick, null);
-        }
+        protected override void DisableTimer() => UiThread.Current.Tick = null;
     }
 
     /// <summary>

@@ -102,7 +102,7 @@ namespace MemoCardHost
                 waitUntilIdle();
             }
             foreach (var line in Render())
-                Console.WriteLine(line);
+                Console.WriteLine(Regex.Replace(line, @"\s*\n\s*", " "));
         }
 
         private List<string> Render()
@@ -225,7 +225,10 @@ namespace MemoCardHost
                         if (!string.IsNullOrEmpty(tableSection.Title))
                             lines.Add(tableSection.Title);
                         foreach (var cell in tableSection)
-                            lines.Add(CellLine(cell, null, -1));
+                            if (cell is ViewCell viewCell)
+                                Walk(viewCell.View, lines);
+                            else
+                                lines.Add(CellLine(cell, null, -1));
                     }
                     return;
                 case ItemsView items:
