@@ -1,6 +1,7 @@
 // Stand-in for Acr.UserDialogs' Android dialogs: alerts, toasts and busy overlays are printed as one line,
 // and a confirm is answered by the next input line.
 using System;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 
@@ -47,7 +48,8 @@ namespace MemoCardHost
             return new Overlay();
         }
 
-        private static string Join(string title, string message) => string.IsNullOrEmpty(title) ? message : title + ": " + message;
+        private static string Join(string title, string message) =>
+            Regex.Replace(string.IsNullOrEmpty(title) ? message : title + ": " + message, @"\s*\n\s*", " ");
 
         private sealed class Overlay : IProgressDialog
         {

@@ -12,6 +12,7 @@ using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Zalravel.MemoCard.Controls.WebView;
+using Zalravel.MemoCard.Helpers.FontAwesome;
 
 namespace MemoCardHost
 {
@@ -102,7 +103,7 @@ namespace MemoCardHost
                 waitUntilIdle();
             }
             foreach (var line in Render())
-                Console.WriteLine(Regex.Replace(line, @"\s*\n\s*", " "));
+                Console.WriteLine(Regex.Replace(Regex.Replace(line, @"\s*\n\s*", " "), @"[\uE000-\uF8FF]", m => $"\\u{(int)m.Value[0]:x4}"));
         }
 
         private List<string> Render()
@@ -322,16 +323,15 @@ namespace MemoCardHost
         private static string Html(string html) => WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html ?? "", "<[^>]*>", " "), @"\s+", " ")).Trim();
 
         /// <summary>
-        /// An icon button shows its command's binding path, else its glyph.
+        /// An icon button shows its command's binding path, else its glyph's name (or the glyph).
         /// </summary>
         private static string Icon(BindableObject bindable, BindableProperty command, ImageSource image)
         {
             var context = typeof(BindableObject).GetMethod("GetContext", BindingFlags.NonPublic | BindingFlags.Instance)?.Invoke(bindable, new object[] { command });
             if (context?.GetType().GetField("Binding")?.GetValue(context) is Binding binding)
                 return binding.Path;
-            if (image is FontImageSource font)
-                return string.Concat(font.Glyph.Select(c => $"\\u{(int)c:x4}"));
-            return "icon";
+            var glyph = (image as FontImageSource)?.Glyph;
+            return typeof(FontAwesomeIcons).GetFields().FirstOrDefault(f => Equals(f.GetValue(null), glyph))?.Name ?? glyph ?? "icon";
         }
 
         #endregion
@@ -391,7 +391,7 @@ namespace MemoCardHost
                 case ValueTuple<ItemsView, object> item when item.Item1 is SelectableItemsView selectable:
                     selectable.SelectedItem = item.Item2;
                     break;
-                case View view:
+                case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
                     foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                         gesture.SendTapped(view);
                     break;
