@@ -1,0 +1,80 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+
+namespace Zalravel.MemoCard.Tests
+{
+    /// <summary>
+    /// Runs the app as a user does: the service stand-in on a free loopback port, and the app in the
+    /// stand-in head (stubs/MemoCardHost) with a script of commands on its standard input. The data
+    /// folder (database and preferences) is the session's own and outlives each run, so a second run
+    /// is the app's next start.
+    /// </summary>
+    public sealed class AppSession : IAsyncDisposable
+    {
+        private readonly WebApplication _server;
+
+        private AppSession(WebApplication server)
+        {
+            _server = server;
+        }
+
+        public string DataHome { get; } = Directory.CreateTempSubdirectory("memocard-app").FullName;
+
+        public string ServiceUrl => _server.Urls.First() + "/api/{0}/";
+
+        public static async Task<AppSession> StartAsync(string seedFile = "ServiceStandIn.seed.json")
+        {
+            var server = Server.Program.Build(new[]
+            {
+                "--urls", "http://127.0.0.1:0", "--seed", Path.Combine(AppContext.BaseDirectory, seedFile)
+            });
+            await server.StartAsync();
+            return new AppSession(server);
+        }
+
+        /// <summary>
+        /// Starts the app, types the commands (one a line) and returns all it showed once the
+        /// input ended.
+        /// </summary>
+        public async Task<string> RunAsync(params string[] commands)
+        {
+            // The head is built beside the tests (bin/<configuration>/net10.0) in its own folder.
+            var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var root = output.Parent!.Parent!.Parent!.Parent!.Parent!.FullName;
+            var host = Path.Combine(root, "stubs", "MemoCardHost", "bin", output.Parent.Name, output.Name, "MemoCardHost.dll");
+            var start = new ProcessStartInfo("dotnet", $"\"{host}\" \"{ServiceUrl}\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false
+            };
+            start.Environment["XDG_DATA_HOME"] = DataHome;
+            start.Environment["HOME"] = DataHome;
+
+            using var process = Process.Start(start)!;
+            var shown = process.StandardOutput.ReadToEndAsync();
+            var error = process.StandardError.ReadToEndAsync();
+            foreach (var command in commands)
+                await process.StandardInput.WriteLineAsync(command);
+            process.StandardInput.Close();
+
+            if (!process.WaitForExit(120_000))
+            {
+                process.Kill(true);
+                throw new TimeoutException("The app did not end: " + await shown);
+            }
+            return await shown + await error;
+        }
+
+        public async ValueTask DisposeAsync()
+        {
+            await _server.StopAsync();
+            await _server.DisposeAsync();
+        }
+    }
+}
