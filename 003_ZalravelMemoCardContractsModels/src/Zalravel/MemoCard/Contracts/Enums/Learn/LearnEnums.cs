@@ -79,12 +79,14 @@ namespace Zalravel.MemoCard.Contracts.Enums.Learn
     }
 
     /// <summary>
-    /// Compared with LearnSettingInfo.ReverseMode, in the numbers of ReverseModeType.
+    /// Compared with LearnSettingInfo.ReverseMode, in the numbers of ReverseModeType: answer first
+    /// shows the correct answers ticked in place of the question, and the coin flip ticks them only
+    /// on the reverse side.
     /// </summary>
     public enum LernReverseMode
     {
         NoReverse = 1,
-        ReverseAnswer = 2,
-        ReverseQuestion = 3
+        ReverseQuestion = 2,
+        ReverseAnswer = 3
     }
 }
