@@ -217,6 +217,9 @@ namespace MemoCardHost
                     if (shown.Length > 0)
                         lines.Add(shown);
                     return;
+                case Microcharts.Forms.ChartView chart when chart.Chart != null:
+                    lines.Add("chart: " + string.Join(" | ", chart.Chart.Entries.Select(e => $"{e.Label} {e.Value}".Trim())));
+                    return;
                 case ListView list:
                     WalkList(list, lines);
                     return;
