@@ -23,7 +23,6 @@ namespace MemoCardHost
             .GetField("IsFocusedPropertyKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         private readonly List<object> _targets = new List<object>();
-        private readonly List<Element> _menu = new List<Element>();
         private readonly ConditionalWeakTable<object, object> _appeared = new ConditionalWeakTable<object, object>();
         private readonly ConditionalWeakTable<VisualElement, StrongBox<int>> _shown = new ConditionalWeakTable<VisualElement, StrongBox<int>>();
         private readonly ConditionalWeakTable<object, View> _itemViews = new ConditionalWeakTable<object, View>();
@@ -61,26 +60,30 @@ namespace MemoCardHost
             }
         }
 
+        /// <summary>
+        /// The flyout items that are visible, as the flyout lists them.
+        /// </summary>
+        private List<Element> FlyoutItems() =>
+            Shell == null ? new List<Element>() : ((IShellController)Shell).GenerateFlyoutGrouping().SelectMany(group => group).ToList();
+
         public void Menu()
         {
-            _menu.Clear();
-            if (Shell == null)
-                return;
-            foreach (var element in ((IShellController)Shell).GenerateFlyoutGrouping().SelectMany(group => group))
+            var items = FlyoutItems();
+            for (var i = 0; i < items.Count; i++)
             {
-                _menu.Add(element);
-                var title = element is BaseShellItem item ? item.Title : ((MenuItem)element).Text;
-                var current = element == Shell.CurrentItem || element == Shell.CurrentItem?.CurrentItem
-                    || element == Shell.CurrentItem?.CurrentItem?.CurrentItem ? " *" : "";
-                Console.WriteLine($"[{_menu.Count}] {title}{current}");
+                var title = items[i] is BaseShellItem item ? item.Title : ((MenuItem)items[i]).Text;
+                var current = items[i] == Shell.CurrentItem || items[i] == Shell.CurrentItem?.CurrentItem
+                    || items[i] == Shell.CurrentItem?.CurrentItem?.CurrentItem ? " *" : "";
+                Console.WriteLine($"[{i + 1}] {title}{current}");
             }
         }
 
         public void Go(string number)
         {
-            if (!int.TryParse(number, out var n) || n < 1 || n > _menu.Count)
+            var items = FlyoutItems();
+            if (!int.TryParse(number, out var n) || n < 1 || n > items.Count)
                 throw new ArgumentException($"no menu item numbered {number}");
-            ((IShellController)Shell).OnFlyoutItemSelected(_menu[n - 1]);
+            ((IShellController)Shell).OnFlyoutItemSelected(items[n - 1]);
         }
 
         public void Back() => (Application.Current.MainPage).SendBackButtonPressed();
@@ -198,7 +201,10 @@ namespace MemoCardHost
                     lines.Add($"{Numbered(checkBox)}[{(checkBox.IsChecked ? "x" : " ")}]");
                     return;
                 case RadioButton radio:
-                    lines.Add($"{Numbered(radio)}[{(radio.IsChecked ? "x" : " ")}] {radio.Content}");
+                    var content = new List<string>();
+                    if (radio.Content is View contentView)
+                        Walk(contentView, content);
+                    lines.Add($"{Numbered(radio)}[{(radio.IsChecked ? "x" : " ")}] {(radio.Content is View ? string.Join(" | ", content) : radio.Content)}");
                     return;
                 case Picker picker:
                     var selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : picker.Title ?? "-";
