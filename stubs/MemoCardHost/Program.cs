@@ -78,8 +78,9 @@ namespace MemoCardHost
                 case "refresh": renderer.Refresh(Arg(1)); break;
                 case "scroll": renderer.Scroll(Arg(1)); break;
                 case "post":
-                    var rest = Arg(2).Split(' ', 2);
-                    renderer.Post(Arg(1), rest[0], rest.Length > 1 ? rest[1] : null);
+                    // The second argument is the last word; the first is all before it, so it may hold spaces.
+                    var cut = Arg(2).LastIndexOf(' ');
+                    renderer.Post(Arg(1), cut < 0 ? words[2] : words[2].Substring(0, cut), cut < 0 ? null : words[2].Substring(cut + 1));
                     break;
                 case "menu": renderer.Menu(); break;
                 case "go": renderer.Go(Arg(1)); break;
