@@ -29,7 +29,7 @@ namespace MemoCardHost
         /// </summary>
         public Action Tick { get; set; }
 
-        public static UiThread Current { get; } = new UiThread();
+        public static UiThread Main { get; } = new UiThread();
 
         public bool IsCurrent => Environment.CurrentManagedThreadId == _threadId;
 
@@ -131,13 +131,13 @@ namespace MemoCardHost
     /// </summary>
     internal sealed class PlatformServices : IPlatformServices
     {
-        public bool IsInvokeRequired => !UiThread.Current.IsCurrent;
+        public bool IsInvokeRequired => !UiThread.Main.IsCurrent;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
         public string RuntimePlatform => Device.Android;
 
-        public void BeginInvokeOnMainThread(Action action) => UiThread.Current.Post(_ => action(), null);
+        public void BeginInvokeOnMainThread(Action action) => UiThread.Main.Post(_ => action(), null);
 
         public Ticker CreateTicker() => new ImmediateTicker();
 
@@ -190,9 +190,9 @@ namespace MemoCardHost
     /// </summary>
     internal sealed class ImmediateTicker : Ticker
     {
-        protected override void EnableTimer() => UiThread.Current.Tick = () => SendSignals(60000);
+        protected override void EnableTimer() => UiThread.Main.Tick = () => SendSignals(60000);
 
-        protected override void DisableTimer() => UiThread.Current.Tick = null;
+        protected override void DisableTimer() => UiThread.Main.Tick = null;
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ namespace MemoCardHost
             HttpClientSettings.Instance.BaseEndpoint = args.FirstOrDefault()
                 ?? Environment.GetEnvironmentVariable("MEMOCARD_SERVICE_URL") ?? "http://127.0.0.1:5080/api/{0}/";
 
-            SynchronizationContext.SetSynchronizationContext(UiThread.Current);
+            SynchronizationContext.SetSynchronizationContext(UiThread.Main);
             UiThread.WatchHttp();
             Device.PlatformServices = new PlatformServices();
             Device.Info = new PhoneInfo();
@@ -110,7 +110,7 @@ namespace MemoCardHost
             void WaitUntilIdle()
             {
                 do
-                    UiThread.Current.RunUntilIdle();
+                    UiThread.Main.RunUntilIdle();
                 while (renderer.CreateCurrentPage());
             }
             WaitUntilIdle();

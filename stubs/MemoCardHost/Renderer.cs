@@ -2,7 +2,6 @@
 // and hands taps and typing to the elements as the renderers do. It also plays the Shell renderer's part:
 // it creates the current ShellContent's page, shows the flyout and the tabs, and sends the back button.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
