@@ -28,7 +28,7 @@ namespace Zalravel.MemoCard.ViewModels
 
         private async Task RegisterPageAsync()
         {
-            await Shell.Current.GoToAsync("//Registration");
+            await Shell.Current.GoToAsync("//Login/Registration");
         }
     }
 }

@@ -68,6 +68,9 @@ namespace Zalravel.MemoCard.Views.Account
             genderPicker.ItemDisplayBinding = new Binding("Type");
             genderPicker.SetBinding(Picker.SelectedItemProperty, "SelectedGender", BindingMode.TwoWay);
             genderPicker.SetDynamicResource(StyleProperty, "PickerStyle");
+            var validateGenderOnUnfocus = new EventToCommandBehavior { EventName = "Unfocused" };
+            validateGenderOnUnfocus.SetBinding(EventToCommandBehavior.CommandProperty, "ValidateGenderCommand");
+            genderPicker.Behaviors.Add(validateGenderOnUnfocus);
             AddToRow(grid, genderPicker, 3);
 
             AddToRow(grid, CreateErrorLabel("Gender", firstValidationErrorConverter, inverseBoolConverter), 4);
