@@ -25,6 +25,7 @@ namespace MemoCardHost
         private readonly ConditionalWeakTable<object, object> _appeared = new ConditionalWeakTable<object, object>();
         private readonly ConditionalWeakTable<VisualElement, StrongBox<int>> _shown = new ConditionalWeakTable<VisualElement, StrongBox<int>>();
         private readonly ConditionalWeakTable<object, View> _itemViews = new ConditionalWeakTable<object, View>();
+        private readonly ConditionalWeakTable<ListView, Dictionary<object, Cell>> _rows = new ConditionalWeakTable<ListView, Dictionary<object, Cell>>();
         private bool _raised;
 
         private Shell Shell => Application.Current?.MainPage as Shell;
@@ -152,7 +153,8 @@ namespace MemoCardHost
 
         private void Walk(Element element, List<string> lines)
         {
-            if (element is VisualElement visual && !visual.IsVisible)
+            // A transparent view, or one turned edge-on, isn't seen on the screen either.
+            if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity <= 0 || Math.Abs(visual.RotationY % 180) == 90))
                 return;
             if (element is View view && !view.InputTransparent && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
                 && !(element is Button))
@@ -257,7 +259,15 @@ namespace MemoCardHost
             lines.Add($"[{Number(list)}] list: {shown} of {cells.Count}{(list.IsRefreshing ? " (refreshing)" : "")}");
             for (var i = 0; i < shown; i++)
             {
-                var cell = cells[i];
+                // A shown row keeps its cell, as on the screen; a recycling list would build a new one on each access.
+                var rows = _rows.GetOrCreateValue(list);
+                var item = cells.ListProxy[i];
+                if (item == null || !rows.TryGetValue(item, out var cell))
+                {
+                    cell = cells[i];
+                    if (item != null)
+                        rows[item] = cell;
+                }
                 lines.Add(CellLine(cell, list, i));
                 if (!_appeared.TryGetValue(cell, out _))
                 {
@@ -379,7 +389,14 @@ namespace MemoCardHost
                     ((ShellSection)content.Parent).CurrentItem = content;
                     break;
                 case Page page when page.Parent is TabbedPage tabbed:
+                    var shownTab = tabbed.CurrentPage;
                     tabbed.CurrentPage = page;
+                    // The tabbed page renderer sends Disappearing and Appearing when the user switches tabs.
+                    if (shownTab != page)
+                    {
+                        shownTab?.SendDisappearing();
+                        page.SendAppearing();
+                    }
                     break;
                 case ValueTuple<ListView, int, Cell> row:
                     row.Item1.NotifyRowTapped(row.Item2, row.Item3);
