@@ -165,9 +165,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
                 // The page is incremented before the fetch and not rolled back if it throws or
                 // returns nothing, so the next scroll asks for the page after that.
                 ActivePage += 1;
-                // CardPerPageSelected is not set here, unlike the first load, so later pages use
-                // the SearchFilterInput default size.
-                List<CardSetInfo> newCardSetInfos = await LoadCardSets(new SearchFilterInput() { Page = ActivePage, SearchText = SearchTerm });
+                List<CardSetInfo> newCardSetInfos = await LoadCardSets(new SearchFilterInput() { CardPerPageSelected = 10, Page = ActivePage, SearchText = SearchTerm });
                 if(newCardSetInfos.Any())
                 {
                     foreach (CardSetInfo cardSetInfo in newCardSetInfos)
@@ -176,7 +174,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
                     }
                 } else
                 {
-                    _dialogHelper.ShowToast(string.IsNullOrEmpty(SearchTerm) ? TranslateExtensions.GetTranslation("FoundNotMoreCardSet") : TranslateExtensions.GetTranslation("FoundNotMoreCardSetWithSearch"), ToastPosition.Top, AlertType.Info);
+                    _dialogHelper.ShowToast(string.IsNullOrEmpty(SearchTerm) ? TranslateExtensions.GetTranslation("FoundNotMoreCardSet") : TranslateExtensions.GetTranslation("FoundNotMoreCardSetWithSearch").Replace("{0}", "'" + SearchTerm + "'"), ToastPosition.Top, AlertType.Info);
                     // Reaching the end only shows a toast; the list stays and ActivePage keeps
                     // advancing on later scrolls.
                     CurrentState = LayoutState.None;
@@ -199,6 +197,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
                 if (IsConnected())
                 {
                     CurrentState = LayoutState.Loading;
+                    IsHeaderVisible = true;
                     // A new search or retry starts over: the list is emptied and paging restarts
                     // at page 1.
                     CardSetInfos.Clear();
@@ -216,7 +215,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
                     {
                         // With an empty SearchTerm the message still gets the quotes, so the
                         // placeholder becomes two single quotes.
-                        NoSetFoundForSearch = TranslateExtensions.GetTranslation("FoundNoCardSetWithSearch").Replace("{SearchTerm}", "'" + SearchTerm + "'");
+                        NoSetFoundForSearch = TranslateExtensions.GetTranslation("FoundNoCardSetWithSearch").Replace("{0}", "'" + SearchTerm + "'");
                         CurrentState = LayoutState.Empty;
                     }
                 } else
@@ -226,8 +225,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
             } catch(Exception ex)
             {
                 _logService.LogException("Could not load public flashcards for search term: " + SearchTerm, ex);
-                // Hiding the header on error leaves it hidden; nothing here sets it back to true
-                // after a later successful retry.
+                // The header is hidden while the error shows and comes back with the next load.
                 IsHeaderVisible = false;
                 CurrentState = LayoutState.Error;
             }
@@ -314,7 +312,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
         {
             // Relative route; the card set is passed only by its id in the query string and the
             // detail page loads the rest.
-            await Shell.Current.GoToAsync($"CardSet/Public/CardSets/PublicCardSetDetail?CardSetId={cardSetInfo.CardSetId}");
+            await Shell.Current.GoToAsync($"PublicCardSetDetail?CardSetId={cardSetInfo.CardSetId}");
         }
     }
 }
