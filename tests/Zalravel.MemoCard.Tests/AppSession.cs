@@ -16,6 +16,8 @@ namespace Zalravel.MemoCard.Tests
     public sealed class AppSession : IAsyncDisposable
     {
         private readonly WebApplication _server;
+        private string _failingEndpoint;
+        private int _failures;
 
         private AppSession(WebApplication server)
         {
@@ -32,8 +34,29 @@ namespace Zalravel.MemoCard.Tests
             {
                 "--urls", "http://127.0.0.1:0", "--seed", Path.Combine(AppContext.BaseDirectory, seedFile)
             });
+            var session = new AppSession(server);
+            server.Use(async (context, next) =>
+            {
+                if (session._failures > 0 && context.Request.Path.Value!.EndsWith("/" + session._failingEndpoint))
+                {
+                    session._failures--;
+                    context.Response.StatusCode = 503;
+                    return;
+                }
+                await next();
+            });
             await server.StartAsync();
-            return new AppSession(server);
+            return session;
+        }
+
+        /// <summary>
+        /// The service answers the next <paramref name="count"/> calls of the endpoint with 503, as a
+        /// service that is down for a while does.
+        /// </summary>
+        public void Fail(string endpoint, int count)
+        {
+            _failingEndpoint = endpoint;
+            _failures = count;
         }
 
         /// <summary>

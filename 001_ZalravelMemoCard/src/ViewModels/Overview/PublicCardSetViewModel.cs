@@ -312,7 +312,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
         {
             // Relative route; the card set is passed only by its id in the query string and the
             // detail page loads the rest.
-            await Shell.Current.GoToAsync($"PublicCardSetDetail?CardSetId={cardSetInfo.CardSetId}");
+            await Shell.Current.GoToAsync($"CardSet/Public/CardSets/PublicCardSetDetail?CardSetId={cardSetInfo.CardSetId}");
         }
     }
 }
