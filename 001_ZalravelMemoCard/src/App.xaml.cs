@@ -96,6 +96,10 @@ namespace Zalravel.MemoCard
                 LocalizationResourceManager.Instance.SetCulture(CultureInfo.GetCultureInfo(appSetting.PreferredLanguage));
             }
 
+            // Written before the theme below, so the theme saved there is not overwritten by this
+            // older setting.
+            await appSettingService.UpsertAppSetting(appSetting);
+
             var theme = EnumHelper.ToEnum(appSetting.AppTheme, ThemeType.Auto);
             // Theme and flyout header change UI state, so they are queued on the main thread and
             // may run after this method has returned.
@@ -117,13 +121,6 @@ namespace Zalravel.MemoCard
                     ThemeHelper.SetAppTheme(theme);
                 }
                 ManageAppLogo();
-            });
-
-            // The upsert is started without being awaited, so this method returns before the
-            // setting is written.
-            var settingsTask = Task.Run(async () =>
-            {
-                await appSettingService.UpsertAppSetting(appSetting);
             });
 
             return true;

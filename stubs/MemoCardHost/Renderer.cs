@@ -153,7 +153,7 @@ namespace MemoCardHost
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
             if (element is View view && !view.InputTransparent && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
-                && !(element is Button))
+                && !(element is Button) && !(element is RadioButton))
             {
                 var number = Number(view);
                 var inner = new List<string>();
@@ -198,7 +198,10 @@ namespace MemoCardHost
                     lines.Add($"{Numbered(checkBox)}[{(checkBox.IsChecked ? "x" : " ")}]");
                     return;
                 case RadioButton radio:
-                    lines.Add($"{Numbered(radio)}[{(radio.IsChecked ? "x" : " ")}] {radio.Content}");
+                    var content = new List<string>();
+                    if (radio.Content is View contentView)
+                        Walk(contentView, content);
+                    lines.Add($"{Numbered(radio)}[{(radio.IsChecked ? "x" : " ")}] {(radio.Content is View ? string.Join(" ", content) : radio.Content)}");
                     return;
                 case Picker picker:
                     var selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : picker.Title ?? "-";

@@ -95,7 +95,7 @@ namespace Zalravel.MemoCard.Helpers.Resource
             // A null key gives "no value", and a missing or blank entry gives "keyEmpty_" plus the
             // key, e.g. "keyEmpty_Title", so gaps show on screen.
             if (resourceKey == null) { return "no value"; }
-            var translatedText = Localization.Resources.ResourceManager.GetString(resourceKey);
+            var translatedText = Localization.Resources.ResourceManager.GetString(resourceKey, Localization.Resources.Culture);
 
 
             if (string.IsNullOrWhiteSpace(translatedText))

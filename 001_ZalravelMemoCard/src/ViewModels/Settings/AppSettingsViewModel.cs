@@ -195,19 +195,19 @@ namespace Zalravel.MemoCard.ViewModels.Settings
                         // Resolves the theme the device currently requests; the true flag stores
                         // that the app follows the system theme.
                         ThemeType systemTheme = ThemeHelper.ResolveTenantTheme(Device.PlatformServices.RequestedTheme);
-                        await _appSettingService.SetAppTheme(systemTheme.ToString(), true);
+                        AppSetting = await _appSettingService.SetAppTheme(systemTheme.ToString(), true);
                         ThemeHelper.SetAppTheme(systemTheme);
                         SelectedTheme = 0;
                         break;
                     case 1:
                         ThemeType lightTheme = ThemeHelper.ResolveTenantTheme(OSAppTheme.Light);
-                        await _appSettingService.SetAppTheme(lightTheme.ToString(), false);
+                        AppSetting = await _appSettingService.SetAppTheme(lightTheme.ToString(), false);
                         ThemeHelper.SetAppTheme(lightTheme);
                         SelectedTheme = 1;
                         break;
                     case 2:
                         ThemeType darkTheme = ThemeHelper.ResolveTenantTheme(OSAppTheme.Dark);
-                        await _appSettingService.SetAppTheme(darkTheme.ToString(), false);
+                        AppSetting = await _appSettingService.SetAppTheme(darkTheme.ToString(), false);
                         ThemeHelper.SetAppTheme(darkTheme);
                         SelectedTheme = 2;
                         break;

@@ -232,9 +232,9 @@ namespace Zalravel.MemoCard.Views.Settings
             Grid.SetColumn(picker, 1);
             AutomationProperties.SetLabeledBy(picker, label);
             picker.SetBinding(Picker.ItemsSourceProperty, itemsPath);
-            // One-way: a pick never writes back to the view model; the choice is only saved when
-            // the picker loses focus and the bound command runs.
-            picker.SetBinding(Picker.SelectedItemProperty, selectedPath, BindingMode.OneWay);
+            // Two-way: a pick writes back to the view model; the choice is only saved when the
+            // picker loses focus and the bound command runs.
+            picker.SetBinding(Picker.SelectedItemProperty, selectedPath, BindingMode.TwoWay);
             // Immediately makes iOS commit the selection while the wheel scrolls, so SelectedItem
             // is current before Unfocused fires.
             picker.SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Picker.UpdateModeProperty, Xamarin.Forms.PlatformConfiguration.iOSSpecific.UpdateMode.Immediately);
