@@ -157,7 +157,7 @@ namespace MemoCardHost
             if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity <= 0 || Math.Abs(visual.RotationY % 180) == 90))
                 return;
             if (element is View view && !view.InputTransparent && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
-                && !(element is Button))
+                && !(element is Button) && !(element is RadioButton))
             {
                 var number = Number(view);
                 var inner = new List<string>();
