@@ -455,10 +455,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
 
                         var privateCardSets = await LoadCardSetInfoAsync();
 
-                        if (privateCardSets.Any())
-                        {
-                            await AddCardSetsToCardSetInfo(privateCardSets);
-                        }
+                        await AddCardSetsToCardSetInfo(privateCardSets);
 
                         CurrentState = CardSetInfos.Any() ? LayoutState.None : LayoutState.Empty;
                     }
