@@ -56,7 +56,7 @@ namespace Zalravel.MemoCard.Tests
         {
             await using var session = await AppSession.StartAsync("PublicCardSets.seed.json");
 
-            var screen = await session.RunAsync(LogIn.Concat(new[] { "tap 3", "tap 12", "tap 8", "tap 4", "back", "tap 1" }).ToArray());
+            var screen = await session.RunAsync(LogIn.Concat(new[] { "tap 3", "tap 12", "tap 8", "tap 9", "tap 4", "back", "tap 1" }).ToArray());
 
             var detail = screen.Substring(screen.IndexOf("> tap 8"));
             Assert.Contains("== Detailview ==\n[1] tab: Local  Card Sets\n[2] tab: Public Card Sets *\n[3] tab: New Local Card Set\nBirds 01\nBirds of the garden\n", detail);
