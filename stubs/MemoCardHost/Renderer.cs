@@ -2,7 +2,6 @@
 // and hands taps and typing to the elements as the renderers do. It also plays the Shell renderer's part:
 // it creates the current ShellContent's page, shows the flyout and the tabs, and sends the back button.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -23,10 +22,10 @@ namespace MemoCardHost
             .GetField("IsFocusedPropertyKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         private readonly List<object> _targets = new List<object>();
-        private readonly List<Element> _menu = new List<Element>();
         private readonly ConditionalWeakTable<object, object> _appeared = new ConditionalWeakTable<object, object>();
         private readonly ConditionalWeakTable<VisualElement, StrongBox<int>> _shown = new ConditionalWeakTable<VisualElement, StrongBox<int>>();
         private readonly ConditionalWeakTable<object, View> _itemViews = new ConditionalWeakTable<object, View>();
+        private readonly ConditionalWeakTable<ListView, Dictionary<object, Cell>> _rows = new ConditionalWeakTable<ListView, Dictionary<object, Cell>>();
         private bool _raised;
 
         private Shell Shell => Application.Current?.MainPage as Shell;
@@ -61,26 +60,30 @@ namespace MemoCardHost
             }
         }
 
+        /// <summary>
+        /// The flyout items that are visible, as the flyout lists them.
+        /// </summary>
+        private List<Element> FlyoutItems() =>
+            Shell == null ? new List<Element>() : ((IShellController)Shell).GenerateFlyoutGrouping().SelectMany(group => group).ToList();
+
         public void Menu()
         {
-            _menu.Clear();
-            if (Shell == null)
-                return;
-            foreach (var element in ((IShellController)Shell).GenerateFlyoutGrouping().SelectMany(group => group))
+            var items = FlyoutItems();
+            for (var i = 0; i < items.Count; i++)
             {
-                _menu.Add(element);
-                var title = element is BaseShellItem item ? item.Title : ((MenuItem)element).Text;
-                var current = element == Shell.CurrentItem || element == Shell.CurrentItem?.CurrentItem
-                    || element == Shell.CurrentItem?.CurrentItem?.CurrentItem ? " *" : "";
-                Console.WriteLine($"[{_menu.Count}] {title}{current}");
+                var title = items[i] is BaseShellItem item ? item.Title : ((MenuItem)items[i]).Text;
+                var current = items[i] == Shell.CurrentItem || items[i] == Shell.CurrentItem?.CurrentItem
+                    || items[i] == Shell.CurrentItem?.CurrentItem?.CurrentItem ? " *" : "";
+                Console.WriteLine($"[{i + 1}] {title}{current}");
             }
         }
 
         public void Go(string number)
         {
-            if (!int.TryParse(number, out var n) || n < 1 || n > _menu.Count)
+            var items = FlyoutItems();
+            if (!int.TryParse(number, out var n) || n < 1 || n > items.Count)
                 throw new ArgumentException($"no menu item numbered {number}");
-            ((IShellController)Shell).OnFlyoutItemSelected(_menu[n - 1]);
+            ((IShellController)Shell).OnFlyoutItemSelected(items[n - 1]);
         }
 
         public void Back() => (Application.Current.MainPage).SendBackButtonPressed();
@@ -150,10 +153,11 @@ namespace MemoCardHost
 
         private void Walk(Element element, List<string> lines)
         {
-            if (element is VisualElement visual && !visual.IsVisible)
+            // A transparent view, or one turned edge-on, isn't seen on the screen either.
+            if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity <= 0 || Math.Abs(visual.RotationY % 180) == 90))
                 return;
             if (element is View view && !view.InputTransparent && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
-                && !(element is Button))
+                && !(element is Button) && !(element is RadioButton))
             {
                 var number = Number(view);
                 var inner = new List<string>();
@@ -198,7 +202,10 @@ namespace MemoCardHost
                     lines.Add($"{Numbered(checkBox)}[{(checkBox.IsChecked ? "x" : " ")}]");
                     return;
                 case RadioButton radio:
-                    lines.Add($"{Numbered(radio)}[{(radio.IsChecked ? "x" : " ")}] {radio.Content}");
+                    var content = new List<string>();
+                    if (radio.Content is View contentView)
+                        Walk(contentView, content);
+                    lines.Add($"{Numbered(radio)}[{(radio.IsChecked ? "x" : " ")}] {(radio.Content is View ? string.Join(" | ", content) : radio.Content)}");
                     return;
                 case Picker picker:
                     var selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : picker.Title ?? "-";
@@ -252,7 +259,15 @@ namespace MemoCardHost
             lines.Add($"[{Number(list)}] list: {shown} of {cells.Count}{(list.IsRefreshing ? " (refreshing)" : "")}");
             for (var i = 0; i < shown; i++)
             {
-                var cell = cells[i];
+                // A shown row keeps its cell, as on the screen; a recycling list would build a new one on each access.
+                var rows = _rows.GetOrCreateValue(list);
+                var item = cells.ListProxy[i];
+                if (item == null || !rows.TryGetValue(item, out var cell))
+                {
+                    cell = cells[i];
+                    if (item != null)
+                        rows[item] = cell;
+                }
                 lines.Add(CellLine(cell, list, i));
                 if (!_appeared.TryGetValue(cell, out _))
                 {
@@ -374,7 +389,14 @@ namespace MemoCardHost
                     ((ShellSection)content.Parent).CurrentItem = content;
                     break;
                 case Page page when page.Parent is TabbedPage tabbed:
+                    var shownTab = tabbed.CurrentPage;
                     tabbed.CurrentPage = page;
+                    // The tabbed page renderer sends Disappearing and Appearing when the user switches tabs.
+                    if (shownTab != page)
+                    {
+                        shownTab?.SendDisappearing();
+                        page.SendAppearing();
+                    }
                     break;
                 case ValueTuple<ListView, int, Cell> row:
                     row.Item1.NotifyRowTapped(row.Item2, row.Item3);
