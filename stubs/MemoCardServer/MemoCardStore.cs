@@ -415,6 +415,8 @@ namespace Zalravel.MemoCard.Server
                     CardAnswerDto = new List<SyncCardAnswer>()
                 };
                 ApplyEditCard(card, editCard);
+                // A new card goes after the set's others; the app sends none (newest-first sorts by it).
+                card.OrderIndex = cardSet.SynchCardDto.Select(x => x.OrderIndex).DefaultIfEmpty().Max() + 1;
                 cardSet.SynchCardDto.Add(card);
 
                 return new UpsertCardPayload { IsSuccess = true, Card = ToEditCard(card, editCard.ModifyState) };

@@ -251,18 +251,18 @@ namespace Zalravel.MemoCard.ViewModels.CardSets
                 List<ViewCardModel> orderedCards;
 
                 // This flips the stored flag and reorders the cards already in memory without
-                // reloading them. For example, OrderIndex 1,2,3 become 3,2,1 when the flag was
-                // set, and 1,2,3 when it was not.
+                // reloading them. For example, OrderIndex 3,2,1 become 1,2,3 when the flag was
+                // set, and 3,2,1 (newest first) when it was not.
                 if (LocalAppSetting.IsNewestSort)
                 {
-                    orderedCards = Cards.OrderByDescending(x => x.OrderIndex).ToList();
+                    orderedCards = Cards.OrderBy(x => x.OrderIndex).ToList();
                     LocalAppSetting.IsNewestSort = false;
                     // The flag is saved so that later loads and searches use the same order.
                     await _appSettingService.SetNewestSortAsync(false);
                 }
                 else
                 {
-                    orderedCards = Cards.OrderBy(x => x.OrderIndex).ToList();
+                    orderedCards = Cards.OrderByDescending(x => x.OrderIndex).ToList();
                     LocalAppSetting.IsNewestSort = true;
                     await _appSettingService.SetNewestSortAsync(true);
                 }

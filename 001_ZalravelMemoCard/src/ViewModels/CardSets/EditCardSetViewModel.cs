@@ -113,7 +113,7 @@ namespace Zalravel.MemoCard.ViewModels.CardSets
                                          ex,
                                          Contracts.Enums.LogSeverity.Error);
                 await _dialogHelper.ShowGeneralError(GetTranslation("ErrorTitle"), GetTranslation("ErrorGeneralMessage"));
-                await Shell.Current.GoToAsync("PrivateCardSetPage");
+                await Shell.Current.GoToAsync("//CardSet/Learn/Private");
 
             }
 
