@@ -108,6 +108,91 @@ namespace Zalravel.MemoCard.Tests
             Assert.NotNull(await _host.Get<ILearnService>().GetCurrentLearnConfig(cardSet.CardSetId));
         }
 
+        [Fact]
+        public async Task SystemStatus_MovesOnAtEachSetLevelsShare_AndFinishesWhenEveryCardIsAtLevelFive()
+        {
+            var (cardSet, cards) = await _host.AddCardSetAsync(10);
+            var info = Settings(cardSet, LearnMode.System);
+            var learnMethod = _host.Get<ILearnMethodResolver>().Resolve("System");
+
+            // The first `count` cards at `cardLevel`, the others at level 1.
+            async Task<LearnProcessStatusType> StatusAsync(int setLevel, int count, int cardLevel)
+            {
+                foreach (var card in cards)
+                {
+                    card.CardLevel = card.OrderIndex <= count ? cardLevel : 1;
+                    await _host.Repository.InsertOrReplaceAsync(card);
+                }
+
+                info.CardSetLevel = setLevel;
+                return await learnMethod.CheckLearnProcessStatus(info);
+            }
+
+            // 65 % above level 1, 70 % above level 2, 80 % above level 3, 90 % at level 5.
+            Assert.Equal(LearnProcessStatusType.NewRound, await StatusAsync(1, 6, 5));
+            Assert.Equal(LearnProcessStatusType.NewLearnPart, await StatusAsync(1, 7, 2));
+            Assert.Equal(LearnProcessStatusType.NewRound, await StatusAsync(2, 10, 2));
+            Assert.Equal(LearnProcessStatusType.NewLearnPart, await StatusAsync(2, 7, 3));
+            Assert.Equal(LearnProcessStatusType.NewRound, await StatusAsync(3, 7, 4));
+            Assert.Equal(LearnProcessStatusType.NewLearnPart, await StatusAsync(3, 8, 5));
+            Assert.Equal(LearnProcessStatusType.NewLearnPart, await StatusAsync(4, 9, 5));
+            Assert.Equal(LearnProcessStatusType.None, await StatusAsync(4, 10, 5));
+            Assert.Equal(LearnProcessStatusType.NewRound, await StatusAsync(5, 9, 5));
+            Assert.Equal(LearnProcessStatusType.None, await StatusAsync(5, 10, 5));
+        }
+
+        [Fact]
+        public async Task SystemRound_RunsWhileCardsUpToTheSetLevelAreOpen_ThenANewRoundAsksThoseAgain()
+        {
+            var (cardSet, cards) = await _host.AddCardSetAsync(2);
+            var info = Settings(cardSet, LearnMode.System);
+            var firstRound = info.LearnRoundId;
+            var learnMethod = _host.Get<ILearnMethodResolver>().Resolve("System");
+            Assert.True(await _host.Get<ILearnService>().PrepareLearn(info, RestartType.System, false));
+
+            await PlayAsyncUntil(learnMethod, info, true);
+            info = await learnMethod.ProcessNewRound(info);
+            Assert.Equal(firstRound, info.LearnRoundId);
+
+            await PlayAsyncUntil(learnMethod, info, false);
+            info = await learnMethod.ProcessNewRound(info);
+
+            Assert.NotEqual(firstRound, info.LearnRoundId);
+            Assert.Contains(info.LearnRoundId.ToString(), (await _host.Get<ILearnService>().GetCurrentLearnConfig(cardSet.CardSetId)).SerializedLearnStrategy);
+            Assert.All(await _host.Repository.GetAllAsync<TempLearn>(), x => Assert.False(x.Asked));
+            // The first card, now at level 2, waits for the set's next level.
+            Assert.Equal(cards[1].CardId, (await learnMethod.GetCardAsync(cardSet.CardSetId, 1, LearnMode.System)).CardId);
+            await PlayAsyncUntil(learnMethod, info, true);
+            Assert.Null(await learnMethod.GetCardAsync(cardSet.CardSetId, 1, LearnMode.System));
+        }
+
+        [Fact]
+        public async Task SystemAnswer_RefusedByTheService_MarksTheCardDirty_AndKeepsTheResultForTheSync()
+        {
+            var (cardSet, cards) = await _host.AddCardSetAsync(2);
+            var info = Settings(cardSet, LearnMode.System);
+            var learnMethod = _host.Get<ILearnMethodResolver>().Resolve("System");
+            Assert.True(await _host.Get<ILearnService>().PrepareLearn(info, RestartType.System, false));
+            _host.ServerDouble.Replies["UpdateCardLevel"] = new UpdateCardLevelPayload { SavedSuccessfully = true };
+            _host.ServerDouble.Replies["SendQuestionResult"] = new QuestionResultPayload { SavedSuccessfully = true };
+
+            var card = await learnMethod.GetCardAsync(cardSet.CardSetId, 1, LearnMode.System);
+            await learnMethod.ProcessUserAnswerAsync(info, card, true, DateTime.UtcNow, true);
+            // The service refuses from here on.
+            _host.ServerDouble.Replies.Clear();
+            card = await learnMethod.GetCardAsync(cardSet.CardSetId, 1, LearnMode.System);
+            await learnMethod.ProcessUserAnswerAsync(info, card, true, DateTime.UtcNow, true);
+
+            var sent = _host.ServerDouble.Calls.Where(x => x.Method == "UpdateCardLevel").Select(x => (UpdateCardLevelInput)x.Input);
+            Assert.Equal(new[] { (cards[0].CardId, 2), (cards[1].CardId, 2) }, sent.Select(x => (x.CardId, x.CardLevel)));
+            var stored = await _host.Repository.GetAllAsync<Card>();
+            Assert.Equal(new[] { (2, false), (2, true) }, stored.OrderBy(x => x.OrderIndex).Select(x => (x.CardLevel, x.IsDirty)));
+            // The result is sent on after the answer returns.
+            for (var i = 0; i < 50 && !(await _host.Repository.GetAllAsync<QuestionResult>()).Any(); i++)
+                await Task.Delay(20);
+            Assert.Equal(new[] { cards[1].CardId }, (await _host.Repository.GetAllAsync<QuestionResult>()).Select(x => x.CardId));
+        }
+
         private static async Task PlayAsyncUntil(Contracts.Strategy.ILearnMethod learnMethod, LearnSettingInfo info, params bool[] answers)
         {
             foreach (var answer in answers)
