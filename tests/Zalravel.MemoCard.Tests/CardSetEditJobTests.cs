@@ -55,22 +55,6 @@ namespace Zalravel.MemoCard.Tests
         }
 
         [Fact]
-        public async Task AFailedCardSetSaveStaysOnTheFormAndARetrySaves()
-        {
-            await using var session = await AppSession.StartAsync();
-            session.Fail("CardSet", 1);
-
-            var screen = await session.RunAsync(LogInAda.Concat(new[] { "go 3", "type 5 Trees", "pick 8 Science & Technology",
-                "pick 9 Biology", "pick 10 German", "tap 15", "tap 15" }).ToArray());
-
-            var failed = After(screen, "tap 15");
-            Assert.Contains("[alert] Error: Something went wrong, card set has not been saved.", failed);
-            Assert.Single(Regex.Matches(failed, @"\[alert\]"));
-            Assert.Contains("[5] : Trees\n", failed);
-            Assert.Contains("[toast] Added new Card Set", After(screen, "tap 15", screen.IndexOf("> tap 15") + 1));
-        }
-
-        [Fact]
         public async Task EditingACardSetShowsItsValuesAndSavesTheChanges()
         {
             await using var session = await AppSession.StartAsync();

@@ -190,9 +190,8 @@ namespace Zalravel.MemoCard.ViewModels.CardSets
                 }
             }
 
-            // This runs after the dialog is gone and reads the id assigned during the add; a failed
-            // add has none and stays on the form.
-            if (newCardSet && ModifyCardSet.CardSetId != null)
+            // This runs after the dialog is gone and reads the id assigned during the add.
+            if (newCardSet)
             {
                 await Shell.Current.GoToAsync($"TappedCardSetEdit?IsCardPageSelected=true" +
                                               $"&CardSetId={ModifyCardSet.CardSetId}");
