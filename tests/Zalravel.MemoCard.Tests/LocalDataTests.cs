@@ -122,9 +122,8 @@ namespace Zalravel.MemoCard.Tests
             _host.ServerDouble.Replies["GetSynchronisedAccountAsync"] = reply;
             await _host.Get<ILearnService>().SaveCurrentLearnConfig(new LearnSettingInfo { CardSetId = cardSetId, CardSetLevel = 1, LearnMode = LearnMode.System });
 
-            var result = await _host.Get<ISynchronisationService>().StartAccountSyncAsync(userId, "en", Guid.Empty);
+            await _host.Get<ISynchronisationService>().StartAccountSyncAsync(userId, "en", Guid.Empty);
 
-            Assert.Same(reply, result);
             var input = (SyncAccountInput)_host.ServerDouble.Calls.Single(x => x.Method == "GetSynchronisedAccountAsync").Input;
             Assert.Equal((oldCards[0].CardId, userId, "Test"), (input.DirtyCards.Single().CardId, input.UserId, input.DeviceInformation));
 
@@ -151,11 +150,11 @@ namespace Zalravel.MemoCard.Tests
             var synchronisationService = _host.Get<ISynchronisationService>();
             _host.ServerDouble.Replies["GetSynchronisedAccountAsync"] = new SyncAccountPayload { IsSuccess = false };
 
-            Assert.False((await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty)).IsSuccess);
+            await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty);
             Assert.NotNull(await _host.Get<ICardSetService>().GetLocalCardSetAsync(cardSet.CardSetId));
 
             _host.ServerDouble.Replies["GetSynchronisedAccountAsync"] = new SyncAccountPayload { IsSuccess = true };
-            Assert.True((await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty)).IsSuccess);
+            await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty);
             Assert.Empty(await _host.Repository.GetAllAsync<CardSet>());
             Assert.Empty(await _host.Repository.GetAllAsync<Card>());
         }

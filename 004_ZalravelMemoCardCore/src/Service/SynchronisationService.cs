@@ -44,8 +44,8 @@ namespace Zalravel.MemoCard.Core.Service
         }
 
         /// <summary>
-        /// Returns the server's sync result, so callers can tell from IsSuccess whether it was
-        /// applied.
+        /// Always returns an empty payload, whether the server call succeeded or not; callers learn
+        /// nothing about the outcome from the return value.
         /// </summary>
         public async Task<SyncAccountPayload> StartAccountSyncAsync(Guid userId, string sysLang, Guid cardSetIdToSync, bool syncOneCardSet = false)
         {
@@ -86,7 +86,7 @@ namespace Zalravel.MemoCard.Core.Service
                 _logService.LogException("Could not finishing Synch.", new Exception("Result IsSuccess was false"), LogSeverity.Error);
             }
 
-            return syncResult;
+            return new SyncAccountPayload();
         }
 
         public async Task StartSendSavedQuestionResult()
