@@ -96,7 +96,7 @@ namespace Zalravel.MemoCard.Tests
                     CardSetId = cardSetId, CardSetName = "Synced", CardSetLevel = 3, MainCategory = "Languages", SubCategory = "English",
                     CardSetFolderId = folderId, IsLearnGroupCardSet = true, SynchCardDto = new List<SyncCard>
                     {
-                        new SyncCard { CardId = Guid.NewGuid(), CardSetId = cardSetId, ControlType = 1, CardLevel = 2 },
+                        new SyncCard { CardId = Guid.NewGuid(), CardSetId = cardSetId, ControlType = 1, CardLevel = 2, CardAnswerDto = new List<SyncCardAnswer>() },
                         new SyncCard
                         {
                             CardId = cardId, CardSetId = cardSetId, ControlType = 2, CardLevel = 4,
@@ -104,7 +104,7 @@ namespace Zalravel.MemoCard.Tests
                         }
                     }
                 },
-                new SyncCardSet { CardSetId = Guid.NewGuid(), CardSetName = "Empty" }
+                new SyncCardSet { CardSetId = Guid.NewGuid(), CardSetName = "Empty", SynchCardDto = new List<SyncCard>() }
             }
         };
 
@@ -144,7 +144,7 @@ namespace Zalravel.MemoCard.Tests
         }
 
         [Fact]
-        public async Task Sync_KeepsLocalDataWhenTheServerFails_AndTreatsMissingListsAsEmpty()
+        public async Task Sync_KeepsLocalDataWhenTheServerFails_AndEmptiesItWhenTheServerSendsNoSets()
         {
             var (cardSet, _) = await _host.AddCardSetAsync(1);
             var synchronisationService = _host.Get<ISynchronisationService>();
@@ -153,7 +153,10 @@ namespace Zalravel.MemoCard.Tests
             await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty);
             Assert.NotNull(await _host.Get<ICardSetService>().GetLocalCardSetAsync(cardSet.CardSetId));
 
-            _host.ServerDouble.Replies["GetSynchronisedAccountAsync"] = new SyncAccountPayload { IsSuccess = true };
+            _host.ServerDouble.Replies["GetSynchronisedAccountAsync"] = new SyncAccountPayload
+            {
+                IsSuccess = true, SynchCardSetDto = new List<SyncCardSet>(), SynchFolderDto = new List<SyncFolder>(), McUserAppDto = new SyncMcUser()
+            };
             await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty);
             Assert.Empty(await _host.Repository.GetAllAsync<CardSet>());
             Assert.Empty(await _host.Repository.GetAllAsync<Card>());

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Zalravel.MemoCard.Contracts.DataTable;
 using Zalravel.MemoCard.Contracts.Models;
@@ -9,22 +8,20 @@ namespace Zalravel.MemoCard.Core.Extensions
 	internal static class SyncExtension
 	{
 		/// <summary>
-		/// Maps the sync reply into local rows; a missing list gives no rows.
+		/// Maps the sync reply into local rows.
 		/// </summary>
 		internal static MappedSyncData ToMappedSyncData(this SyncAccountPayload payload)
 		{
-			var cardSets = payload.SynchCardSetDto ?? new List<SyncCardSet>();
-			var cards = cardSets.SelectMany(cardSet => cardSet.SynchCardDto ?? new List<SyncCard>()).ToList();
+			var cardSets = payload.SynchCardSetDto;
+			var cards = cardSets.SelectMany(cardSet => cardSet.SynchCardDto).ToList();
 
 			return new MappedSyncData
 			{
 				CardSets = cardSets.Select(ToCardSet).ToList(),
 				Cards = cards.Select(ToCard).ToList(),
-				CardAnswers = cards.SelectMany(card => card.CardAnswerDto ?? new List<SyncCardAnswer>())
-					.Select(answer => answer.ToCardAnswer()).ToList(),
-				CardSetFolders = (payload.SynchFolderDto ?? new List<SyncFolder>())
-					.Select(folder => new CardSetFolder { FolderId = folder.FolderId, Name = folder.Name }).ToList(),
-				McUser = payload.McUserAppDto?.ToMcUser()
+				CardAnswers = cards.SelectMany(card => card.CardAnswerDto).Select(answer => answer.ToCardAnswer()).ToList(),
+				CardSetFolders = payload.SynchFolderDto.Select(folder => new CardSetFolder { FolderId = folder.FolderId, Name = folder.Name }).ToList(),
+				McUser = payload.McUserAppDto.ToMcUser()
 			};
 		}
 
@@ -51,7 +48,7 @@ namespace Zalravel.MemoCard.Core.Extensions
 				LanguageId = cardSet.LanguageId,
 				IsPublic = cardSet.IsPublic,
 				CreateDate = cardSet.CreateDate,
-				CardCount = cardSet.SynchCardDto?.Count ?? 0
+				CardCount = cardSet.SynchCardDto.Count
 			};
 		}
 
