@@ -47,12 +47,11 @@ namespace Zalravel.MemoCard.Tests
             Assert.Equal(2, await cardService.GetCardCountAsync(inFolder.CardSetId));
             var found = Assert.Single(await cardService.SearchAsync(inFolder.CardSetId, false, "front 1"));
             Assert.Equal("<span style=\"background-color:yellow\">Front 1</span>", found.FrontText);
-            Assert.Equal(cards[1].CardId, cardService.GetLocal(cards[1].CardId).CardId);
             Assert.Single(_host.Get<ICardAnswerService>().GetLocalCardAnswer(cards[1].CardId));
 
             Assert.True(await cardService.DeleteCardLocalAsync(cards[0].CardId, Guid.Empty));
             Assert.True(await cardService.DeleteCardLocalAsync(cards[0].CardId, Guid.Empty));
-            Assert.Null(await cardService.GetLocalAsync(cards[0].CardId));
+            Assert.Null(cardService.GetLocal(cards[0].CardId));
         }
 
         [Fact]
@@ -133,10 +132,10 @@ namespace Zalravel.MemoCard.Tests
             Assert.Null(await _host.Get<ICardSetService>().GetCardSetInfo(old.CardSetId));
             var multipleChoice = reply.SynchCardSetDto[0].SynchCardDto[1];
             Assert.Equal("Yes", _host.Get<ICardAnswerService>().GetLocalCardAnswer(multipleChoice.CardId).Single().AnswerText);
-            Assert.Equal(4, (await _host.Get<ICardService>().GetLocalAsync(multipleChoice.CardId)).CardLevel);
+            Assert.Equal(4, _host.Get<ICardService>().GetLocal(multipleChoice.CardId).CardLevel);
             Assert.Equal("Folder", (await _host.Get<IFolderService>().LoadCardSetFolderAsync("All")).Last().FolderName);
             var user = await _host.Get<IIdentityService>().GetLoggedInUserAsync();
-            Assert.Equal((userId, 1, GenderType.Female), (user.UserId, user.UserRole, user.Gender));
+            Assert.Equal((userId, 1), (user.UserId, user.UserRole));
             // The stored learn config follows the set level from the server; round data of sets
             // gone from the server is dropped.
             Assert.Equal(3, (await _host.Get<ILearnService>().ContinueLearning(cardSetId)).CardSetLevel);

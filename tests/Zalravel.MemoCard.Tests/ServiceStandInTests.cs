@@ -218,9 +218,9 @@ namespace Zalravel.MemoCard.Tests
             await sync.StartAccountSyncAsync(AdaId, "en", Guid.Empty);
 
             await learnMethod.ProcessUserAnswerAsync(learnSettingInfo, TextCard(1), true, DateTime.UtcNow, true);
-            Assert.False((await _fixture.Get<ICardService>().GetLocalAsync(TextCardId)).IsDirty);
+            Assert.False(_fixture.Get<ICardService>().GetLocal(TextCardId).IsDirty);
             await sync.StartAccountSyncAsync(AdaId, "en", Guid.Empty);
-            Assert.Equal(2, (await _fixture.Get<ICardService>().GetLocalAsync(TextCardId)).CardLevel);
+            Assert.Equal(2, _fixture.Get<ICardService>().GetLocal(TextCardId).CardLevel);
 
             await learnMethod.ProcessSystemLearnRestartAsync(learnSettingInfo, true);
             await learnMethod.ProcessNextLevel(learnSettingInfo, true);

@@ -21,7 +21,6 @@ namespace Zalravel.MemoCard.Core.Extensions
 				IsDirty = editCard.IsDirty,
 				ChangedAt = editCard.ChangedAt,
 				Active = editCard.Active,
-				CreateDate = editCard.CreateDate,
 				OrderIndex = editCard.OrderIndex
 			};
 		}

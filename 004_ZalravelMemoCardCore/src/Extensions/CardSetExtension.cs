@@ -32,7 +32,6 @@ namespace Zalravel.MemoCard.Core.Extensions
 				CardSetId = payload.CardSetId,
 				CardSetFolderId = payload.CardSetFolderId,
 				Category = payload.TranslatedCategory,
-				CategoryImageUrl = payload.CategoryImageUrl,
 				CardSetName = editCardSet.CardSetName,
 				CardSetDesc = editCardSet.CardSetDesc,
 				MainCategoryId = editCardSet.MainCategory,

@@ -36,13 +36,11 @@ namespace Zalravel.MemoCard.Core.Extensions
 				CardSetName = cardSet.CardSetName,
 				CardSetDesc = cardSet.CardSetDesc,
 				CardSetLevel = cardSet.CardSetLevel,
-				CardSetRound = cardSet.CardSetRound,
 				ChangedAt = cardSet.ChangedAt,
 				IsDirty = cardSet.IsDirty,
 				Category = cardSet.SubCategory,
 				CardSetFolderId = cardSet.CardSetFolderId ?? Guid.Empty,
 				IsInLearnGroup = cardSet.IsLearnGroupCardSet,
-				IsOwnedLearnGroupCardSet = cardSet.IsOwnedLearnGroupCardSet,
 				MainCategoryId = cardSet.MainCategoryId,
 				SubCategoryId = cardSet.SubCategoryId,
 				LanguageId = cardSet.LanguageId,
@@ -65,7 +63,6 @@ namespace Zalravel.MemoCard.Core.Extensions
 				IsDirty = card.IsDirty,
 				ChangedAt = card.ChangedAt,
 				Active = card.Active,
-				CreateDate = card.CreateDate,
 				OrderIndex = card.OrderIndex
 			};
 		}

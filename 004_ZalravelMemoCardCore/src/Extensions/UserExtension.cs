@@ -10,21 +10,10 @@ namespace Zalravel.MemoCard.Core.Extensions
 			return new McUser
 			{
 				UserId = info.UserId,
-				UserName = info.UserName,
-				FirstName = info.FirstName,
-				LastName = info.LastName,
-				EmailAddress = info.EmailAddress,
-				TenantId = info.TenantId,
 				TenantName = info.TenantName,
 				ThemeName = info.ThemeName,
-				Gender = info.Gender,
-				GenderTypeId = info.GenderTypeId,
-				SysLang = info.SysLang,
 				UserRole = (int)info.UserRole,
-				CreateCardSet = info.CreateCardSet,
-				CategorySelection = info.CategorySelection,
-				HasOwnLearnGroup = info.HasOwnLearnGroup,
-				IsPublisher = info.IsPublisher
+				CreateCardSet = info.CreateCardSet
 			};
 		}
 
@@ -33,21 +22,10 @@ namespace Zalravel.MemoCard.Core.Extensions
 			return new McUser
 			{
 				UserId = user.UserId,
-				UserName = user.UserName,
-				FirstName = user.FirstName,
-				LastName = user.LastName,
-				EmailAddress = user.EmailAddress,
-				TenantId = user.TenantId,
 				TenantName = user.TenantName,
 				ThemeName = user.ThemeName,
-				Gender = user.Gender,
-				GenderTypeId = user.GenderTypeId,
-				SysLang = user.SysLang,
 				UserRole = (int)user.UserRole,
-				CreateCardSet = user.CreateCardSet,
-				CategorySelection = user.CategorySelection,
-				HasOwnLearnGroup = user.HasOwnLearnGroup,
-				IsPublisher = user.IsPublisher
+				CreateCardSet = user.CreateCardSet
 			};
 		}
 	}

@@ -19,7 +19,6 @@ namespace Zalravel.MemoCard.Contracts.DataTable
         public bool IsDirty { get; set; }
         public int ChangedAt { get; set; }
         public bool Active { get; set; }
-        public DateTime CreateDate { get; set; }
         public int OrderIndex { get; set; }
     }
 }

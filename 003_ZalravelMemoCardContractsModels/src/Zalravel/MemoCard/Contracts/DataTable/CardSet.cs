@@ -14,14 +14,11 @@ namespace Zalravel.MemoCard.Contracts.DataTable
         public string CardSetName { get; set; }
         public string CardSetDesc { get; set; }
         public int CardSetLevel { get; set; }
-        public int CardSetRound { get; set; }
         public int ChangedAt { get; set; }
         public bool IsDirty { get; set; }
         public string Category { get; set; }
-        public string CategoryImageUrl { get; set; }
         public Guid CardSetFolderId { get; set; }
         public bool IsInLearnGroup { get; set; }
-        public bool IsOwnedLearnGroupCardSet { get; set; }
         public int MainCategoryId { get; set; }
         public int SubCategoryId { get; set; }
         public int LanguageId { get; set; }

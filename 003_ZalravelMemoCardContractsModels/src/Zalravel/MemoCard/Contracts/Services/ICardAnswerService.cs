@@ -9,7 +9,6 @@ namespace Zalravel.MemoCard.Contracts.Services
     public interface ICardAnswerService
     {
         IEnumerable<CardAnswer> GetLocalCardAnswer(Guid cardId);
-        Task<IEnumerable<CardAnswer>> GetLocalCardAnswerAsync(Guid cardId);
         Task<List<ViewCardAnswerModel>> GetLocalCardAnswerForEdit(Guid cardId);
     }
 }

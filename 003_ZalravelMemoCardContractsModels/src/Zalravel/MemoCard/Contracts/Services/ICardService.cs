@@ -11,7 +11,6 @@ namespace Zalravel.MemoCard.Contracts.Services
     public interface ICardService
     {
         Card GetLocal(Guid cardId);
-        Task<Card> GetLocalAsync(Guid cardId);
         Task<ObservableCollection<ViewCardModel>> GetLocalCardsForEdit(Guid cardSetId, bool descending);
         Task<bool> DeleteCardOnServerAsync(Guid cardId, Guid userId, string sysLang);
         Task<bool> DeleteCardLocalAsync(Guid cardId, Guid userId);
