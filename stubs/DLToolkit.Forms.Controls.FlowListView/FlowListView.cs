@@ -11,8 +11,7 @@ namespace DLToolkit.Forms.Controls
 {
     /// <summary>
     /// Shows FlowItemsSource in rows of FlowColumnCount items, each built from FlowColumnTemplate.
-    /// A tap on an item sets FlowLastTappedItem, then runs FlowItemTappedCommand with the item;
-    /// FlowLoadingCommand runs when the last row appears while FlowIsLoadingInfiniteEnabled.
+    /// A tap on an item sets FlowLastTappedItem, then runs FlowItemTappedCommand with the item.
     /// </summary>
     public class FlowListView : ListView
     {
@@ -31,20 +30,10 @@ namespace DLToolkit.Forms.Controls
         public static readonly BindableProperty FlowItemTappedCommandProperty = BindableProperty.Create(nameof(FlowItemTappedCommand),
             typeof(ICommand), typeof(FlowListView));
 
-        public static readonly BindableProperty FlowIsLoadingInfiniteEnabledProperty = BindableProperty.Create(nameof(FlowIsLoadingInfiniteEnabled),
-            typeof(bool), typeof(FlowListView), false);
-
-        public static readonly BindableProperty FlowIsLoadingInfiniteProperty = BindableProperty.Create(nameof(FlowIsLoadingInfinite),
-            typeof(bool), typeof(FlowListView), false, BindingMode.TwoWay);
-
-        public static readonly BindableProperty FlowLoadingCommandProperty = BindableProperty.Create(nameof(FlowLoadingCommand),
-            typeof(ICommand), typeof(FlowListView));
-
         public FlowListView()
         {
             ItemTemplate = new DataTemplate(() => new RowCell(this));
             ItemTapped += OnRowTapped;
-            ItemAppearing += OnRowAppearing;
         }
 
         public IEnumerable FlowItemsSource
@@ -75,25 +64,6 @@ namespace DLToolkit.Forms.Controls
         {
             get => (ICommand)GetValue(FlowItemTappedCommandProperty);
             set => SetValue(FlowItemTappedCommandProperty, value);
-        }
-
-        public bool FlowIsLoadingInfiniteEnabled
-        {
-            get => (bool)GetValue(FlowIsLoadingInfiniteEnabledProperty);
-            set => SetValue(FlowIsLoadingInfiniteEnabledProperty, value);
-        }
-
-        /// <summary>True while more items load; no loading starts then.</summary>
-        public bool FlowIsLoadingInfinite
-        {
-            get => (bool)GetValue(FlowIsLoadingInfiniteProperty);
-            set => SetValue(FlowIsLoadingInfiniteProperty, value);
-        }
-
-        public ICommand FlowLoadingCommand
-        {
-            get => (ICommand)GetValue(FlowLoadingCommandProperty);
-            set => SetValue(FlowLoadingCommandProperty, value);
         }
 
         private int ColumnCount => Math.Max(1, FlowColumnCount ?? 1);
@@ -136,14 +106,6 @@ namespace DLToolkit.Forms.Controls
                 PerformTap(row[0]);
         }
 
-        private void OnRowAppearing(object sender, ItemVisibilityEventArgs e)
-        {
-            if (!FlowIsLoadingInfiniteEnabled || FlowIsLoadingInfinite || !(ItemsSource is IList rows) || e.Item != rows[rows.Count - 1])
-                return;
-            if (FlowLoadingCommand?.CanExecute(null) == true)
-                FlowLoadingCommand.Execute(null);
-        }
-
         /// <summary>
         /// A row: one column per item, each built from FlowColumnTemplate with the item as its binding context.
         /// </summary>
@@ -167,10 +129,7 @@ namespace DLToolkit.Forms.Controls
                 for (var column = 0; column < row.Count; column++)
                 {
                     var item = row[column];
-                    var template = _list.FlowColumnTemplate is DataTemplateSelector selector
-                        ? selector.SelectTemplate(item, _list)
-                        : _list.FlowColumnTemplate;
-                    var view = (View)template.CreateContent();
+                    var view = (View)_list.FlowColumnTemplate.CreateContent();
                     view.BindingContext = item;
                     view.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => _list.PerformTap(item)) });
                     Grid.SetColumn(view, column);

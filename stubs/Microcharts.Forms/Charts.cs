@@ -28,9 +28,7 @@ namespace Microcharts
 
     public enum LineMode
     {
-        None,
-        Spline,
-        Straight
+        Spline
     }
 
     /// <summary>
@@ -100,7 +98,7 @@ namespace Microcharts
     }
 
     /// <summary>
-    /// The entries as points from left to right, joined by a line; each point and the line up to it take its colour.
+    /// The entries as points from left to right, joined by a curve; each point and the curve up to it take its colour.
     /// </summary>
     public class LineChart : Chart
     {
@@ -120,21 +118,14 @@ namespace Microcharts
                 entries.Count > 1 ? margin + i * step : width / 2f,
                 height - margin - (e.Value - min) / (max - min) * (height - 2 * margin))).ToList();
 
-            for (var i = 1; i < points.Count && LineMode != LineMode.None; i++)
+            for (var i = 1; i < points.Count; i++)
             {
                 using (var path = new SKPath())
                 using (var paint = new SKPaint { Color = entries[i].Color, Style = SKPaintStyle.Stroke, StrokeWidth = LineSize, IsAntialias = true })
                 {
+                    var midX = (points[i - 1].X + points[i].X) / 2;
                     path.MoveTo(points[i - 1]);
-                    if (LineMode == LineMode.Spline)
-                    {
-                        var midX = (points[i - 1].X + points[i].X) / 2;
-                        path.CubicTo(new SKPoint(midX, points[i - 1].Y), new SKPoint(midX, points[i].Y), points[i]);
-                    }
-                    else
-                    {
-                        path.LineTo(points[i]);
-                    }
+                    path.CubicTo(new SKPoint(midX, points[i - 1].Y), new SKPoint(midX, points[i].Y), points[i]);
                     canvas.DrawPath(path, paint);
                 }
             }

@@ -13,9 +13,6 @@ namespace Xamarin.CommunityToolkit.ObjectModel
     /// </summary>
     public interface IAsyncCommand : ICommand
     {
-        Task ExecuteAsync();
-
-        void RaiseCanExecuteChanged();
     }
 
     /// <summary>
@@ -23,9 +20,6 @@ namespace Xamarin.CommunityToolkit.ObjectModel
     /// </summary>
     public interface IAsyncCommand<T> : ICommand
     {
-        Task ExecuteAsync(T parameter);
-
-        void RaiseCanExecuteChanged();
     }
 
     /// <summary>
@@ -41,42 +35,34 @@ namespace Xamarin.CommunityToolkit.ObjectModel
 
     /// <summary>
     /// Runs a Task with a parameter of type T. ICommand.Execute checks the parameter's type, starts the Task
-    /// and leaves it running; a fault goes to onException, or is re-thrown when there is none.
+    /// and leaves it running; a fault is re-thrown.
     /// </summary>
     public class AsyncCommand<T> : IAsyncCommand<T>
     {
         private readonly Func<T, Task> _execute;
-        private readonly Func<object, bool> _canExecute;
-        private readonly Action<Exception> _onException;
-        private readonly bool _continueOnCapturedContext;
         private readonly bool _allowsMultipleExecutions;
         private int _executionCount;
 
-        public AsyncCommand(Func<T, Task> execute, Func<object, bool> canExecute = null, Action<Exception> onException = null,
-            bool continueOnCapturedContext = false, bool allowsMultipleExecutions = true)
+        public AsyncCommand(Func<T, Task> execute, bool allowsMultipleExecutions = true)
         {
             _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _canExecute = canExecute;
-            _onException = onException;
-            _continueOnCapturedContext = continueOnCapturedContext;
             _allowsMultipleExecutions = allowsMultipleExecutions;
         }
 
         public event EventHandler CanExecuteChanged;
 
         /// <summary>
-        /// False while it runs when it allows one execution at a time; else what canExecute says.
+        /// False while it runs when it allows one execution at a time.
         /// </summary>
-        public bool CanExecute(object parameter) =>
-            (_allowsMultipleExecutions || _executionCount == 0) && (_canExecute?.Invoke(parameter) ?? true);
+        public bool CanExecute(object parameter) => _allowsMultipleExecutions || _executionCount == 0;
 
-        public async Task ExecuteAsync(T parameter)
+        private async Task ExecuteAsync(T parameter)
         {
             if (Interlocked.Increment(ref _executionCount) == 1 && !_allowsMultipleExecutions)
                 RaiseCanExecuteChanged();
             try
             {
-                await _execute(parameter).ConfigureAwait(_continueOnCapturedContext);
+                await _execute(parameter).ConfigureAwait(false);
             }
             finally
             {
@@ -85,10 +71,9 @@ namespace Xamarin.CommunityToolkit.ObjectModel
             }
         }
 
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        private void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
 
-        void ICommand.Execute(object parameter) =>
-            ExecuteAsync(ToParameter(parameter)).SafeFireAndForget(_onException, _continueOnCapturedContext);
+        void ICommand.Execute(object parameter) => ExecuteAsync(ToParameter(parameter)).SafeFireAndForget();
 
         private static T ToParameter(object parameter)
         {
@@ -106,15 +91,12 @@ namespace Xamarin.CommunityToolkit.ObjectModel
     /// </summary>
     public class AsyncCommand : AsyncCommand<object>, IAsyncCommand
     {
-        public AsyncCommand(Func<Task> execute, Func<object, bool> canExecute = null, Action<Exception> onException = null,
-            bool continueOnCapturedContext = false, bool allowsMultipleExecutions = true)
-            : base(_ => execute(), canExecute, onException, continueOnCapturedContext, allowsMultipleExecutions)
+        public AsyncCommand(Func<Task> execute, bool allowsMultipleExecutions = true)
+            : base(_ => execute(), allowsMultipleExecutions)
         {
             if (execute == null)
                 throw new ArgumentNullException(nameof(execute));
         }
-
-        public Task ExecuteAsync() => ExecuteAsync(null);
     }
 }
 
@@ -126,19 +108,9 @@ namespace Xamarin.CommunityToolkit.Extensions
     public static class SafeFireAndForgetExtensions
     {
         /// <summary>
-        /// Awaits the task without blocking; a fault goes to onException, or is re-thrown when there is none.
+        /// Awaits the task without blocking; a fault is re-thrown.
         /// </summary>
-        public static async void SafeFireAndForget(this Task task, Action<Exception> onException = null, bool continueOnCapturedContext = false)
-        {
-            try
-            {
-                await task.ConfigureAwait(continueOnCapturedContext);
-            }
-            catch (Exception ex) when (onException != null)
-            {
-                onException(ex);
-            }
-        }
+        public static async void SafeFireAndForget(this Task task) => await task.ConfigureAwait(false);
     }
 }
 

@@ -15,13 +15,9 @@ namespace Xamarin.CommunityToolkit.UI.Views
     {
         None,
         Loading,
-        Saving,
         Success,
         Error,
-        Empty,
-        NoInternet,
-        Unauthorized,
-        Custom
+        Empty
     }
 
     /// <summary>
@@ -114,10 +110,8 @@ namespace Xamarin.CommunityToolkit.Helpers
             else
             {
                 var stateView = StateLayout.GetStateViews(_layout).FirstOrDefault(v => v.StateKey == state);
-                if (state == LayoutState.Custom || stateView == null)
+                if (stateView == null)
                     return;
-                if (stateView.Template == null && stateView.RepeatCount > 1)
-                    throw new ArgumentException("A StateView with a RepeatCount above 1 needs a Template.");
                 if (_originalChildren == null)
                     _originalChildren = _layout.Children.ToList();
                 _layout.Children.Clear();

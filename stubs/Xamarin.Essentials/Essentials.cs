@@ -84,11 +84,7 @@ namespace Xamarin.Essentials
 
     public enum NetworkAccess
     {
-        Unknown = 0,
-        None = 1,
-        Local = 2,
-        ConstrainedInternet = 3,
-        Internet = 4
+        Internet
     }
 
     /// <summary>
@@ -101,8 +97,7 @@ namespace Xamarin.Essentials
 
     public enum BrowserLaunchMode
     {
-        SystemPreferred = 0,
-        External = 1
+        SystemPreferred
     }
 
     /// <summary>
