@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -14,13 +15,7 @@ namespace Zalravel.MemoCard.Tests
     {
         private static readonly string[] Login = { "tap 4", "type 1 ada@example.org", "type 2 secret1", "tap 4" };
 
-        private static string[] LoginThen(params string[] commands)
-        {
-            var all = new string[Login.Length + commands.Length];
-            Login.CopyTo(all, 0);
-            commands.CopyTo(all, Login.Length);
-            return all;
-        }
+        private static string[] LoginThen(params string[] commands) => Login.Concat(commands).ToArray();
 
         /// <summary>What the app showed after the command, up to the next one.</summary>
         private static string After(string screen, string command)

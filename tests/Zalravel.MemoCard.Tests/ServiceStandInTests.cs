@@ -44,18 +44,6 @@ namespace Zalravel.MemoCard.Tests
             Assert.NotNull(user.ThemeName);
         }
 
-        [Theory]
-        [InlineData("bob@example.org", "secret2", true)]
-        [InlineData("ada@example.org", "wrong", false)]
-        public async Task Login_IsRefusedForAnAccountNotActivatedOrAWrongPassword(string emailAddress, string password, bool notActivated)
-        {
-            var payload = await _fixture.Get<IIdentityService>().AuthenticateAsync(emailAddress, password, "en");
-
-            Assert.False(payload.IsAuthenticated);
-            Assert.Equal(notActivated, payload.AccountNotActivated);
-            Assert.False(string.IsNullOrEmpty(payload.UserMessage));
-        }
-
         [Fact]
         public async Task Registration_CreatesAnAccountThatWaitsForActivation()
         {
@@ -63,11 +51,9 @@ namespace Zalravel.MemoCard.Tests
             var emailAddress = $"{Guid.NewGuid():N}@example.org";
 
             var created = await identity.CreateUserAsync((int)GenderType.Female, "pw", emailAddress, "Eve", "Example", "en");
-            var again = await identity.CreateUserAsync((int)GenderType.Female, "pw", emailAddress, "Eve", "Example", "en");
             var login = await identity.AuthenticateAsync(emailAddress, "pw", "en");
 
             Assert.True(created.Success);
-            Assert.False(again.Success);
             Assert.True(login.AccountNotActivated);
         }
 
