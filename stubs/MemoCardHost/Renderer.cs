@@ -24,7 +24,6 @@ namespace MemoCardHost
         private readonly List<object> _targets = new List<object>();
         private readonly ConditionalWeakTable<object, object> _appeared = new ConditionalWeakTable<object, object>();
         private readonly ConditionalWeakTable<VisualElement, StrongBox<int>> _shown = new ConditionalWeakTable<VisualElement, StrongBox<int>>();
-        private readonly ConditionalWeakTable<object, View> _itemViews = new ConditionalWeakTable<object, View>();
         private readonly ConditionalWeakTable<ListView, Dictionary<object, Cell>> _rows = new ConditionalWeakTable<ListView, Dictionary<object, Cell>>();
         private bool _raised;
 
@@ -183,9 +182,6 @@ namespace MemoCardHost
                 case Button button:
                     lines.Add($"{Numbered(button)}({(string.IsNullOrEmpty(button.Text) ? Icon(button, Button.CommandProperty, button.ImageSource) : button.Text)})");
                     return;
-                case ImageButton imageButton:
-                    lines.Add($"{Numbered(imageButton)}({Icon(imageButton, ImageButton.CommandProperty, imageButton.Source)})");
-                    return;
                 case Entry entry:
                     lines.Add($"{Numbered(entry)}{entry.Placeholder}: {(entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? "****" : entry.Text)}");
                     return;
@@ -235,15 +231,9 @@ namespace MemoCardHost
                     {
                         if (!string.IsNullOrEmpty(tableSection.Title))
                             lines.Add(tableSection.Title);
-                        foreach (var cell in tableSection)
-                            if (cell is ViewCell viewCell)
-                                Walk(viewCell.View, lines);
-                            else
-                                lines.Add(CellLine(cell, null, -1));
+                        foreach (var cell in tableSection.OfType<ViewCell>())
+                            Walk(cell.View, lines);
                     }
-                    return;
-                case ItemsView items:
-                    WalkItems(items, lines);
                     return;
             }
             foreach (var child in ((IElementController)element).LogicalChildren.ToList())
@@ -285,54 +275,11 @@ namespace MemoCardHost
 
         private string CellLine(Cell cell, ListView list, int index)
         {
-            var number = Number(list == null ? cell : (object)(list, index, cell));
+            var number = Number((list, index, cell));
             var inner = new List<string>();
-            switch (cell)
-            {
-                case ViewCell viewCell when viewCell.View != null:
-                    Walk(viewCell.View, inner);
-                    break;
-                case TextCell textCell:
-                    inner.Add(textCell.Text);
-                    if (!string.IsNullOrEmpty(textCell.Detail))
-                        inner.Add(textCell.Detail);
-                    break;
-                case SwitchCell switchCell:
-                    inner.Add($"[{(switchCell.On ? "x" : " ")}] {switchCell.Text}");
-                    break;
-                case EntryCell entryCell:
-                    inner.Add($"{entryCell.Label} {entryCell.Placeholder}: {entryCell.Text}");
-                    break;
-            }
+            if (cell is ViewCell viewCell && viewCell.View != null)
+                Walk(viewCell.View, inner);
             return $"[{number}] " + string.Join(" | ", inner.Where(s => !string.IsNullOrEmpty(s)));
-        }
-
-        /// <summary>
-        /// A collection view: each item built from its template, or shown as its text.
-        /// </summary>
-        private void WalkItems(ItemsView items, List<string> lines)
-        {
-            foreach (var item in items.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>())
-            {
-                var number = Number((items, item));
-                var inner = new List<string>();
-                if (items.ItemTemplate == null)
-                    inner.Add(item?.ToString());
-                else
-                {
-                    if (!_itemViews.TryGetValue(item, out var view))
-                    {
-                        var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate;
-                        view = (View)template.CreateContent();
-                        view.BindingContext = item;
-                        view.Parent = items;
-                        _itemViews.Add(item, view);
-                    }
-                    Walk(view, inner);
-                }
-                var selected = items is SelectableItemsView selectable && Equals(selectable.SelectedItem, item) ? " *" : "";
-                lines.Add($"[{number}] {string.Join(" | ", inner)}{selected}");
-            }
         }
 
         /// <summary>
@@ -403,18 +350,6 @@ namespace MemoCardHost
                     break;
                 case ValueTuple<ListView, int, Cell> row:
                     row.Item1.NotifyRowTapped(row.Item2, row.Item3);
-                    break;
-                case SwitchCell switchCell:
-                    switchCell.On = !switchCell.On;
-                    break;
-                case Cell cell:
-                    Element table = cell;
-                    while (table != null && !(table is TableView))
-                        table = table.Parent;
-                    ((ITableViewController)table)?.Model.RowSelected(cell);
-                    break;
-                case ValueTuple<ItemsView, object> item when item.Item1 is SelectableItemsView selectable:
-                    selectable.SelectedItem = item.Item2;
                     break;
                 case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
                     foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
