@@ -12,11 +12,8 @@ namespace Zalravel.MemoCard.Controls
 
         #region Bindable Properties
 
-        /// <summary>
-        /// Binds TwoWay by default, so the view model's IsFlipped follows the shown side.
-        /// </summary>
         public static readonly BindableProperty IsFlippedProperty =
-            BindableProperty.Create(nameof(IsFlipped), typeof(bool), typeof(FlipView), false, BindingMode.TwoWay,
+            BindableProperty.Create(nameof(IsFlipped), typeof(bool), typeof(FlipView), false,
                 propertyChanged: (bindable, oldValue, newValue) => ((FlipView)bindable).ShowSide());
 
         public static readonly BindableProperty FrontViewProperty =

@@ -26,13 +26,6 @@ namespace Zalravel.MemoCard.Views.Account
             ViewModel.OnAppearing();
         }
 
-        protected override bool OnBackButtonPressed()
-        {
-            Shell.Current.GoToAsync("..");
-
-            return true;
-        }
-
         private async void Entry_OnCompleted(object sender, EventArgs e)
         {
             await ViewModel.ResetPasswordAsync();
