@@ -200,7 +200,7 @@ namespace Zalravel.MemoCard.Server
                 if (account == null)
                     return new SyncAccountPayload { IsSuccess = false, UserMessage = "Unknown user." };
 
-                foreach (var dirtyCard in input.DirtyCards ?? new List<Contracts.DataTable.Card>())
+                foreach (var dirtyCard in input.DirtyCards)
                 {
                     var card = FindCard(account, dirtyCard.CardId);
                     if (card != null && dirtyCard.ChangedAt >= card.ChangedAt)
@@ -210,7 +210,7 @@ namespace Zalravel.MemoCard.Server
                     }
                 }
 
-                foreach (var dirtyCardSet in input.DirtyCardSets ?? new List<Contracts.DataTable.CardSet>())
+                foreach (var dirtyCardSet in input.DirtyCardSets)
                 {
                     var cardSet = FindCardSet(account, dirtyCardSet.CardSetId);
                     if (cardSet != null && dirtyCardSet.ChangedAt >= cardSet.ChangedAt)

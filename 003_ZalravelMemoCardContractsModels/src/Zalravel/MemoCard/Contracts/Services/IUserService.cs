@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Zalravel.MemoCard.Contracts.DataTable;
 using Zalravel.MemoCard.Contracts.Models;
 
 namespace Zalravel.MemoCard.Contracts.Services
@@ -7,6 +6,5 @@ namespace Zalravel.MemoCard.Contracts.Services
     public interface IUserService
     {
         Task AddNewUserToApp(McUserAppInfo mcUserAppInfo);
-        Task<McUser> GetLoggedInUserAsync();
     }
 }
