@@ -7,8 +7,8 @@ using Xamarin.Forms;
 namespace PanCardView
 {
     /// <summary>
-    /// Shows the ItemsSource view at SelectedIndex over the whole layout; swipes and the arrow controls
-    /// page back and forward, round from the last to the first only when IsCyclical.
+    /// Shows the ItemsSource view at SelectedIndex over the whole layout; the arrow controls page back
+    /// and forward, round from the last to the first only when IsCyclical.
     /// Its other children (the controls) stay on top.
     /// </summary>
     public class CarouselView : AbsoluteLayout
@@ -23,12 +23,6 @@ namespace PanCardView
             typeof(bool), typeof(CarouselView), true);
 
         private View _current;
-
-        public CarouselView()
-        {
-            GestureRecognizers.Add(new SwipeGestureRecognizer { Direction = SwipeDirection.Left, Command = new Command(() => GoTo(SelectedIndex + 1)) });
-            GestureRecognizers.Add(new SwipeGestureRecognizer { Direction = SwipeDirection.Right, Command = new Command(() => GoTo(SelectedIndex - 1)) });
-        }
 
         public IList ItemsSource
         {
