@@ -87,7 +87,7 @@ namespace Zalravel.MemoCard.Tests
         {
             IsSuccess = true,
             SynchFolderDto = new List<SyncFolder> { new SyncFolder { FolderId = folderId, Name = "Folder" } },
-            McUserAppDto = new SyncMcUser { UserId = userId, TenantName = "MemoCard", UserRole = RoleType.Admin, Gender = GenderType.Female },
+            McUserAppDto = new SyncMcUser { UserId = userId, TenantName = "MemoCard", UserRole = RoleType.Admin },
             SynchCardSetDto = new List<SyncCardSet>
             {
                 new SyncCardSet
