@@ -121,8 +121,9 @@ namespace Zalravel.MemoCard.Tests
             _host.ServerDouble.Replies["GetSynchronisedAccountAsync"] = reply;
             await _host.Get<ILearnService>().SaveCurrentLearnConfig(new LearnSettingInfo { CardSetId = cardSetId, CardSetLevel = 1, LearnMode = LearnMode.System });
 
-            await _host.Get<ISynchronisationService>().StartAccountSyncAsync(userId, "en", Guid.Empty);
+            var result = await _host.Get<ISynchronisationService>().StartAccountSyncAsync(userId, "en", Guid.Empty);
 
+            Assert.Same(reply, result);
             var input = (SyncAccountInput)_host.ServerDouble.Calls.Single(x => x.Method == "GetSynchronisedAccountAsync").Input;
             Assert.Equal((oldCards[0].CardId, userId, "Test"), (input.DirtyCards.Single().CardId, input.UserId, input.DeviceInformation));
 
@@ -149,14 +150,14 @@ namespace Zalravel.MemoCard.Tests
             var synchronisationService = _host.Get<ISynchronisationService>();
             _host.ServerDouble.Replies["GetSynchronisedAccountAsync"] = new SyncAccountPayload { IsSuccess = false };
 
-            await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty);
+            Assert.False((await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty)).IsSuccess);
             Assert.NotNull(await _host.Get<ICardSetService>().GetLocalCardSetAsync(cardSet.CardSetId));
 
             _host.ServerDouble.Replies["GetSynchronisedAccountAsync"] = new SyncAccountPayload
             {
                 IsSuccess = true, SynchCardSetDto = new List<SyncCardSet>(), SynchFolderDto = new List<SyncFolder>(), McUserAppDto = new SyncMcUser()
             };
-            await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty);
+            Assert.True((await synchronisationService.StartAccountSyncAsync(Guid.Empty, "en", Guid.Empty)).IsSuccess);
             Assert.Empty(await _host.Repository.GetAllAsync<CardSet>());
             Assert.Empty(await _host.Repository.GetAllAsync<Card>());
         }

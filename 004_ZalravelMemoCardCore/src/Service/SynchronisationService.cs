@@ -44,8 +44,8 @@ namespace Zalravel.MemoCard.Core.Service
         }
 
         /// <summary>
-        /// Always returns an empty payload, whether the server call succeeded or not; callers learn
-        /// nothing about the outcome from the return value.
+        /// Returns the server's sync result, so callers can tell from IsSuccess whether it was
+        /// applied.
         /// </summary>
         public async Task<SyncAccountPayload> StartAccountSyncAsync(Guid userId, string sysLang, Guid cardSetIdToSync, bool syncOneCardSet = false)
         {
@@ -86,7 +86,7 @@ namespace Zalravel.MemoCard.Core.Service
                 _logService.LogException("Could not finishing Synch.", new Exception("Result IsSuccess was false"), LogSeverity.Error);
             }
 
-            return new SyncAccountPayload();
+            return syncResult;
         }
 
         public async Task StartSendSavedQuestionResult()
