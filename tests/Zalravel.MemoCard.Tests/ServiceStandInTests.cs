@@ -44,6 +44,18 @@ namespace Zalravel.MemoCard.Tests
             Assert.NotNull(user.ThemeName);
         }
 
+        [Theory]
+        [InlineData("bob@example.org", "secret2", true)]
+        [InlineData("ada@example.org", "wrong", false)]
+        public async Task Login_IsRefusedForAnAccountNotActivatedOrAWrongPassword(string emailAddress, string password, bool notActivated)
+        {
+            var payload = await _fixture.Get<IIdentityService>().AuthenticateAsync(emailAddress, password, "en");
+
+            Assert.False(payload.IsAuthenticated);
+            Assert.Equal(notActivated, payload.AccountNotActivated);
+            Assert.False(string.IsNullOrEmpty(payload.UserMessage));
+        }
+
         [Fact]
         public async Task Registration_CreatesAnAccountThatWaitsForActivation()
         {
