@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 
@@ -23,6 +24,11 @@ namespace Zalravel.MemoCard.Tests
         {
             _server = server;
         }
+
+        /// <summary>
+        /// The commands that log ada@example.org in from the start's not-logged-in panel.
+        /// </summary>
+        public static readonly string[] LogInAda = { "tap 4", "type 1 ada@example.org", "type 2 secret1", "tap 4" };
 
         public string DataHome { get; } = Directory.CreateTempSubdirectory("memocard-app").FullName;
 
@@ -92,6 +98,17 @@ namespace Zalravel.MemoCard.Tests
                 throw new TimeoutException("The app did not end: " + await shown);
             }
             return await shown + await error;
+        }
+
+        /// <summary>
+        /// What the app showed after the command's nth line (a negative n counts from the end), up
+        /// to the next command.
+        /// </summary>
+        public static string After(string screen, string command, int occurrence = 1)
+        {
+            var lines = Regex.Matches(screen, "^> " + Regex.Escape(command) + "( |$)", RegexOptions.Multiline);
+            var shown = screen.Substring(lines[occurrence > 0 ? occurrence - 1 : lines.Count + occurrence].Index);
+            return shown.Substring(0, (shown + "\n> ").IndexOf("\n> ", 2));
         }
 
         public async ValueTask DisposeAsync()

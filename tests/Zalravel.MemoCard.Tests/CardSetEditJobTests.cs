@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
+using static Zalravel.MemoCard.Tests.AppSession;
 
 namespace Zalravel.MemoCard.Tests
 {
@@ -12,21 +13,11 @@ namespace Zalravel.MemoCard.Tests
     public class CardSetEditJobTests
     {
         private const string CardSetId = "6f1c2d3e-0000-4000-8000-0000000000c1";
-        private static readonly string[] LogInAda = { "tap 4", "type 1 ada@example.org", "type 2 secret1", "tap 4" };
 
         /// <summary>
         /// The item menu of ada's only set, its edit page, and then its cards tab.
         /// </summary>
         private static readonly string[] CardsTab = { "tap 11", "tap 12", "tap 5" };
-
-        /// <summary>
-        /// What the command's screen showed, up to the next command.
-        /// </summary>
-        private static string After(string screen, string command, int from = 0)
-        {
-            var shown = screen.Substring(screen.IndexOf("> " + command, from));
-            return shown.Substring(0, (shown + "\n> ").IndexOf("\n> ", 2));
-        }
 
         /// <summary>
         /// The side and text each card of the shown list shows, e.g. "Front France".
@@ -120,7 +111,7 @@ namespace Zalravel.MemoCard.Tests
 
             Assert.Contains("[4] web view: McCardEditor_en.html", After(saving, "post 4"));
             Assert.Contains("[alert] ", After(saving, "post 4"));
-            Assert.Contains("[9] list: 3 of 3", After(saving, "post 4", saving.IndexOf("> post 4") + 1));
+            Assert.Contains("[9] list: 3 of 3", After(saving, "post 4", 2));
             Assert.Contains("[alert] ", After(deleting, "yes"));
             Assert.Contains("[9] list: 3 of 3", After(deleting, "yes"));
             Assert.DoesNotContain("[toast] Card has been deleted", deleting);

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using SQLite;
 using Xunit;
+using static Zalravel.MemoCard.Tests.AppSession;
 using Zalravel.MemoCard.Contracts.DataTable;
 
 namespace Zalravel.MemoCard.Tests
@@ -14,26 +15,12 @@ namespace Zalravel.MemoCard.Tests
     /// </summary>
     public class LearnJobTests
     {
-        private static readonly string[] LogIn = { "tap 4", "type 1 ada@example.org", "type 2 secret1", "tap 4" };
-
         /// <summary>
         /// Start, the mode's button on SelectLearnModePage (4 simple, 5 system, 6 exam), original
         /// order, the given commands (e.g. a direction) and Go.
         /// </summary>
         private static string[] Start(int mode, params string[] settings) =>
-            LogIn.Concat(new[] { "tap 13", $"tap {mode}", "tap 5" }).Concat(settings).Append("tap 12").ToArray();
-
-        /// <summary>
-        /// What the command showed, up to the next command.
-        /// </summary>
-        private static string After(string screen, string command, int occurrence = 1)
-        {
-            var at = -1;
-            for (var i = 0; i < occurrence; i++)
-                at = screen.IndexOf("> " + command + "\n", at + 1);
-            var shown = screen.Substring(at);
-            return shown.Substring(0, (shown + "\n> ").IndexOf("\n> ", 2));
-        }
+            LogInAda.Concat(new[] { "tap 13", $"tap {mode}", "tap 5" }).Concat(settings).Append("tap 12").ToArray();
 
         [Fact]
         public async Task SimpleMode_CountsTheAnswers_AndTheResultPageRestartsOnlySkippedThenEnds()

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
+using static Zalravel.MemoCard.Tests.AppSession;
 
 namespace Zalravel.MemoCard.Tests
 {
@@ -13,18 +14,7 @@ namespace Zalravel.MemoCard.Tests
     /// </summary>
     public class PrivateCardSetJobTests
     {
-        private static readonly string[] Login = { "tap 4", "type 1 ada@example.org", "type 2 secret1", "tap 4" };
-
-        private static string[] LoginThen(params string[] commands) => Login.Concat(commands).ToArray();
-
-        /// <summary>What the app showed after the command, up to the next one.</summary>
-        private static string After(string screen, string command)
-        {
-            var start = screen.LastIndexOf("> " + command + "\n", StringComparison.Ordinal);
-            Assert.True(start >= 0, "not run: " + command);
-            var end = screen.IndexOf("\n> ", start + 1, StringComparison.Ordinal);
-            return end < 0 ? screen.Substring(start) : screen.Substring(start, end - start);
-        }
+        private static string[] LoginThen(params string[] commands) => LogInAda.Concat(commands).ToArray();
 
         private static void AssertOrder(string shown, params string[] names)
         {
@@ -40,16 +30,16 @@ namespace Zalravel.MemoCard.Tests
 
             var screen = await session.RunAsync(LoginThen("pick 5 Languages", "pick 5 All", "tap 8", "type 5 verb", "tap 6", "tap 6"));
 
-            AssertOrder(After(screen, "tap 4"), "All of All | Languages", "Capitals of Europe", "French Words", "Spanish Verbs");
-            Assert.Contains("1 Flashcards", After(screen, "tap 4"));
+            AssertOrder(After(screen, "tap 4", -1), "All of All | Languages", "Capitals of Europe", "French Words", "Spanish Verbs");
+            Assert.Contains("1 Flashcards", After(screen, "tap 4", -1));
             Assert.DoesNotContain("Capitals of Europe", After(screen, "pick 5 Languages"));
             Assert.Contains("list: 2 of 2", After(screen, "pick 5 Languages"));
             Assert.Contains("list: 3 of 3", After(screen, "pick 5 All"));
             Assert.Contains("list: 1 of 1", After(screen, "type 5 verb"));
             Assert.Contains("Spanish Verbs", After(screen, "type 5 verb"));
             // Closing the search clears its term, so the sorted list has all sets again.
-            Assert.Contains("(Search)", After(screen, "tap 6"));
-            AssertOrder(After(screen, "tap 6"), "list: 3 of 3", "Spanish Verbs", "Capitals of Europe", "French Words");
+            Assert.Contains("(Search)", After(screen, "tap 6", -1));
+            AssertOrder(After(screen, "tap 6", -1), "list: 3 of 3", "Spanish Verbs", "Capitals of Europe", "French Words");
 
             // The newest sort chosen last is what the next start shows.
             var next = await session.RunAsync("quit");
@@ -62,7 +52,7 @@ namespace Zalravel.MemoCard.Tests
             await using var session = await AppSession.StartAsync();
             using var http = new HttpClient();
             var cardSetUri = string.Format(session.ServiceUrl, "en") + "CardSet";
-            await session.RunAsync(Login);
+            await session.RunAsync(LogInAda);
 
             var add = new HttpRequestMessage(HttpMethod.Post, cardSetUri)
             {

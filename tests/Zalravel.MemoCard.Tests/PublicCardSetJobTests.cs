@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
+using static Zalravel.MemoCard.Tests.AppSession;
 
 namespace Zalravel.MemoCard.Tests
 {
@@ -11,16 +12,12 @@ namespace Zalravel.MemoCard.Tests
     /// </summary>
     public class PublicCardSetJobTests
     {
-        private static readonly string[] LogIn = { "tap 4", "type 1 ada@example.org", "type 2 secret1", "tap 4" };
-
         /// <summary>
         /// The set names of the last screen the command showed.
         /// </summary>
         private static string[] SetsShownAfter(string screen, string command)
         {
-            var shown = screen.Substring(screen.LastIndexOf("> " + command));
-            shown = shown.Substring(0, (shown + "\n> ").IndexOf("\n> ", 2));
-            return Regex.Matches(shown, @"\] (Birds \d+) \|").Select(x => x.Groups[1].Value).ToArray();
+            return Regex.Matches(After(screen, command, -1), @"\] (Birds \d+) \|").Select(x => x.Groups[1].Value).ToArray();
         }
 
         [Fact]
@@ -56,7 +53,7 @@ namespace Zalravel.MemoCard.Tests
         {
             await using var session = await AppSession.StartAsync("PublicCardSets.seed.json");
 
-            var screen = await session.RunAsync(LogIn.Concat(new[] { "tap 3", "tap 12", "tap 8", "tap 9", "tap 4", "back", "tap 1" }).ToArray());
+            var screen = await session.RunAsync(LogInAda.Concat(new[] { "tap 3", "tap 12", "tap 8", "tap 9", "tap 4", "back", "tap 1" }).ToArray());
 
             var detail = screen.Substring(screen.IndexOf("> tap 8"));
             Assert.Contains("== Detailview ==\n[1] tab: Local  Card Sets\n[2] tab: Public Card Sets *\n[3] tab: New Local Card Set\nBirds 01\nBirds of the garden\n", detail);

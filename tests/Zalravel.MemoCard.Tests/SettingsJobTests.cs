@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Xunit;
+using static Zalravel.MemoCard.Tests.AppSession;
 
 namespace Zalravel.MemoCard.Tests
 {
@@ -9,8 +10,6 @@ namespace Zalravel.MemoCard.Tests
     /// </summary>
     public class SettingsJobTests
     {
-        private static readonly string[] LogInAda = { "tap 4", "type 1 ada@example.org", "type 2 secret1", "tap 4" };
-
         [Fact]
         public async Task AppSettings_ThemeAndLanguageApplyAtOnce_AndAreKeptForTheNextStart()
         {
