@@ -1,8 +1,5 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 using Zalravel.MemoCard.Core;
@@ -25,7 +22,7 @@ namespace Zalravel.MemoCard.Tests
         public static readonly Guid PublicCardSetId = Guid.Parse("6f1c2d3e-0000-4000-8000-0000000000c1");
         public static readonly Guid TextCardId = Guid.Parse("6f1c2d3e-0000-4000-8000-0000000000a1");
 
-        private WebApplication _server;
+        private AppSession _session;
 
         public IServiceProvider Services { get; private set; }
 
@@ -33,18 +30,13 @@ namespace Zalravel.MemoCard.Tests
 
         public async Task InitializeAsync()
         {
-            _server = Server.Program.Build(new[]
-            {
-                "--urls", "http://127.0.0.1:0",
-                "--seed", Path.Combine(AppContext.BaseDirectory, "ServiceStandIn.seed.json")
-            });
-            await _server.StartAsync();
-            HttpClientSettings.Instance.BaseEndpoint = _server.Urls.First() + "/api/{0}/";
+            _session = await AppSession.StartAsync();
+            HttpClientSettings.Instance.BaseEndpoint = _session.ServiceUrl;
 
             // MemoCardDatabase keeps its file in the local application data folder, which
             // XDG_DATA_HOME moves; it is put back once the file is open.
             var dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("memocard-tests").FullName);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _session.DataHome);
             var database = new MemoCardDatabase();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
 
@@ -56,10 +48,6 @@ namespace Zalravel.MemoCard.Tests
             Services = services.BuildServiceProvider(true);
         }
 
-        public async Task DisposeAsync()
-        {
-            await _server.StopAsync();
-            await _server.DisposeAsync();
-        }
+        public async Task DisposeAsync() => await _session.DisposeAsync();
     }
 }
