@@ -66,7 +66,7 @@ namespace Zalravel.MemoCard.Tests
         {
             await using var session = await AppSession.StartAsync();
 
-            var screen = await session.RunAsync(LogInAda.Concat(CardsTab).Concat(new[] { "tap 13", "tap 7", "type 6 ital", "tap 11", "yes" }).ToArray());
+            var screen = await session.RunAsync(LogInAda.Concat(CardsTab).Concat(new[] { "tap 13", "tap 7", "type 6 ital", "tap 11", "yes", "type 6 volga" }).ToArray());
             var next = await session.RunAsync(CardsTab);
 
             Assert.Equal(new[] { "Front France", "Front Capital of Italy?" }, Cards(After(screen, "tap 5")));
@@ -75,6 +75,7 @@ namespace Zalravel.MemoCard.Tests
             Assert.Equal(new[] { "Front Cap ital of Ital y?" }, Cards(After(screen, "type 6 ital")));
             Assert.Contains("[toast] Card has been deleted", screen);
             Assert.Equal(new[] { "Front France" }, Cards(After(screen, "yes")));
+            Assert.Contains("No cards found by 'volga'.", After(screen, "type 6 volga"));
             Assert.Equal(new[] { "Front France" }, Cards(After(next, "tap 5")));
         }
 

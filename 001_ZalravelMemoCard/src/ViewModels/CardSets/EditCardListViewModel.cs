@@ -29,6 +29,7 @@ namespace Zalravel.MemoCard.ViewModels.CardSets
         private bool _hasNoCard;
         private bool _foundNoCards;
         private string _searchTerm;
+        private string _noCardFoundSearch;
         private ObservableCollection<ViewCardModel> _cards;
         private Guid _cardSetId;
         private McUser _mcUser;
@@ -66,6 +67,16 @@ namespace Zalravel.MemoCard.ViewModels.CardSets
             {
                 _searchTerm = value;
                 RaisePropertyChanged(() => SearchTerm);
+            }
+        }
+
+        public string NoCardFoundSearch
+        {
+            get => _noCardFoundSearch;
+            set
+            {
+                _noCardFoundSearch = value;
+                RaisePropertyChanged(() => NoCardFoundSearch);
             }
         }
 
@@ -222,6 +233,7 @@ namespace Zalravel.MemoCard.ViewModels.CardSets
                     else
                     {
                         Cards.Clear();
+                        NoCardFoundSearch = TranslateExtensions.GetTranslation("NoCardFoundSearch").Replace("{0}", "'" + SearchTerm + "'");
                         FoundNoCards = true;
                     }
                 }
