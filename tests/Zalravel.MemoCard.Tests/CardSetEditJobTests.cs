@@ -66,13 +66,14 @@ namespace Zalravel.MemoCard.Tests
         {
             await using var session = await AppSession.StartAsync();
 
-            var screen = await session.RunAsync(LogInAda.Concat(CardsTab).Concat(new[] { "tap 13", "tap 7", "type 6 ital", "tap 11", "yes", "type 6 volga" }).ToArray());
+            var screen = await session.RunAsync(LogInAda.Concat(CardsTab).Concat(new[] { "tap 13", "tap 7", "type 6 ital", "type 6 ?", "type 6 ital", "tap 11", "yes", "type 6 volga" }).ToArray());
             var next = await session.RunAsync(CardsTab);
 
             Assert.Equal(new[] { "Front France", "Front Capital of Italy?" }, Cards(After(screen, "tap 5")));
             Assert.Equal(new[] { "Back Paris", "Front Capital of Italy?" }, Cards(After(screen, "tap 13")));
             Assert.Equal(new[] { "Front Capital of Italy?", "Back Paris" }, Cards(After(screen, "tap 7")));
             Assert.Equal(new[] { "Front Cap ital of Ital y?" }, Cards(After(screen, "type 6 ital")));
+            Assert.Equal(new[] { "Front Capital of Italy ?" }, Cards(After(screen, "type 6 ?")));
             Assert.Contains("[toast] Card has been deleted", screen);
             Assert.Equal(new[] { "Front France" }, Cards(After(screen, "yes")));
             Assert.Contains("No cards found by 'volga'.", After(screen, "type 6 volga"));

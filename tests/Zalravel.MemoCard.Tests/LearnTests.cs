@@ -139,6 +139,10 @@ namespace Zalravel.MemoCard.Tests
             Assert.Equal(LearnProcessStatusType.None, await StatusAsync(4, 10, 5));
             Assert.Equal(LearnProcessStatusType.NewRound, await StatusAsync(5, 9, 5));
             Assert.Equal(LearnProcessStatusType.None, await StatusAsync(5, 10, 5));
+
+            // A set without cards has no share to reach.
+            var (empty, _) = await _host.AddCardSetAsync(0);
+            Assert.Equal(LearnProcessStatusType.NewRound, await learnMethod.CheckLearnProcessStatus(Settings(empty, LearnMode.System)));
         }
 
         [Fact]

@@ -47,6 +47,11 @@ namespace Zalravel.MemoCard.Tests
             Assert.Equal(2, await cardService.GetCardCountAsync(inFolder.CardSetId));
             var found = Assert.Single(await cardService.SearchAsync(inFolder.CardSetId, false, "front 1"));
             Assert.Equal("<span style=\"background-color:yellow\">Front 1</span>", found.FrontText);
+            // A keyword found in the markup of one before it is marked in the text alone.
+            cards[0].FrontText = "Front 1, span";
+            await _host.Repository.InsertOrReplaceAsync(cards[0]);
+            found = Assert.Single(await cardService.SearchAsync(inFolder.CardSetId, false, "front 1, span"));
+            Assert.Equal("<span style=\"background-color:yellow\">Front 1</span>, <span style=\"background-color:yellow\">span</span>", found.FrontText);
             Assert.Single(_host.Get<ICardAnswerService>().GetLocalCardAnswer(cards[1].CardId));
 
             Assert.True(await cardService.DeleteCardLocalAsync(cards[0].CardId, Guid.Empty));

@@ -24,13 +24,14 @@ namespace Zalravel.MemoCard.Core.Helper
             {
                 return text;
             }
-            var splitKeywords = keywords.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            var splitKeywords = keywords.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Where(word => !string.IsNullOrWhiteSpace(word));
 
 			if(!fullMatch)
 			{
-				// Keywords are used as raw regular expressions, so characters such as "." or "("
-				// act as pattern syntax; "$0" keeps the original casing of each match.
-				return splitKeywords.Select(word => word.Trim())
+				// Keywords are matched as plain text, such as "." or "(", and never inside a tag, so
+				// a later keyword leaves the spans of an earlier one intact; "$0" keeps the original
+				// casing of each match.
+				return splitKeywords.Select(word => Regex.Escape(word.Trim()) + "(?![^<]*>)")
 					.Aggregate(text, (current, pattern) => Regex.Replace(current, pattern,
 						$"<span style=\"background-color:{cssClass}\">{"$0"}</span>", RegexOptions.IgnoreCase));
 			}
@@ -38,7 +39,7 @@ namespace Zalravel.MemoCard.Core.Helper
 			{
 				// Word boundaries restrict matches to whole words, e.g. "cat" matches in "a cat"
 				// but not in "category".
-				return splitKeywords.Select(word => @"\b" + $"{word.Trim()}" + @"\b")
+				return splitKeywords.Select(word => @"\b" + $"{Regex.Escape(word.Trim())}" + @"\b(?![^<]*>)")
 					.Aggregate(text, (current, pattern) => Regex.Replace(current, pattern,
 						$"<span style=\"background-color:{cssClass}\">{"$0"}</span>", RegexOptions.IgnoreCase));
 			}

@@ -13,7 +13,8 @@ namespace Zalravel.MemoCard.Core.Helper
             var start = new DateTime(1970, 1, 1);
             var diff = new TimeSpan(now.Ticks - start.Ticks);
 
-            return Convert.ToInt32(diff.TotalSeconds);
+            // Whole seconds only: a fraction is cut off, not rounded up.
+            return Convert.ToInt32(Math.Floor(diff.TotalSeconds));
         }
     }
 }

@@ -17,14 +17,14 @@ using System.Globalization;
 namespace Zalravel.MemoCard.Core.HttpClient
 {
 	/// <summary>
-	/// Each call builds a fresh HttpClient and puts per-request values into its default headers, so
-	/// headers from one call never carry over to another.
+	/// Each call builds a fresh HttpClient, disposed when the call ends, and puts per-request values
+	/// into its default headers, so headers from one call never carry over to another.
 	/// </summary>
 	public class MemoCardHttpClient : IMemoCardHttpClient
 	{
 		public async Task<DeleteCardSetPayload> DeleteCardSetAsync(DeleteCardSetInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			// The delete endpoints take their identifiers from headers rather than the body or
 			// URL; the service expects exactly these header names.
@@ -46,7 +46,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<DeleteCardPayload> DeleteCardAsync(DeleteCardInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			httpClient.DefaultRequestHeaders.Add("UserId", input.UserId.ToString());
 			httpClient.DefaultRequestHeaders.Add("CardId", input.CardId.ToString());
@@ -61,7 +61,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<UpsertCardPayload> AddNewCardAsync(AddCardInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			httpClient.DefaultRequestHeaders.Add("UserId", input.UserId.ToString());
 			httpClient.DefaultRequestHeaders.Add("Device", input.DeviceInformation);
@@ -84,7 +84,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 		
 		public async Task<UpsertCardPayload> UpdateCardAsync(AddCardInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			httpClient.DefaultRequestHeaders.Add("UserId", input.UserId.ToString());
 			httpClient.DefaultRequestHeaders.Add("Device", input.DeviceInformation);
@@ -103,7 +103,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<ModifyCardSetPayload> AddNewCardSetAsync(ModifyCardSetInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			httpClient.DefaultRequestHeaders.Add("UserId", input.UserId.ToString());
 			httpClient.DefaultRequestHeaders.Add("Device", input.DeviceInformation);
@@ -124,7 +124,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<ModifyCardSetPayload> UpdateCardSetAsync(ModifyCardSetInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			httpClient.DefaultRequestHeaders.Add("UserId", input.UserId.ToString());
 			httpClient.DefaultRequestHeaders.Add("Device", input.DeviceInformation);
@@ -146,7 +146,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 		/// </summary>
 		public async Task<SyncAccountPayload> GetSynchronisedAccountAsync(SyncAccountInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			var content = FormatJsonContent(input);
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
@@ -162,7 +162,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<AuthUserPayload> AuthenticateUserAsync(AuthUserInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			var content = FormatJsonContent(input);
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
@@ -179,7 +179,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<ResendActivationMailPayload> ResendActivationMailAsync(ResendActivationMailInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			var content = FormatJsonContent(input);
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
@@ -195,7 +195,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<ResetPasswordPayload> ResetPasswordRequestAsync(ResetPasswordInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			var content = FormatJsonContent(input);
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
@@ -211,7 +211,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<CreateUserPayload> CreateUserAsync(CreateUserInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			var content = FormatJsonContent(input);
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
@@ -227,7 +227,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<QuestionResultPayload> SendQuestionResult(QuestionResultInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			var content = FormatJsonContent(input);
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
@@ -243,7 +243,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<bool> CopyCardSet(Guid cardSetId, Guid userId)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 			var input = new CopyCardSetModel { CardSetId = cardSetId, UserId = userId };
 
 			var content = FormatJsonContent(input);
@@ -263,7 +263,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 		/// </summary>
 		public async Task WriteLogMessageAsync(LogInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 
 			var content = FormatJsonContent(input);
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
@@ -273,7 +273,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 		public async Task<PublicCardSetPayload> GetPublicCardSetAsync(SearchFilterInput searchFilterInput)
 		{
 
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 			var content = FormatJsonContent(searchFilterInput);
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 			var httpResponse =
@@ -294,7 +294,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 
 		public async Task<PublicCardSetDetail> GetPublicCardSetDetailAsync(PubilcCardSetDetailInput input)
 		{
-			var httpClient = CreateHttpClient();
+			using var httpClient = CreateHttpClient();
 			httpClient.DefaultRequestHeaders.Add("UserId", input.UserId.ToString());
 			httpClient.DefaultRequestHeaders.Add("Device", input.DeviceInformation);
 			httpClient.DefaultRequestHeaders.Add("SysLang", input.SysLang);
@@ -317,7 +317,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 		{
 			try
 			{
-				var httpClient = CreateHttpClient();
+				using var httpClient = CreateHttpClient();
 
 				var content = FormatJsonContent(input);
 				content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
@@ -343,7 +343,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 		{
 			try
 			{
-				var httpClient = CreateHttpClient();
+				using var httpClient = CreateHttpClient();
 
 				var content = FormatJsonContent(input);
 				content.Headers.ContentType = new MediaTypeHeaderValue("application/json");

@@ -77,20 +77,27 @@ namespace Zalravel.MemoCard.Core.Service
         }
 
         /// <summary>
-        /// async void: the caller's try/catch only covers the part before the first await; a later
-        /// failure, such as in the repository lookup, is not caught there.
+        /// async void: the caller's try/catch only covers the part before the first await, so a
+        /// later failure, such as in the repository lookup, is swallowed here.
         /// </summary>
         private async void SendLogMessage(LogInput logInput)
         {
-            var user = await _repository.GetAsync<McUser>(x => true);
+            try
+            {
+                var user = await _repository.GetAsync<McUser>(x => true);
 
-            // Without a stored user the entry is sent with the empty Guid and the "MemoCard"
-            // tenant.
-            logInput.UserId = user?.UserId ?? Guid.Empty;
-            logInput.Tenant = user?.TenantName ?? "MemoCard";
+                // Without a stored user the entry is sent with the empty Guid and the "MemoCard"
+                // tenant.
+                logInput.UserId = user?.UserId ?? Guid.Empty;
+                logInput.Tenant = user?.TenantName ?? "MemoCard";
 
-            // The send is not awaited, so its outcome and errors are not observed here.
-            _httpClient.WriteLogMessageAsync(logInput);
+                // The send is not awaited, so its outcome and errors are not observed here.
+                _httpClient.WriteLogMessageAsync(logInput);
+            }
+            catch (Exception)
+            {
+                // nothing to do here
+            }
         }
     }
 }

@@ -186,6 +186,10 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                         }
                     }
                 }
+                else
+                {
+                    return false;
+                }
             }
             catch (Exception e)
             {

@@ -89,9 +89,8 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
             {
                 if (answerResult)
                 {
-                    // There is no upper bound here; a correct answer on a level 5 card yields
-                    // level 6, which no level count or percentage includes.
-                    learningCard.CardLevel = learningCard.CardLevel + 1;
+                    // Level 5 is the top; a correct answer on a level 5 card keeps it there.
+                    learningCard.CardLevel = Math.Min(learningCard.CardLevel + 1, 5);
                 }
                 else
                 {
@@ -130,7 +129,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                 CheckAnswer(learningCard, checkBoxList, out var answeredCorrect);
                 if (answeredCorrect)
                 {
-                    learningCard.CardLevel = learningCard.CardLevel + 1;
+                    learningCard.CardLevel = Math.Min(learningCard.CardLevel + 1, 5);
                 }
                 else
                 {
@@ -277,8 +276,9 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
         {
             // Progress here is read from Card rows, not TempLearn rows as in
             // LoadProgressStatusAsync, so the two methods can report different numbers for the
-            // same set. An empty set makes Count zero and the division throws.
+            // same set. An empty set has no share to reach and continues.
             var allLearns = (await _repository.GetAllWhereAsync<Card>(x => x.CardSetId == learnSettingInfo.CardSetId)).ToList();
+            if (!allLearns.Any()) return LearnProcessStatusType.Continue;
 
             // Integer division truncates each share before the sum: 10 cards with 1 at level 2 and
             // 2 at level 3 give 10 and 20, so 30. Thresholds are compared against these truncated
