@@ -19,6 +19,7 @@ namespace Zalravel.MemoCard.Tests
         private readonly WebApplication _server;
         private string _failingEndpoint;
         private int _failures;
+        private int _passes;
 
         private AppSession(WebApplication server)
         {
@@ -43,7 +44,7 @@ namespace Zalravel.MemoCard.Tests
             var session = new AppSession(server);
             server.Use(async (context, next) =>
             {
-                if (session._failures > 0 && context.Request.Path.Value!.EndsWith("/" + session._failingEndpoint))
+                if (session._failures > 0 && context.Request.Path.Value!.EndsWith("/" + session._failingEndpoint) && session._passes-- <= 0)
                 {
                     session._failures--;
                     context.Response.StatusCode = 503;
@@ -56,13 +57,14 @@ namespace Zalravel.MemoCard.Tests
         }
 
         /// <summary>
-        /// The service answers the next <paramref name="count"/> calls of the endpoint with 503, as a
-        /// service that is down for a while does.
+        /// The service answers the next <paramref name="count"/> calls of the endpoint, after the first
+        /// <paramref name="after"/>, with 503, as a service that is down for a while does.
         /// </summary>
-        public void Fail(string endpoint, int count)
+        public void Fail(string endpoint, int count, int after = 0)
         {
             _failingEndpoint = endpoint;
             _failures = count;
+            _passes = after;
         }
 
         /// <summary>

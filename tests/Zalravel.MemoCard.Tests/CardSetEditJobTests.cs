@@ -29,13 +29,18 @@ namespace Zalravel.MemoCard.Tests
         public async Task ACardSetCreatedFromTheFlyoutIsStoredAndOpensItsCardsTab()
         {
             await using var session = await AppSession.StartAsync();
+            // The service refuses the first add.
+            session.Fail("CardSet", 1);
 
             var screen = await session.RunAsync(LogInAda.Concat(new[] { "go 3", "pick 4 Languages", "type 5 Trees",
-                "type 7 Leaves and bark", "pick 8 Science & Technology", "pick 9 Biology", "pick 10 German", "tap 12", "tap 15" }).ToArray());
+                "type 7 Leaves and bark", "pick 8 Science & Technology", "pick 9 Biology", "pick 10 German", "tap 12", "tap 15", "tap 15" }).ToArray());
             var next = await session.RunAsync("tap 15", "tap 16");
 
-            Assert.Contains("[toast] Added new Card Set", screen);
-            Assert.Contains("No cards found\nMaintain a new card to gain knowledge.\n[9] list: 0 of 0", After(screen, "tap 15"));
+            var failed = After(screen, "tap 15");
+            Assert.Contains("[alert] ", failed);
+            Assert.Contains("== Create Card Set ==", failed);
+            Assert.Contains("[toast] Added new Card Set", After(screen, "tap 15", 2));
+            Assert.Contains("No cards found\nMaintain a new card to gain knowledge.\n[9] list: 0 of 0", After(screen, "tap 15", 2));
             var stored = After(next, "tap 16");
             Assert.Contains("[6] Languages of ", stored);
             Assert.Contains("[7] : Trees\nDescription\n[8] : Leaves and bark\n", stored);
@@ -50,10 +55,13 @@ namespace Zalravel.MemoCard.Tests
         {
             await using var session = await AppSession.StartAsync();
 
-            var screen = await session.RunAsync(LogInAda.Concat(new[] { "tap 11", "tap 12", "type 7 Capitals of the EU", "tap 12", "tap 14" }).ToArray());
+            // A look at the public tab in between keeps the set being edited.
+            var screen = await session.RunAsync(LogInAda.Concat(new[] { "tap 11", "tap 12", "tap 2", "tap 1", "type 7 Capitals of the EU", "tap 12", "tap 14" }).ToArray());
             var next = await session.RunAsync("tap 11", "tap 12");
 
             Assert.Contains("[7] : Capitals of Europe\nDescription\n[8] : Countries and their capitals\n", After(screen, "tap 12"));
+            Assert.Contains("[7] : Capitals of Europe\n", After(screen, "tap 1"));
+            Assert.DoesNotContain("[alert]", After(screen, "tap 1"));
             Assert.Contains("[toast] Changed card has been saved", After(screen, "tap 14"));
             Assert.Contains("[10] Capitals of the EU |", next);
             var stored = After(next, "tap 12");

@@ -49,8 +49,9 @@ namespace Zalravel.MemoCard.Tests
         {
             await using var session = await AppSession.StartAsync();
 
-            // Answer first; Paris: reveal, right; the ticked answers: reveal, wrong; restart all.
-            var screen = await session.RunAsync([.. Start(6, "tap 8"), "tap 6", "tap 7", "tap 11", "tap 6", "tap 7"]);
+            // Answer first; Paris: reveal, right; the ticked answers: reveal, wrong; restart all
+            // and the same pass again.
+            var screen = await session.RunAsync([.. Start(6, "tap 8"), "tap 6", "tap 7", "tap 11", "tap 6", "tap 7", "tap 6", "tap 7", "tap 11", "tap 6"]);
 
             Assert.Contains("0 / 2\nParis\n[5] (Skip)", After(screen, "tap 12"));
             Assert.Contains("0 / 2\nFrance\n", After(screen, "tap 6", 2));
@@ -58,6 +59,11 @@ namespace Zalravel.MemoCard.Tests
             Assert.Contains("Capital of Italy?\n[5] (\\uf2f9)\n[6] (Wrong)", After(screen, "tap 11"));
             Assert.Contains("chart: Correct 1 | Wrong 1 | Skipped 0", After(screen, "tap 6", 3));
             Assert.Contains("Correct 0\nWrong 0\nSkipped 0\n0 / 2\nParis", After(screen, "tap 7", 2));
+
+            // Both whole passes are in the learn history.
+            var connection = new SQLiteAsyncConnection(Path.Combine(session.DataHome, "memocardV2.db3"));
+            Assert.Equal(new[] { 1, 1 }, (await connection.Table<LearnResult>().ToListAsync()).Select(x => x.Result));
+            await connection.CloseAsync();
         }
 
         [Fact]
@@ -93,13 +99,18 @@ namespace Zalravel.MemoCard.Tests
         public async Task Continue_ResumesTheStoredRound_FromTheSetsListAndFromLastLearned()
         {
             await using var session = await AppSession.StartAsync();
-            await session.RunAsync([.. Start(4), "tap 6", "tap 7"]);
+            // The set is renamed first, to a name that holds characters of a query.
+            await session.RunAsync([.. LogInAda, "tap 11", "tap 12", "type 7 Capitals & Rivers + 100%", "tap 14"]);
+            var started = await session.RunAsync([.. Start(4).Skip(LogInAda.Length), "tap 6", "tap 7"]);
 
             // The list now has the "Last learned" tab, so the set's Continue is 14.
             var screen = await session.RunAsync("tap 14", "back", "tap 6", "tap 8");
 
+            Assert.Contains("== Capitals & Rivers + 100% ==", After(started, "tap 12"));
+            Assert.Contains("== Capitals & Rivers + 100% ==", After(screen, "tap 14"));
             Assert.Contains("Correct 1\nWrong 0\nSkipped 0\n1 / 2\nCapital of Italy?", After(screen, "tap 14"));
             Assert.Contains("== Last learned ==", After(screen, "tap 6"));
+            Assert.Contains("== Capitals & Rivers + 100% ==", After(screen, "tap 8"));
             Assert.Contains("Correct 1\nWrong 0\nSkipped 0\n1 / 2\nCapital of Italy?", After(screen, "tap 8"));
         }
     }

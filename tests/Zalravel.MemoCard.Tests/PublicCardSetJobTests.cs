@@ -41,11 +41,18 @@ namespace Zalravel.MemoCard.Tests
             session.Fail("PublicCardSet", 1);
 
             var screen = await session.RunAsync("tap 2", "tap 4");
+            // The first page comes (the start's load and the search box's), the next one fails
+            // while scrolling.
+            session.Fail("PublicCardSet", 1, 2);
+            var scrolled = await session.RunAsync("tap 2", "scroll 6", "tap 4");
 
             Assert.Contains("[4] (Try again)", screen);
             var retried = screen.Substring(screen.IndexOf("> tap 4"));
             Assert.Contains("[4] Search for: ", retried);
             Assert.Contains("] Birds 01 |", retried);
+            Assert.Contains("[4] (Try again)", After(scrolled, "scroll 6"));
+            Assert.DoesNotContain("[error]", scrolled);
+            Assert.Contains("] Birds 01 |", After(scrolled, "tap 4"));
         }
 
         [Fact]

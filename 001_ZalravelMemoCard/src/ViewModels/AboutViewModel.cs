@@ -89,7 +89,7 @@ namespace Zalravel.MemoCard.ViewModels
         /// </summary>
         private async Task OpenTerms(string url)
         {
-            if (!string.IsNullOrWhiteSpace(AppSettings.PreferredLanguage)) 
+            if (!string.IsNullOrWhiteSpace(AppSettings?.PreferredLanguage)) 
             {
                 _ = Browser.OpenAsync(url.Replace("{language}", AppSettings.PreferredLanguage));
             }

@@ -43,14 +43,14 @@ namespace Zalravel.MemoCard.Controls.WebView
             }
 
             // Handlers always run on the main thread. Off it, the call is queued and returns
-            // before the handler runs.
+            // before the handler runs; a Cleanup in between drops it.
             if (MainThread.IsMainThread)
             {
                 _action.Invoke(param1, param2);
             }
             else
             {
-                MainThread.BeginInvokeOnMainThread(() => _action.Invoke(param1, param2));
+                MainThread.BeginInvokeOnMainThread(() => _action?.Invoke(param1, param2));
             }
         }
     }

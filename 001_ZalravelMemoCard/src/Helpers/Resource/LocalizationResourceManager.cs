@@ -68,8 +68,8 @@ namespace Zalravel.MemoCard.Helpers.Resource
         public string GetValue(string text, string resourceId)
         {
             ResourceManager resmgr = new ResourceManager(resourceId, typeof(TranslateExtensions).GetTypeInfo().Assembly);
-            // Uses CurrentCulture rather than the UI culture chosen in SetCulture.
-            return resmgr.GetString(text, CultureInfo.CurrentCulture);
+            // Uses the culture chosen in SetCulture.
+            return resmgr.GetString(text, CurrentCulture);
 
         }
 

@@ -385,9 +385,9 @@ namespace Zalravel.MemoCard.ViewModels.Base
             // shows the error.
             if (await _learnService.PrepareLearn(LearnSettingInfo!, (RestartType) restartType, false))
             {
-                // Full and WrongOnly restarts are replays, so their results are kept out of the
-                // saved history; every other restart type switches saving back on.
-                if (restartType == (int) RestartType.Full || restartType == (int) RestartType.WrongOnly)
+                // WrongOnly restarts are replays, so their results are kept out of the saved
+                // history; every other restart type, a full pass too, switches saving back on.
+                if (restartType == (int) RestartType.WrongOnly)
                 {
                     SkipSaveLearnResult = true;
                 }
@@ -602,8 +602,8 @@ namespace Zalravel.MemoCard.ViewModels.Base
                 IsOnlySkippedAnswerButtonVisible = ProgressStatus!.Skipped > 0;
                 IsOnlyWrongAnswerButtonVisible = ProgressStatus!.AnsweredWrong > 0;
 
-                // Set by ProcessRestartAsync: Full and WrongOnly restarts run without saving a
-                // result, so only first passes and other restart types add a point to the result
+                // Set by ProcessRestartAsync: WrongOnly restarts run without saving a result, so
+                // only first and full passes and other restart types add a point to the result
                 // history.
                 if (!SkipSaveLearnResult)
                 {

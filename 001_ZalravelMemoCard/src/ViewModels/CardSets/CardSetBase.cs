@@ -190,8 +190,9 @@ namespace Zalravel.MemoCard.ViewModels.CardSets
                 }
             }
 
-            // This runs after the dialog is gone and reads the id assigned during the add.
-            if (newCardSet)
+            // This runs after the dialog is gone and reads the id assigned during the add; a
+            // failed add leaves it null and stays on the page.
+            if (newCardSet && ModifyCardSet.CardSetId != null)
             {
                 await Shell.Current.GoToAsync($"TappedCardSetEdit?IsCardPageSelected=true" +
                                               $"&CardSetId={ModifyCardSet.CardSetId}");

@@ -69,8 +69,9 @@ namespace Zalravel.MemoCard.ViewModels.Learn
                     "ErrorTitle".GetTranslation(),
                     "ErrorGeneralMessage".GetTranslation());
 
-                // Can cause crash. But, go back to previous page is important to achieve a clean state
-                _ = Task.Run(() => Shell.Current.GoToAsync(".."));
+                // Go back to previous page is important to achieve a clean state; it is queued on
+                // the main thread, where Shell navigates.
+                Device.BeginInvokeOnMainThread(async () => await Shell.Current.GoToAsync(".."));
             }
         }
 
@@ -126,12 +127,12 @@ namespace Zalravel.MemoCard.ViewModels.Learn
 
         /// <summary>
         /// Stored user settings overwrite the shuffle, reverse, write and vibration values that
-        /// came in through navigation. This assumes ApplyQueryAttributes has already set
-        /// LearnSettingInfo; if it is still null, the assignments throw inside an async void
-        /// method.
+        /// came in through navigation. When ApplyQueryAttributes could not set LearnSettingInfo,
+        /// the page is on its way back and nothing is overwritten.
         /// </summary>
         public async void OnAppearing()
         {
+            if (LearnSettingInfo == null) return;
             var learnSettings = await _learnSettingsService.GetLearnSettingsAsync();
             LearnSettingInfo.ShuffleMode = learnSettings.ShuffleMode;
             LearnSettingInfo.ReverseMode = learnSettings.ReverseMode;
@@ -242,10 +243,10 @@ namespace Zalravel.MemoCard.ViewModels.Learn
         /// <returns></returns>
         private async Task GoToLearnPageAsync(string page)
         {
-            // The JSON is put into the route without URL encoding. The receiving
-            // ApplyQueryAttributes URL-decodes it before deserializing.
+            // The JSON is URL-encoded into the route. The receiving ApplyQueryAttributes
+            // URL-decodes it before deserializing.
             await Shell.Current.GoToAsync(
-                $"{page}?{nameof(LearnSettingInfo)}={JsonConvert.SerializeObject(LearnSettingInfo)}");
+                $"{page}?{nameof(LearnSettingInfo)}={HttpUtility.UrlEncode(JsonConvert.SerializeObject(LearnSettingInfo))}");
         }
 
         #endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Web;
 using Acr.UserDialogs;
 using Newtonsoft.Json;
 using Zalravel.MemoCard.ViewModels.Base;
@@ -186,9 +187,10 @@ namespace Zalravel.MemoCard.ViewModels.Overview
 
         private async Task GoToLearnPageAsync(string page, LearnSettingInfo learnSettingInfo)
         {
-            // The settings travel as a JSON string in the query under the key LearnSettingInfo.
+            // The settings travel as a URL-encoded JSON string in the query under the key
+            // LearnSettingInfo.
             await Shell.Current.GoToAsync(
-                $"{page}?LearnSettingInfo={JsonConvert.SerializeObject(learnSettingInfo)}");
+                $"{page}?LearnSettingInfo={HttpUtility.UrlEncode(JsonConvert.SerializeObject(learnSettingInfo))}");
         }
     }
 }

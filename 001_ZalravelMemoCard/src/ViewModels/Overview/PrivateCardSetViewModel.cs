@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
+using System.Web;
 using System.Windows.Input;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.CommunityToolkit.UI.Views;
@@ -225,7 +226,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
             }
             catch (Exception e)
             {
-                _logService.LogException($"Could not load privateCardSet (onAppearing) for User {McUser.UserId}",
+                _logService.LogException($"Could not load privateCardSet (onAppearing) for User {McUser?.UserId}",
                                          e);
                 await _dialogHelper.AlertAsync(TranslateExtensions.GetTranslation("ErrorTitle"),
                                                TranslateExtensions.GetTranslation("ErrorGeneralMessage"));
@@ -369,7 +370,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
             }
             catch (Exception e)
             {
-                _logService.LogException($"Could not load GetCardSetInfoAsync for User {McUser.UserId}", e);
+                _logService.LogException($"Could not load GetCardSetInfoAsync for User {McUser?.UserId}", e);
                 await _dialogHelper.AlertAsync(TranslateExtensions.GetTranslation("ErrorTitle"),
                                                TranslateExtensions.GetTranslation("ErrorGeneralMessage"));
             }
@@ -791,10 +792,10 @@ namespace Zalravel.MemoCard.ViewModels.Overview
 
         private async Task GoToLearnPageAsync(string page, LearnSettingInfo learnSettingInfo)
         {
-            // The settings travel as JSON in the query parameter named "LearnSettingInfo". The
-            // receiving page has to deserialize them under that key.
+            // The settings travel as URL-encoded JSON in the query parameter named
+            // "LearnSettingInfo". The receiving page has to deserialize them under that key.
             await Shell.Current.GoToAsync($"{page}?{nameof(LearnSettingInfo)}=" +
-                                            $"{JsonConvert.SerializeObject(learnSettingInfo)}");
+                                            $"{HttpUtility.UrlEncode(JsonConvert.SerializeObject(learnSettingInfo))}");
         }
 
         private async Task PublicCardSetPageAsync()

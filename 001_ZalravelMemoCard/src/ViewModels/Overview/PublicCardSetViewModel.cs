@@ -142,9 +142,6 @@ namespace Zalravel.MemoCard.ViewModels.Overview
             // scrolled through and the current search.
             if (CardSetInfos == null || (CardSetInfos != null && !CardSetInfos.Any()))
             {
-                // Clears every stored Xamarin.Essentials preference for the app, not just values
-                // from this page.
-                Preferences.Clear();
                 CurrentState = LayoutState.Loading;
                 SearchTerm = string.Empty;
                 CardSetInfos = new ObservableCollection<CardSetInfo>();
@@ -162,10 +159,22 @@ namespace Zalravel.MemoCard.ViewModels.Overview
             }
             if (IsConnected())
             {
-                // The page is incremented before the fetch and not rolled back if it throws or
-                // returns nothing, so the next scroll asks for the page after that.
+                // The page is incremented before the fetch and not rolled back if it returns
+                // nothing, so the next scroll asks for the page after that.
                 ActivePage += 1;
-                List<CardSetInfo> newCardSetInfos = await LoadCardSets(new SearchFilterInput() { CardPerPageSelected = 10, Page = ActivePage, SearchText = SearchTerm });
+                List<CardSetInfo> newCardSetInfos;
+                try
+                {
+                    newCardSetInfos = await LoadCardSets(new SearchFilterInput() { CardPerPageSelected = 10, Page = ActivePage, SearchText = SearchTerm });
+                }
+                catch (Exception)
+                {
+                    // LoadCardSets has logged the error. As on the first load, the error view
+                    // offers to try again, which starts over at page 1.
+                    IsHeaderVisible = false;
+                    CurrentState = LayoutState.Error;
+                    return;
+                }
                 if(newCardSetInfos.Any())
                 {
                     foreach (CardSetInfo cardSetInfo in newCardSetInfos)

@@ -64,10 +64,9 @@ namespace Zalravel.MemoCard.Views.CardSet
         }
 
         // Let's apply dependency injection on the AddCardSetViewModel via constructor injection
-        public AddCardSetPage(AddCardSetViewModel vm) {
-            // This constructor only sets the binding context; the WebView navigation handler and
-            // the tap recognizers are wired up only in the parameterless constructor.
-            InitializeComponent();
+        public AddCardSetPage(AddCardSetViewModel vm) : this() {
+            // The parameterless constructor builds the page and wires the WebView navigation
+            // handler and the tap recognizers; this one only sets the binding context.
             this.BindingContext = vm;
         }
 
