@@ -11,7 +11,7 @@ namespace Zalravel.MemoCard.Controls.Card
 
         public static readonly BindableProperty ItemsSource1Property =
            BindableProperty.Create(
-               nameof(ItemsSource),
+               nameof(ItemsSource1),
                typeof(ICollection),
                typeof(CardHolderListView),
                default,

@@ -18,7 +18,7 @@ namespace Zalravel.MemoCard.Controls.Card
         /// </summary>
         public static readonly BindableProperty ItemsSource1Property = BindableProperty.Create
         (
-            "ItemsSource",
+            "ItemsSource1",
             typeof(ICollection),
             typeof(CardHolderListView),
             default(ICollection),

@@ -46,8 +46,8 @@ namespace Zalravel.MemoCard.ViewModels.CardSets
                 if (CardSetId == Guid.Empty)
                 {
                     _dialogHelper.ShowGeneralError(GetTranslation("ErrorTitle"), GetTranslation("ErrorGeneralMessage"));
-                    // Navigation runs on a separate task without being awaited.
-                    Task.Run(() => Shell.Current.GoToAsync(".."));
+                    // Navigation is queued on the main thread without being awaited.
+                    Device.BeginInvokeOnMainThread(async () => await Shell.Current.GoToAsync(".."));
                 }
                    
             }

@@ -60,8 +60,9 @@ namespace Zalravel.MemoCard.ViewModels.Learn
                     "ErrorTitle".GetTranslation(),
                     "ErrorGeneralMessage".GetTranslation());
 
-                // Can cause crash. But, go back to previous page is important to achieve a clean state
-                _ = Task.Run(() => Shell.Current.GoToAsync(".."));
+                // Go back to previous page is important to achieve a clean state; it is queued on
+                // the main thread, where Shell navigates.
+                Device.BeginInvokeOnMainThread(async () => await Shell.Current.GoToAsync(".."));
             }
         }
 

@@ -77,7 +77,7 @@ namespace Zalravel.MemoCard.ViewModels.Overview
                     _dialogHelper.ShowGeneralError(TranslateExtensions.GetTranslation("ErrorTitle"),
                         TranslateExtensions.GetTranslation("ErrorGeneralMessage"));
                     // This method is synchronous, so navigation is started without being awaited.
-                    Task.Run(() => Shell.Current.GoToAsync(".."));
+                    Device.BeginInvokeOnMainThread(async () => await Shell.Current.GoToAsync(".."));
                 }
             }
         }
