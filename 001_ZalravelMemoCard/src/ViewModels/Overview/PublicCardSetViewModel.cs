@@ -8,7 +8,6 @@ using Acr.UserDialogs;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.CommunityToolkit.UI.Views;
-using Xamarin.Essentials;
 using Zalravel.MemoCard.Contracts.Services;
 using Zalravel.MemoCard.Contracts.Models;
 using Zalravel.MemoCard.ViewModels.Base;
