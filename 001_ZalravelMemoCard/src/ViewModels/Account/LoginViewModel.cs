@@ -125,7 +125,7 @@ namespace Zalravel.MemoCard.ViewModels.Account
                             _logService.LogMessage("User Authentication",
                             $"User {EmailAddress.Value} | Result: IsAuth: {result.IsAuthenticated} | AuthNotActivated: {result.AccountNotActivated}",
                             result.UserMessage ?? "",
-                            strDeviceLogLevel: LogSeverity.Information);
+                            logSeverity: LogSeverity.Information);
 
                             // An account that is not activated is handled before IsAuthenticated
                             // is checked, so it always gets the resend offer and never the plain
@@ -252,7 +252,7 @@ namespace Zalravel.MemoCard.ViewModels.Account
                         var message = string.IsNullOrWhiteSpace(result.ResendErrorMessage)
                             ? Helpers.Resource.TranslateExtensions.GetTranslation("ResendActivationMailSuccessMessageDialog")
                             : result.ResendErrorMessage;
-                        _logService.LogMessage("Resend activationMail success for " + EmailAddress.Value, string.Empty, string.Empty, strDeviceLogLevel: LogSeverity.Information);
+                        _logService.LogMessage("Resend activationMail success for " + EmailAddress.Value, string.Empty, string.Empty, logSeverity: LogSeverity.Information);
                         _dialogHelper.ShowToast(message, alertType: AlertType.Success);
                     }
                     else

@@ -8,7 +8,7 @@ namespace Zalravel.MemoCard.Contracts.Services
     /// </summary>
     public interface ILogService
     {
-        void LogMessage(string title, string message, string detailMessage, LogSeverity strDeviceLogLevel = LogSeverity.Info);
+        void LogMessage(string title, string message, string detailMessage, LogSeverity logSeverity = LogSeverity.Info);
         void LogException(string title, Exception ex, LogSeverity logSeverity = LogSeverity.Error);
     }
 }
