@@ -77,15 +77,15 @@ namespace Zalravel.MemoCard.Core.Service
         {
             // Collects folder ids of card sets outside a learn group that point to no stored
             // folder.
-            var cs = (await _repository.GetAllAsync<CardSet>())
+            var folderIds = (await _repository.GetAllAsync<CardSet>())
                 .ToList()
                 .Where(x => !x.IsInLearnGroup)
-                .Where(p => folders.All(p2 => p2.FolderId != p.CardSetFolderId))
+                .Where(cardSet => folders.All(folder => folder.FolderId != cardSet.CardSetFolderId))
                 .Select(x => x.CardSetFolderId)
                 .Distinct().ToList();
 
             // With several such ids the first one is taken; with none the empty Guid is returned.
-            return cs.Any() ? cs.FirstOrDefault() : Guid.Empty;
+            return folderIds.Any() ? folderIds.FirstOrDefault() : Guid.Empty;
         }
     }
 }
