@@ -253,21 +253,20 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                                              x.CardLevel <= cardSetLevel))
                                     .ToList();
 
-            // For levels 1 to 4 this counts the unasked cards per level; the Percent field holds a
-            // count, not a percentage. Cards with a level outside 1 to 4 are fetched but never
-            // chosen.
+            // For levels 1 to 4 this counts the unasked cards per level. Cards with a level outside
+            // 1 to 4 are fetched but never chosen.
             var highestLevels = Enumerable
                 .Range(1, 4)
                 .Select(level => new HighestLevel()
                 {
-                    Percent = nextTempLearnCards.Count(x => x.CardLevel == level),
+                    CardCount = nextTempLearnCards.Count(x => x.CardLevel == level),
                     Level = level
                 }).ToList();
 
             // Picks the level with the most unasked cards, and the lower level on a tie. For
             // example, counts of 3, 5, 5 and 0 select level 2.
             var highest = highestLevels
-                .OrderByDescending(x => x.Percent)
+                .OrderByDescending(x => x.CardCount)
                 .ThenBy(x => x.Level)
                 .FirstOrDefault();
 

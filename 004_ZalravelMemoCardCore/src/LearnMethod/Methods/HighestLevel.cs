@@ -3,11 +3,11 @@ using Zalravel.MemoCard.Contracts.Models;
 namespace Zalravel.MemoCard.Core.LearnMethod.Methods
 {
   /// <summary>
-  /// Holds a reached level together with its percentage.
+  /// Holds a level together with its card count.
   /// </summary>
   public class HighestLevel
   {
-    public int Percent { get; set; }
+    public int CardCount { get; set; }
     public int Level { get; set; }
   }
 }
