@@ -64,8 +64,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                     break;
                 case RestartType.RetryIncorrect:
                 case RestartType.RetryUnanswered:
-                    // The casts assume ShuffleMode holds ShuffleModeType values. The start paths
-                    // compare the raw value with 2 instead.
+                    // The casts assume ShuffleMode holds ShuffleModeType values.
                     result = await ProcessRestartAsync(learnSettingInfo.CardSetId, (ShuffleModeType) learnSettingInfo.ShuffleMode, restartType);
                     break;
                 default:
@@ -144,7 +143,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                 // below. Reordering these two steps would lose that progress.
                 if (await DeleteCardsFromTempLearnAsync(learnSettingInfo.CardSetId))
                 {
-                    if (learnSettingInfo.ShuffleMode == 2)
+                    if (learnSettingInfo.ShuffleMode == (int) ShuffleModeType.Shuffle)
                     {
                         cardsToLearn = ShuffleUtil.ShuffleList(cardsToLearn.ToList(), 7);
                     }
@@ -208,9 +207,9 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                 var cardsToLearn = await _repository.GetAllWhereAsync<Card>(x =>
                     x.CardSetId == learnSettingInfo.CardSetId);
 
-                // A ShuffleMode of 2 shuffles the cards; any other value orders them by
+                // ShuffleModeType.Shuffle shuffles the cards; any other value orders them by
                 // OrderIndex.
-                if (learnSettingInfo.ShuffleMode == 2)
+                if (learnSettingInfo.ShuffleMode == (int) ShuffleModeType.Shuffle)
                 {
                     cardsToLearn = ShuffleUtil.ShuffleList(cardsToLearn.ToList(), 7);
                 }

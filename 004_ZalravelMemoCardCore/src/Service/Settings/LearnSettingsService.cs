@@ -79,16 +79,16 @@ namespace Zalravel.MemoCard.Core.Service.Settings
         }
 
         /// <summary>
-        /// Enum values are stored as ints, so these numbers must match the ShuffleModeType,
-        /// WriteModeType and ReverseModeType values. Vibration defaults to false.
+        /// Enum values are stored as ints, as the setters above store them. Vibration defaults to
+        /// false.
         /// </summary>
         private LearnSetting InitLearnSettings()
         {
             return new LearnSetting
             {
-                ShuffleMode = 2,
-                WriteMode = 1,
-                ReverseMode = 1
+                ShuffleMode = (int)ShuffleModeType.Shuffle,
+                WriteMode = (int)WriteModeType.Disable,
+                ReverseMode = (int)ReverseModeType.FirstQuestion
             };
         }
     }
