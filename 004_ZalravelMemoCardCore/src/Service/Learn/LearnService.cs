@@ -41,14 +41,14 @@ namespace Zalravel.MemoCard.Core.Service.Learn
             switch (learnSettingInfo.LearnMode)
             {
                 case LearnMode.Simple:
-                    return await StartLearn(_learnMethodResolver.Resolve("Simple"), learnSettingInfo, restartType, continuousLearning);
+                    return await StartLearn(_learnMethodResolver.Resolve(SimpleLearnMethod.LearnStrategyName), learnSettingInfo, restartType, continuousLearning);
 
                 case LearnMode.System:
                     return await StartLearn(_learnMethodResolver.Resolve(SystemLearnMethod.LearnStrategyName),
                         learnSettingInfo, restartType, continuousLearning);
 
                 case LearnMode.Exam:
-                    return await StartLearn(_learnMethodResolver.Resolve("Exam"), learnSettingInfo, restartType, continuousLearning);
+                    return await StartLearn(_learnMethodResolver.Resolve(ExamLearnMethod.LearnStrategyName), learnSettingInfo, restartType, continuousLearning);
 
                 default:
                     throw new Exception("Could not map learn method");
