@@ -34,12 +34,12 @@ namespace Zalravel.MemoCard.Core.HttpClient
 			httpClient.DefaultRequestHeaders.Add("SysLang", input.SysLang);
 			// The card set is addressed only by the CardSetId header, so the URL is the bare card
 			// set endpoint.
-			var httpRespone = await httpClient.DeleteAsync(CreateUri(HttpClientSettings.Instance.CardSetUrl));
+			var httpResponse = await httpClient.DeleteAsync(CreateUri(HttpClientSettings.Instance.CardSetUrl));
 			// A non-success status throws HttpRequestException here, so the bool body is read only
 			// from a successful response.
-			httpRespone.EnsureSuccessStatusCode();
+			httpResponse.EnsureSuccessStatusCode();
 			// The body must be a JSON boolean; any other content makes the deserializer throw.
-			var isSuccess = JsonConvert.DeserializeObject<bool>(await httpRespone.Content.ReadAsStringAsync());
+			var isSuccess = JsonConvert.DeserializeObject<bool>(await httpResponse.Content.ReadAsStringAsync());
 
 			return new DeleteCardSetPayload { IsSuccess = isSuccess };
 		}
@@ -52,9 +52,9 @@ namespace Zalravel.MemoCard.Core.HttpClient
 			httpClient.DefaultRequestHeaders.Add("CardId", input.CardId.ToString());
 			httpClient.DefaultRequestHeaders.Add("Device", input.DeviceInformation);
 			httpClient.DefaultRequestHeaders.Add("SysLang", input.SysLang);
-			var httpRespone = await httpClient.DeleteAsync(CreateUri(HttpClientSettings.Instance.CardUrl));
-			httpRespone.EnsureSuccessStatusCode();
-			var isSuccess = JsonConvert.DeserializeObject<bool>(await httpRespone.Content.ReadAsStringAsync());
+			var httpResponse = await httpClient.DeleteAsync(CreateUri(HttpClientSettings.Instance.CardUrl));
+			httpResponse.EnsureSuccessStatusCode();
+			var isSuccess = JsonConvert.DeserializeObject<bool>(await httpResponse.Content.ReadAsStringAsync());
 
 			return new DeleteCardPayload { IsSuccess = isSuccess };
 		}
@@ -93,12 +93,12 @@ namespace Zalravel.MemoCard.Core.HttpClient
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 			var httpResponse = await httpClient.PutAsync(CreateUri(HttpClientSettings.Instance.CardUrl + "/UpdateCard"), content);
 			httpResponse.EnsureSuccessStatusCode();
-			var addCardPayload = JsonConvert.DeserializeObject<UpsertCardPayload>(await httpResponse.Content.ReadAsStringAsync());
+			var updateCardPayload = JsonConvert.DeserializeObject<UpsertCardPayload>(await httpResponse.Content.ReadAsStringAsync());
 
-			if (addCardPayload == null)
-				addCardPayload = new UpsertCardPayload { Card = new EditCard(), IsSuccess = false };
+			if (updateCardPayload == null)
+				updateCardPayload = new UpsertCardPayload { Card = new EditCard(), IsSuccess = false };
 
-			return addCardPayload;
+			return updateCardPayload;
 		}
 
 		public async Task<ModifyCardSetPayload> AddNewCardSetAsync(ModifyCardSetInput input)
@@ -114,12 +114,12 @@ namespace Zalravel.MemoCard.Core.HttpClient
 			// Add and update of a card set share one URL and differ only by POST versus PUT.
 			var httpResponse = await httpClient.PostAsync(CreateUri(HttpClientSettings.Instance.CardSetUrl ), content);
 			httpResponse.EnsureSuccessStatusCode();
-			var addCardPayload = JsonConvert.DeserializeObject<ModifyCardSetPayload>(await httpResponse.Content.ReadAsStringAsync());
+			var addCardSetPayload = JsonConvert.DeserializeObject<ModifyCardSetPayload>(await httpResponse.Content.ReadAsStringAsync());
 
-			if (addCardPayload == null)
-				addCardPayload = new ModifyCardSetPayload { IsSuccess = false };
+			if (addCardSetPayload == null)
+				addCardSetPayload = new ModifyCardSetPayload { IsSuccess = false };
 
-			return addCardPayload;
+			return addCardSetPayload;
 		}
 
 		public async Task<ModifyCardSetPayload> UpdateCardSetAsync(ModifyCardSetInput input)
@@ -133,12 +133,12 @@ namespace Zalravel.MemoCard.Core.HttpClient
 			content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 			var httpResponse = await httpClient.PutAsync(CreateUri(HttpClientSettings.Instance.CardSetUrl ), content);
 			httpResponse.EnsureSuccessStatusCode();
-			var updateCardPayload = JsonConvert.DeserializeObject<ModifyCardSetPayload>(await httpResponse.Content.ReadAsStringAsync());
+			var updateCardSetPayload = JsonConvert.DeserializeObject<ModifyCardSetPayload>(await httpResponse.Content.ReadAsStringAsync());
 
-			if (updateCardPayload == null)
-				updateCardPayload = new ModifyCardSetPayload { IsSuccess = false };
+			if (updateCardSetPayload == null)
+				updateCardSetPayload = new ModifyCardSetPayload { IsSuccess = false };
 
-			return updateCardPayload;
+			return updateCardSetPayload;
 		}
 
 		/// <summary>
