@@ -255,8 +255,8 @@ namespace Zalravel.MemoCard.Core.Service
         public async Task<int> GetCardCountAsync(Guid cardSetId)
         {
             // Counts by loading all cards of the set into memory.
-            var count = (await _repository.GetAllWhereAsync<Card>(x=>x.CardSetId == cardSetId)).ToList();
-            return count.Count;
+            var cards = (await _repository.GetAllWhereAsync<Card>(x=>x.CardSetId == cardSetId)).ToList();
+            return cards.Count;
         }
 
         private async Task<UpsertCardPayload> AddNewCardOnServerAsync(Guid userId, EditCard editCard)

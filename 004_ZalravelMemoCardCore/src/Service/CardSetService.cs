@@ -257,14 +257,14 @@ namespace Zalravel.MemoCard.Core.Service
             {
                 // The set row is deleted before its cards. If the card delete throws, the set row
                 // stays deleted and false is returned.
-                var cardSetToDelete =
+                var cardSetDeleted =
                     await _repository.DeleteQueryAsync<CardSet>($"Delete from CardSet where CardSetId = '{cardSetId}'");
 
-                var cardsToDelete =
+                var cardsDeleted =
                     await _repository.DeleteQueryAsync<Card>($"Delete from Card where CardSetId = '{cardSetId}'");
 
                 // Both deletes must report success for the result to be true.
-                return cardSetToDelete && cardsToDelete;
+                return cardSetDeleted && cardsDeleted;
             }
             catch (Exception e)
             {
