@@ -252,9 +252,7 @@ namespace Zalravel.MemoCard.Core.HttpClient
 			httpResponse.EnsureSuccessStatusCode();
 			// Unlike the other calls, a body that is null or not a boolean throws instead of
 			// falling back to a failure value.
-			var result = JsonConvert.DeserializeObject<bool>(await httpResponse.Content.ReadAsStringAsync());
-
-			return result;
+			return JsonConvert.DeserializeObject<bool>(await httpResponse.Content.ReadAsStringAsync());
 		}
 
 		/// <summary>
@@ -377,15 +375,13 @@ namespace Zalravel.MemoCard.Core.HttpClient
 			var serializedObject = JsonConvert.SerializeObject(@object);
 			// The media type is set here already; callers setting ContentType again replace it
 			// with the same value but drop the charset parameter.
-			var content = new StringContent(serializedObject, Encoding.UTF8, "application/json");
-
-			return content;
+			return new StringContent(serializedObject, Encoding.UTF8, "application/json");
 		}
 
 		private System.Net.Http.HttpClient CreateHttpClient()
 		{
 			// Every request asks for a JSON response through the Accept header.
-			var client = new System.Net.Http.HttpClient
+			return new System.Net.Http.HttpClient
 			{
 				DefaultRequestHeaders =
 				{
@@ -395,8 +391,6 @@ namespace Zalravel.MemoCard.Core.HttpClient
 					}
 				}
 			};
-
-			return client;
 		}
 	}
 }

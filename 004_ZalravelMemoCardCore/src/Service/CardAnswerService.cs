@@ -27,15 +27,13 @@ namespace Zalravel.MemoCard.Core.Service
             {
                 // Returns an empty sequence, not null, when the card has no answers, as far as the
                 // repository does so.
-                var answers = await _repository.GetAllWhereAsync<CardAnswer>(x=>x.CardId == cardId);
-                return answers;
+                return await _repository.GetAllWhereAsync<CardAnswer>(x=>x.CardId == cardId);
             }).Result;
         }
 
         public async Task<IEnumerable<CardAnswer>> GetLocalCardAnswerAsync(Guid cardId)
         {
-            var answers = await _repository.GetAllWhereAsync<CardAnswer>(x=>x.CardId == cardId);
-            return answers;
+            return await _repository.GetAllWhereAsync<CardAnswer>(x=>x.CardId == cardId);
         }
 
         /// <summary>
@@ -46,7 +44,7 @@ namespace Zalravel.MemoCard.Core.Service
         {
             var answers = await _repository.GetAllWhereAsync<CardAnswer>(x=>x.CardId == cardId);
 
-            var result = new List<ViewCardAnswerModel>(answers.Select(cardAnswer =>
+            return new List<ViewCardAnswerModel>(answers.Select(cardAnswer =>
                 new ViewCardAnswerModel
                 {
                     CardId = cardAnswer.CardId,
@@ -54,8 +52,6 @@ namespace Zalravel.MemoCard.Core.Service
                     IsCorrect = cardAnswer.IsCorrect,
                     CardAnswerId = cardAnswer.CardAnswerId
                 }));
-
-            return result;
         }
     }
 }

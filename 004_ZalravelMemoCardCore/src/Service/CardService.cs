@@ -55,8 +55,7 @@ namespace Zalravel.MemoCard.Core.Service
 
         public async Task<Card> GetLocalAsync(Guid cardId)
         {
-            var card = await _repository.GetAsync<Card>(x=>x.CardId == cardId);
-            return card;
+            return await _repository.GetAsync<Card>(x=>x.CardId == cardId);
         }
 
         /// <summary>
@@ -261,26 +260,22 @@ namespace Zalravel.MemoCard.Core.Service
 
         private async Task<UpsertCardPayload> AddNewCardOnServerAsync(Guid userId, EditCard editCard)
         {
-            var upsertCardPayload = await _httpClient.AddNewCardAsync(new AddCardInput
+            return await _httpClient.AddNewCardAsync(new AddCardInput
             {
                 DeviceInformation = _deviceInformation,
                 EditCard = editCard,
                 UserId = userId
             });
-
-            return upsertCardPayload;
         }
 
         private async Task<UpsertCardPayload> UpdateCardOnServerAsync(Guid userId, EditCard editCard)
         {
-            var upsertCardPayload = await _httpClient.UpdateCardAsync(new AddCardInput
+            return await _httpClient.UpdateCardAsync(new AddCardInput
             {
                 DeviceInformation = _deviceInformation,
                 EditCard = editCard,
                 UserId = userId
             });
-
-            return upsertCardPayload;
         }
 
         private async Task AddNewCardLocalAsync(Card card)

@@ -42,7 +42,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
 
             // Each level's count scans the whole list again; five levels mean ten passes over
             // allLearns.
-            var progressToSetModel = new ProgressStatus
+            return new ProgressStatus
             {
                 SystemProgressStatus = new SystemProgressStatus
                 {
@@ -72,8 +72,6 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                     IsLevel5Done = cardSetLevel >= 5,
                 }
             };
-
-            return progressToSetModel;
         }
 
         public async Task ProcessUserSkipAsync(LearningCard learningCard)

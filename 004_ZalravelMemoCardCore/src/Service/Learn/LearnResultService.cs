@@ -30,8 +30,7 @@ namespace Zalravel.MemoCard.Core.Service.Learn
         /// </summary>
         public async Task<List<LearnResult>> GetLearnResultAsync(Guid cardSetId)
         {
-            var learnResults = (await _repository.GetAllWhereAsync<LearnResult>(x => x.CardSetId == cardSetId)).ToList();
-            return learnResults.ToList();
+            return (await _repository.GetAllWhereAsync<LearnResult>(x => x.CardSetId == cardSetId)).ToList();
         }
     }
 }
