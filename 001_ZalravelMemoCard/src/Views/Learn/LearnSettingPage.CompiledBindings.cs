@@ -13,7 +13,7 @@ namespace Zalravel.MemoCard.Views.Learn
         /// LearnSettingInfo is null, so the binding can tell a missing source from a real total of
         /// 0.
         /// </summary>
-        static (int, bool) LambdaFactory0_1(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => ((b != null && b.LearnSettingInfo != null) ? (b.LearnSettingInfo.CardsToLearnTotal, true) : (default(int), false));
+        static (int, bool) GetCardsToLearnTotal(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => ((viewModel != null && viewModel.LearnSettingInfo != null) ? (viewModel.LearnSettingInfo.CardsToLearnTotal, true) : (default(int), false));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
@@ -21,7 +21,7 @@ namespace Zalravel.MemoCard.Views.Learn
         /// Setter for the same binding: with a null view model or null LearnSettingInfo the value
         /// is dropped without writing or throwing.
         /// </summary>
-        static void LambdaFactory0_2(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b, int v) { if (b != null) if (b.LearnSettingInfo != null) (b.LearnSettingInfo.CardsToLearnTotal, _) = (v, true); }
+        static void SetCardsToLearnTotal(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel, int value) { if (viewModel != null) if (viewModel.LearnSettingInfo != null) (viewModel.LearnSettingInfo.CardsToLearnTotal, _) = (value, true); }
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
@@ -29,14 +29,14 @@ namespace Zalravel.MemoCard.Views.Learn
         /// Handler factories return each object on the path in order, view model first and then
         /// LearnSettingInfo, so property changes on either one refresh the binding.
         /// </summary>
-        static object LambdaFactory0_3(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object CardsToLearnTotalSource(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
         /// <summary>
         /// Only reached with a non-null view model, since it is the second step of the path.
         /// </summary>
-        static object LambdaFactory0_4(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b.LearnSettingInfo;
+        static object CardsToLearnTotalLearnSettingInfo(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel.LearnSettingInfo;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
@@ -44,7 +44,7 @@ namespace Zalravel.MemoCard.Views.Learn
         /// CardsToLearn is nullable, so a missing source yields (null, false) and a real empty
         /// value yields (null, true); only the bool separates the two cases.
         /// </summary>
-        static (int?, bool) LambdaFactory9_5(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => ((b != null && b.LearnSettingInfo != null) ? (b.LearnSettingInfo.CardsToLearn, true) : (default(int?), false));
+        static (int?, bool) GetCardsToLearn(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => ((viewModel != null && viewModel.LearnSettingInfo != null) ? (viewModel.LearnSettingInfo.CardsToLearn, true) : (default(int?), false));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
@@ -52,15 +52,15 @@ namespace Zalravel.MemoCard.Views.Learn
         /// Writing null is allowed here and clears CardsToLearn; as with the total, a null view
         /// model or LearnSettingInfo makes this a no-op.
         /// </summary>
-        static void LambdaFactory9_6(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b, int? v) { if (b != null) if (b.LearnSettingInfo != null) (b.LearnSettingInfo.CardsToLearn, _) = (v, true); }
+        static void SetCardsToLearn(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel, int? value) { if (viewModel != null) if (viewModel.LearnSettingInfo != null) (viewModel.LearnSettingInfo.CardsToLearn, _) = (value, true); }
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory9_7(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object CardsToLearnSource(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory9_8(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b.LearnSettingInfo;
+        static object CardsToLearnLearnSettingInfo(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel.LearnSettingInfo;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
@@ -68,11 +68,11 @@ namespace Zalravel.MemoCard.Views.Learn
         /// Command getters pass a null command with false when there is no view model, so the
         /// control stays without a command instead of throwing.
         /// </summary>
-        static (global::System.Windows.Input.ICommand, bool) LambdaFactory76_9(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => (b?.ExecuteChangeShuffleModeCommand, (b != null));
+        static (global::System.Windows.Input.ICommand, bool) GetExecuteChangeShuffleModeCommand(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => (viewModel?.ExecuteChangeShuffleModeCommand, (viewModel != null));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory76_10(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object ExecuteChangeShuffleModeCommandSource(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
@@ -80,54 +80,54 @@ namespace Zalravel.MemoCard.Views.Learn
         /// Same shuffle command as the getter above; two controls are bound to it, each with its
         /// own getter.
         /// </summary>
-        static (global::System.Windows.Input.ICommand, bool) LambdaFactory80_9(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => (b?.ExecuteChangeShuffleModeCommand, (b != null));
+        static (global::System.Windows.Input.ICommand, bool) GetExecuteChangeShuffleModeCommand2(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => (viewModel?.ExecuteChangeShuffleModeCommand, (viewModel != null));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory80_10(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object ExecuteChangeShuffleModeCommand2Source(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static (global::System.Windows.Input.ICommand, bool) LambdaFactory85_11(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => (b?.ExecuteChangeReverseModeCommand, (b != null));
+        static (global::System.Windows.Input.ICommand, bool) GetExecuteChangeReverseModeCommand(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => (viewModel?.ExecuteChangeReverseModeCommand, (viewModel != null));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory85_12(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object ExecuteChangeReverseModeCommandSource(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static (global::System.Windows.Input.ICommand, bool) LambdaFactory89_11(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => (b?.ExecuteChangeReverseModeCommand, (b != null));
+        static (global::System.Windows.Input.ICommand, bool) GetExecuteChangeReverseModeCommand2(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => (viewModel?.ExecuteChangeReverseModeCommand, (viewModel != null));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory89_12(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object ExecuteChangeReverseModeCommand2Source(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
         /// <summary>
         /// Third control bound to the reverse-mode command.
         /// </summary>
-        static (global::System.Windows.Input.ICommand, bool) LambdaFactory90_11(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => (b?.ExecuteChangeReverseModeCommand, (b != null));
+        static (global::System.Windows.Input.ICommand, bool) GetExecuteChangeReverseModeCommand3(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => (viewModel?.ExecuteChangeReverseModeCommand, (viewModel != null));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory90_12(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object ExecuteChangeReverseModeCommand3Source(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static (global::System.Windows.Input.ICommand, bool) LambdaFactory94_13(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => (b?.ExecuteChangeWriteModeCommand, (b != null));
+        static (global::System.Windows.Input.ICommand, bool) GetExecuteChangeWriteModeCommand(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => (viewModel?.ExecuteChangeWriteModeCommand, (viewModel != null));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory94_14(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object ExecuteChangeWriteModeCommandSource(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static (global::System.Windows.Input.ICommand, bool) LambdaFactory98_13(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => (b?.ExecuteChangeWriteModeCommand, (b != null));
+        static (global::System.Windows.Input.ICommand, bool) GetExecuteChangeWriteModeCommand2(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => (viewModel?.ExecuteChangeWriteModeCommand, (viewModel != null));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory98_14(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object ExecuteChangeWriteModeCommand2Source(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
@@ -135,11 +135,11 @@ namespace Zalravel.MemoCard.Views.Learn
         /// The start-session command needs only the view model, so its handler list has a single
         /// step.
         /// </summary>
-        static (global::System.Windows.Input.ICommand, bool) LambdaFactory103_15(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => (b?.ExecuteStartLearnCommand, (b != null));
+        static (global::System.Windows.Input.ICommand, bool) GetExecuteStartLearnCommand(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => (viewModel?.ExecuteStartLearnCommand, (viewModel != null));
 #line default
 
 #line 1 "Views/Learn/LearnSettingPage.xaml"
-        static object LambdaFactory103_16(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel b) => b;
+        static object ExecuteStartLearnCommandSource(global::Zalravel.MemoCard.ViewModels.Learn.LearnSettingViewModel viewModel) => viewModel;
 #line default
 
         #endregion
