@@ -1,4 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
+using Zalravel.MemoCard.Contracts.Enums.Learn;
 using Zalravel.MemoCard.Core.Service;
 using Zalravel.MemoCard.Helpers.Resource;
 using Zalravel.MemoCard.ViewModels.Learn;
@@ -37,8 +38,8 @@ namespace Zalravel.MemoCard.Views.Learn.Simple
 
         private async void RestartClicked(object e, global::System.EventArgs args)
         {
-            // Restarts the session by passing 0 to ProcessRestartAsync.
-            await ViewModel.ProcessRestartAsync(0);
+            // Restarts the session by passing RestartType.Full to ProcessRestartAsync.
+            await ViewModel.ProcessRestartAsync((int)RestartType.Full);
         }
 
         private void AddRestartButtonToToolbar()

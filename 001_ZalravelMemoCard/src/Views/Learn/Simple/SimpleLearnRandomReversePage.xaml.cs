@@ -1,5 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 using System;
+using Zalravel.MemoCard.Contracts.Enums.Learn;
 using Zalravel.MemoCard.Core.Service;
 using Zalravel.MemoCard.ViewModels.Base;
 using Zalravel.MemoCard.ViewModels.Learn;
@@ -35,8 +36,8 @@ namespace Zalravel.MemoCard.Views.Learn.Simple
 
         private async void RestartClicked(object e, EventArgs args)
         {
-            // Restarts the whole session by passing 0 to ProcessRestartAsync.
-            await ViewModel.ProcessRestartAsync(0);
+            // Restarts the whole session by passing RestartType.Full to ProcessRestartAsync.
+            await ViewModel.ProcessRestartAsync((int)RestartType.Full);
         }
 
         private void AddRestartButtonToToolbar()

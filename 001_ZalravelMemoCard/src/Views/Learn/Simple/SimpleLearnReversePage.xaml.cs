@@ -16,6 +16,7 @@ using Zalravel.MemoCard.ViewModels.Base;
 using Zalravel.MemoCard.ViewModels.Learn;
 
 using Zalravel.MemoCard.Contracts.Models;
+using Zalravel.MemoCard.Contracts.Enums.Learn;
 using Zalravel.MemoCard.Helpers.Resource;
 using Container = Zalravel.MemoCard.Core.Service.Container;
 
@@ -47,8 +48,8 @@ namespace Zalravel.MemoCard.Views.Learn.Simple
 
         private async void RestartClicked(object e, EventArgs args)
         {
-            // Restarts the session through the view model with an argument of 0.
-            await ViewModel.ProcessRestartAsync(0);
+            // Restarts the session through the view model with RestartType.Full.
+            await ViewModel.ProcessRestartAsync((int)RestartType.Full);
         }
 
         private void AddRestartButtonToToolbar()
