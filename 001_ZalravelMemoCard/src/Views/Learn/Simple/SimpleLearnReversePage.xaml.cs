@@ -57,14 +57,14 @@ namespace Zalravel.MemoCard.Views.Learn.Simple
             // OnAppearing runs each time the page shows, so the toolbar is cleared before adding.
             // Otherwise every return to the page would add another restart button.
             ToolbarItems.Clear();
-            var stopButton = new ToolbarItem
+            var restartButton = new ToolbarItem
             {
                 Text = "ButtonRestart".GetTranslation(),
                 Priority = 0,
                 Order = ToolbarItemOrder.Primary
             };
-            stopButton.Clicked += RestartClicked;
-            ToolbarItems.Add(stopButton);
+            restartButton.Clicked += RestartClicked;
+            ToolbarItems.Add(restartButton);
         }
     }
 }
