@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
+using Zalravel.MemoCard.Contracts.Enums;
 using Zalravel.MemoCard.Contracts.Enums.Settings;
 using Zalravel.MemoCard.Contracts.Services;
 using Zalravel.MemoCard.Core.Service;
@@ -145,7 +146,7 @@ namespace Zalravel.MemoCard
                 {
                     Shell.Current.FlyoutHeader = new Views.Header.FlyoutHeaderFenmeTor();
                     ((AppShell)Shell.Current).IsPublicCardSetDenied = true;
-                    ((AppShell)Shell.Current).IsAddCardSetDenied = !mcUser.CreateCardSet && !(mcUser.UserRole == 1);
+                    ((AppShell)Shell.Current).IsAddCardSetDenied = !mcUser.CreateCardSet && !(mcUser.UserRole == (int)RoleType.Admin);
                 }
                 else
                 {
