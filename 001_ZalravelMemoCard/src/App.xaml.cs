@@ -50,7 +50,7 @@ namespace Zalravel.MemoCard
 
             // Blocks start-up until the settings are loaded, so the theme and language are in
             // place before the first page is used.
-            var setupTask = Task.Run(async () =>
+            var _ = Task.Run(async () =>
             {
                 return await SetUserProfileSettings();
             }).Result;
@@ -65,7 +65,7 @@ namespace Zalravel.MemoCard
         {
             base.OnResume();
 
-            var setupTask = Task.Run(async () =>
+            var _ = Task.Run(async () =>
             {
                 return await SetUserProfileSettings();
             }).Result;
