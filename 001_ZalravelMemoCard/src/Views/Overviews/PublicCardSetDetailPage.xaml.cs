@@ -20,8 +20,6 @@ namespace Zalravel.MemoCard.Views.Overviews
     {
         readonly PublicCardSetDetailViewModel _vm;
 
-        private PublicCardSetDetailPage PublicCardSetDetailView;
-
         public PublicCardSetDetailPage(PublicCardSetDetailViewModel vm)
         {
             InitializeComponent();
@@ -32,8 +30,6 @@ namespace Zalravel.MemoCard.Views.Overviews
 
         private void InitializeComponent()
         {
-            PublicCardSetDetailView = this;
-
             Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(this, true);
             SetBinding(TitleProperty, Translate("CardSetDetailsTitle"));
             Visual = VisualMarker.Material;

@@ -13,8 +13,6 @@ namespace Zalravel.MemoCard.Views.Overviews
 {
     public partial class PublicCardSetPage : ContentPage
     {
-        private PublicCardSetPage PublicCardSetView;
-
         static BindingBase Translate(string key) =>
             ((IMarkupExtension<BindingBase>)new TranslateExtensions { Text = key }).ProvideValue(null);
 
@@ -23,7 +21,6 @@ namespace Zalravel.MemoCard.Views.Overviews
         /// </summary>
         private void InitializeComponent()
         {
-            PublicCardSetView = this;
             Resources = new ResourceDictionary { { "ItemTemplate", new DataTemplate(typeof(PublicCardSetItemCell)) } };
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
             SetBinding(TitleProperty, Translate("PublicCardSetsTitle"));
