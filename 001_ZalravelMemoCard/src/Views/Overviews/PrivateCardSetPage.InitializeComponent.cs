@@ -17,9 +17,8 @@ namespace Zalravel.MemoCard.Views.Overviews {
         private void InitializeComponent ()
         {
             var resources = new ResourceDictionary ();
-            DataTemplate itemTemplate = null;
             // Each row gets a fresh cell from the nested CardSetItemTemplate when it is created.
-            itemTemplate = new DataTemplate (() => new CardSetItemTemplate ().LoadDataTemplate ());
+            var itemTemplate = new DataTemplate (() => new CardSetItemTemplate ().LoadDataTemplate ());
             // Added under "ItemTemplate" before Resources is set, so the whole dictionary is in
             // place when the page takes it.
             resources.Add ("ItemTemplate", itemTemplate);
@@ -159,10 +158,8 @@ namespace Zalravel.MemoCard.Views.Overviews {
                 VerticalOptions = LayoutOptions.Center,
                 RepeatCount = 4
             };
-            DataTemplate loadingTemplate = null;
             // The skeleton placeholder template comes from LoadDataTemplate.
-            loadingTemplate = LoadDataTemplate ();
-            loadingView.Template = loadingTemplate;
+            loadingView.Template = LoadDataTemplate ();
             StateLayout.GetStateViews (mainLayout).Add (loadingView);
 
             // RecycleElement reuses cells as rows scroll, so a row must show whatever item it is
