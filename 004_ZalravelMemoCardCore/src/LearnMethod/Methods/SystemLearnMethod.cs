@@ -341,7 +341,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
             if (cardset != null)
             {
                 cardset.CardSetLevel = 1;
-                cardset.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestam(DateTime.Now);
+                cardset.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestamp(DateTime.Now);
                 await _repository.InsertOrReplaceAsync<CardSet>(cardset);
             }
 
@@ -350,7 +350,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
             {
                 card.CardLevel = 1;
                 // ChangedAt is set so sync can tell these rows were changed locally.
-                card.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestam(DateTime.Now);
+                card.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestamp(DateTime.Now);
                 await _repository.InsertOrReplaceAsync<Card>(card);
             }
         }
@@ -387,7 +387,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                     UserId = userId,
                     CardSetId = cardSetId,
                     CardSetLevel = cardSetLevel,
-                    ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestam(DateTime.Now)
+                    ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestamp(DateTime.Now)
                 });
                 // On a failed save the set is marked dirty whether or not an exception came back;
                 // only the log depends on it.
@@ -419,7 +419,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
                     CardId = cardId,
                     CardLevel = cardLevel,
                     ControlType = controlType,
-                    ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestam(DateTime.Now),
+                    ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestamp(DateTime.Now),
                     ApplyToCardSet = applyToCardSet
                 });
 
@@ -461,7 +461,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
             foreach (var card in allCards)
             {
                 card.IsDirty = true;
-                card.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestam(DateTime.Now);
+                card.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestamp(DateTime.Now);
                 await _repository.InsertOrReplaceAsync<Card>(card);
             }
         }
@@ -472,7 +472,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
             if (card != null)
             {
                 card.IsDirty = true;
-                card.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestam(DateTime.Now);
+                card.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestamp(DateTime.Now);
                 await _repository.InsertOrReplaceAsync<Card>(card);
             }
         }
@@ -483,7 +483,7 @@ namespace Zalravel.MemoCard.Core.LearnMethod.Methods
             if (cardSet != null)
             {
                 cardSet.IsDirty = true;
-                cardSet.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestam(DateTime.Now);
+                cardSet.ChangedAt = UnixTimeConverter.ConvertDateToUnixTimestamp(DateTime.Now);
                 await _repository.InsertOrReplaceAsync<CardSet>(cardSet);
             }
         }
