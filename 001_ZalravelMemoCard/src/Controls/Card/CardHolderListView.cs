@@ -9,23 +9,23 @@ namespace Zalravel.MemoCard.Controls.Card
     {
         public CardHolderListView(ListViewCachingStrategy strategy) : base(strategy) {}
 
-        public static readonly BindableProperty ItemsSource1Property =
+        public static readonly BindableProperty CardsProperty =
            BindableProperty.Create(
-               nameof(ItemsSource1),
+               nameof(Cards),
                typeof(ICollection),
                typeof(CardHolderListView),
                default,
                propertyChanged:ItemsChanged
            );
 
-        public ICollection ItemsSource1
+        public ICollection Cards
         {
-            get { return (ICollection)GetValue(ItemsSource1Property); }
-            set { SetValue(ItemsSource1Property, value); }
+            get { return (ICollection)GetValue(CardsProperty); }
+            set { SetValue(CardsProperty, value); }
         }
 
         /// <summary>
-        /// Each time ItemsSource1 is set, this reapplies the row layout and styling and the
+        /// Each time Cards is set, this reapplies the row layout and styling and the
         /// template, then passes the collection on to ItemsSource.
         /// </summary>
         static void ItemsChanged(BindableObject bindable, object oldValue, object newValue)

@@ -12,13 +12,12 @@ namespace Zalravel.MemoCard.Controls.Card
     public class PublicCardHolderListView : ListView
     {
         /// <summary>
-        /// Registered under the name "ItemsSource" with CardHolderListView as declaring type, yet
-        /// it is exposed here as ItemsSource1; the change callback copies values into the base
-        /// ItemsSource.
+        /// Registered with CardHolderListView as declaring type; the change callback copies values
+        /// into the base ItemsSource.
         /// </summary>
-        public static readonly BindableProperty ItemsSource1Property = BindableProperty.Create
+        public static readonly BindableProperty CardsProperty = BindableProperty.Create
         (
-            "ItemsSource1",
+            "Cards",
             typeof(ICollection),
             typeof(CardHolderListView),
             default(ICollection),
@@ -30,10 +29,10 @@ namespace Zalravel.MemoCard.Controls.Card
             null
         );
 
-        public ICollection ItemsSource1
+        public ICollection Cards
         {
-            get { return (ICollection)GetValue(ItemsSource1Property); }
-            set { SetValue(ItemsSource1Property, value); }
+            get { return (ICollection)GetValue(CardsProperty); }
+            set { SetValue(CardsProperty, value); }
         }
 
         public PublicCardHolderListView(ListViewCachingStrategy strategy) : base(strategy)

@@ -112,7 +112,7 @@ namespace Zalravel.MemoCard.Views.Overviews
 
             var cardList = new PublicCardHolderListView(ListViewCachingStrategy.RecycleElementAndDataTemplate);
             Grid.SetRow(cardList, 1);
-            cardList.SetBinding(PublicCardHolderListView.ItemsSource1Property, new Binding("Cards", BindingMode.TwoWay));
+            cardList.SetBinding(PublicCardHolderListView.CardsProperty, new Binding("Cards", BindingMode.TwoWay));
             cardList.SetBinding(ListView.IsRefreshingProperty, new Binding("IsBusy", BindingMode.OneWay));
             pageGrid.Children.Add(cardList);
 
