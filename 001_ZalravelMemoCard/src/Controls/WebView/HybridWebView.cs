@@ -34,10 +34,10 @@ namespace Zalravel.MemoCard.Controls.WebView
             _action = null;
         }
 
-        public void InvokeAction(string param1, string param2)
+        public void InvokeAction(string editCard, string cardSetId)
         {
             // Calls with no callback, or with both arguments null, are dropped.
-            if (_action == null || (param1 == null && param2 == null))
+            if (_action == null || (editCard == null && cardSetId == null))
             {
                 return;
             }
@@ -46,11 +46,11 @@ namespace Zalravel.MemoCard.Controls.WebView
             // before the handler runs; a Cleanup in between drops it.
             if (MainThread.IsMainThread)
             {
-                _action.Invoke(param1, param2);
+                _action.Invoke(editCard, cardSetId);
             }
             else
             {
-                MainThread.BeginInvokeOnMainThread(() => _action?.Invoke(param1, param2));
+                MainThread.BeginInvokeOnMainThread(() => _action?.Invoke(editCard, cardSetId));
             }
         }
     }
