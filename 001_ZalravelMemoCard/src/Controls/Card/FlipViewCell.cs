@@ -348,19 +348,17 @@ namespace Zalravel.MemoCard.Controls.Card
         /// </summary>
         private async void OnFrameTapped(object sender, EventArgs e)
         {
-            var BackViewGrid = ((CardFrame)sender).BackView;
-            var FrontViewGrid = ((CardFrame)sender).FrontView;
+            var backViewGrid = ((CardFrame)sender).BackView;
+            var frontViewGrid = ((CardFrame)sender).FrontView;
 
             if (((CardFrame)sender).HideBackView == true)
             {
-                // Arguments are passed as (back, front), so inside HideProfileAsync
-                // "frontViewGrid" is the back side.
-                await HideProfileAsync(BackViewGrid, FrontViewGrid);
+                await HideProfileAsync(backViewGrid, frontViewGrid);
                 ((CardFrame)sender).HideBackView = false;
             }
             else
             {
-                await ShowProfileAsync(BackViewGrid, FrontViewGrid);
+                await ShowProfileAsync(backViewGrid, frontViewGrid);
                 ((CardFrame)sender).HideBackView = true;
             }
         }
@@ -369,22 +367,22 @@ namespace Zalravel.MemoCard.Controls.Card
         /// Each flip is two 80 ms quarter turns: the visible side rotates to edge-on, its opacity
         /// changes, then the other side rotates back to face the viewer.
         /// </summary>
-        private async Task HideProfileAsync(VisualElement frontViewGrid, VisualElement backViewGrid)
+        private async Task HideProfileAsync(VisualElement backViewGrid, VisualElement frontViewGrid)
         {
-            await frontViewGrid.RotateYTo(-90, 80, Easing.CubicIn);
-            frontViewGrid.Opacity = 0;
-            await backViewGrid.RotateYTo(0, 80, Easing.CubicOut);
+            await backViewGrid.RotateYTo(-90, 80, Easing.CubicIn);
+            backViewGrid.Opacity = 0;
+            await frontViewGrid.RotateYTo(0, 80, Easing.CubicOut);
         }
 
         /// <summary>
-        /// With arguments passed as (back, front), the front side is rotated edge-on to 90 and the
-        /// back is made visible and turned back to 0.
+        /// The front side is rotated edge-on to 90 and the back is made visible and turned back
+        /// to 0.
         /// </summary>
-        private async Task ShowProfileAsync(VisualElement frontViewGrid, VisualElement backViewGrid)
+        private async Task ShowProfileAsync(VisualElement backViewGrid, VisualElement frontViewGrid)
         {
-            await backViewGrid.RotateYTo(90, 80, Easing.CubicIn);
-            frontViewGrid.Opacity = 1;
-            await frontViewGrid.RotateYTo(0, 80, Easing.CubicOut);
+            await frontViewGrid.RotateYTo(90, 80, Easing.CubicIn);
+            backViewGrid.Opacity = 1;
+            await backViewGrid.RotateYTo(0, 80, Easing.CubicOut);
         }
     }
 }

@@ -196,19 +196,19 @@ namespace Zalravel.MemoCard.Controls.Card
 
         }
 
-        private async Task HideProfileAsync(VisualElement frontViewGrid, VisualElement backViewGrid)
+        private async Task HideProfileAsync(VisualElement backViewGrid, VisualElement frontViewGrid)
         {
-            await frontViewGrid.RotateYTo(-90, 80U, Easing.CubicIn);
-            frontViewGrid.Opacity = 0;
+            await backViewGrid.RotateYTo(-90, 80U, Easing.CubicIn);
+            backViewGrid.Opacity = 0;
 
-            await backViewGrid.RotateYTo(0, 80U, Easing.CubicOut);
+            await frontViewGrid.RotateYTo(0, 80U, Easing.CubicOut);
         }
 
-        private async Task ShowProfileAsync(VisualElement frontViewGrid, VisualElement backViewGrid)
+        private async Task ShowProfileAsync(VisualElement backViewGrid, VisualElement frontViewGrid)
         {
-            await backViewGrid.RotateYTo(90, 80U, Easing.CubicIn);
-            frontViewGrid.Opacity = 1;
-            await frontViewGrid.RotateYTo(0, 80U, Easing.CubicOut);
+            await frontViewGrid.RotateYTo(90, 80U, Easing.CubicIn);
+            backViewGrid.Opacity = 1;
+            await backViewGrid.RotateYTo(0, 80U, Easing.CubicOut);
         }
     }
 }
