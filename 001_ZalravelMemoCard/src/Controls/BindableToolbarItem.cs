@@ -39,7 +39,7 @@ namespace Zalravel.MemoCard.Controls
 
             if (item?.Parent == null) return;
 
-            var toolBarItems = ((Page)item.Parent).ToolbarItems;
+            var toolBarItems = item.Parent.ToolbarItems;
             if (newValue)
             {
                 // The Contains checks stop the item from being added twice or removed when it is

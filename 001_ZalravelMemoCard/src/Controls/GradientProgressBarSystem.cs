@@ -183,7 +183,7 @@ namespace Zalravel.MemoCard.Controls
             // Pixels per Xamarin.Forms unit. For example, a 1080 px canvas laid out 360 units wide
             // gives 3.
             var xamarinformsWidth = Width;
-            float density = (float)CanvasSize.Width / (float)xamarinformsWidth;
+            float density = CanvasSize.Width / (float)xamarinformsWidth;
 
             var currentPercentage = Percentage;
             var currentCornerRadius = CornerRadius * density;
@@ -197,8 +197,8 @@ namespace Zalravel.MemoCard.Controls
             // Clears to transparent so that nothing from the previous paint shows outside the
             // rounded corners.
             canvas.Clear();
-            var boundarySKRoundRect = new SKRoundRect(new SKRect(0, 0, (float)info.Width, (float)currentHeight), currentCornerRadius, currentCornerRadius);
-            var filledSKRoundRect = new SKRoundRect(new SKRect(0, 0, (float)currentFilledWidth, (float)currentHeight), currentCornerRadius, currentCornerRadius);
+            var boundarySKRoundRect = new SKRoundRect(new SKRect(0, 0, info.Width, currentHeight), currentCornerRadius, currentCornerRadius);
+            var filledSKRoundRect = new SKRoundRect(new SKRect(0, 0, currentFilledWidth, currentHeight), currentCornerRadius, currentCornerRadius);
 
             using (var paint = new SKPaint
             {
