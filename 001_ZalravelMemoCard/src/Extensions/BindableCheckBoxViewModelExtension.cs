@@ -35,16 +35,16 @@ namespace Zalravel.MemoCard.Extensions
             // these items.
             var bindableCheckBoxViewModels = new ObservableCollection<Controls.CheckBox.ViewModel.BindableCheckBoxViewModel>();
 
-            foreach (var viewModel in bindableCheckBoxModelList)
+            foreach (var model in bindableCheckBoxModelList)
             {
                 bindableCheckBoxViewModels.Add(new Controls.CheckBox.ViewModel.BindableCheckBoxViewModel
                 {
-                    IsChecked = viewModel.IsChecked,
-                    IsCorrect = viewModel.IsCorrect,
-                    IsEnabled = viewModel.IsEnabled,
-                    IsWrong = viewModel.IsWrong,
-                    MenuTitle = viewModel.MenuTitle,
-                    CardAnswerId = viewModel.CardAnswerId
+                    IsChecked = model.IsChecked,
+                    IsCorrect = model.IsCorrect,
+                    IsEnabled = model.IsEnabled,
+                    IsWrong = model.IsWrong,
+                    MenuTitle = model.MenuTitle,
+                    CardAnswerId = model.CardAnswerId
                 });
             }
 
