@@ -1,3 +1,4 @@
+using Zalravel.MemoCard.Contracts.Enums;
 using Zalravel.MemoCard.Contracts.Models;
 using Zalravel.MemoCard.ViewModels.Overview;
 
@@ -13,7 +14,7 @@ namespace Zalravel.MemoCard.Extensions
 
             // The menu needs edit rights or role 1, no learn group membership, and a name without
             // the publisher text. Contains is case-sensitive.
-            item.ShowContextMenu = ((canEdit || userRole == 1) && !cardSetInfo.IsInLearnGroup) & !cardSetInfo.CardSetName.Contains("Example Books Ltd");
+            item.ShowContextMenu = ((canEdit || userRole == (int)RoleType.Admin) && !cardSetInfo.IsInLearnGroup) & !cardSetInfo.CardSetName.Contains("Example Books Ltd");
 
             return item;
         }
