@@ -495,9 +495,9 @@ namespace Zalravel.MemoCard.ViewModels.Base
 
         private async Task ProcessNextCardForSystem()
         {
-            var lpstResult = await _learnMethod.CheckLearnProcessStatus(LearnSettingInfo!);
+            var learnProcessStatus = await _learnMethod.CheckLearnProcessStatus(LearnSettingInfo!);
 
-            switch (lpstResult)
+            switch (learnProcessStatus)
             {
                 case LearnProcessStatusType.NewRound:
                     LearnSettingInfo = await _learnMethod.ProcessNewRound(LearnSettingInfo!);

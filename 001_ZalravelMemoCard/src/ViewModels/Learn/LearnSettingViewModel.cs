@@ -198,9 +198,9 @@ namespace Zalravel.MemoCard.ViewModels.Learn
                     // The card set is loaded only for its name and level. If the local lookup
                     // returns null, the translated "StartLearning" text and level 1 are used
                     // instead.
-                    var cardSetName = await _cardSetService.GetLocalCardSetAsync(LearnSettingInfo.CardSetId);
-                    LearnSettingInfo.CardSetName = cardSetName?.CardSetName ?? "StartLearning".GetTranslation();
-                    LearnSettingInfo.CardSetLevel = cardSetName?.CardSetLevel ?? 1;
+                    var cardSet = await _cardSetService.GetLocalCardSetAsync(LearnSettingInfo.CardSetId);
+                    LearnSettingInfo.CardSetName = cardSet?.CardSetName ?? "StartLearning".GetTranslation();
+                    LearnSettingInfo.CardSetLevel = cardSet?.CardSetLevel ?? 1;
                     LearnSettingInfo.UserId = ((AppShell) Shell.Current).McUser.UserId;
 
                     // The config is saved only after the round id, name, level and user id are

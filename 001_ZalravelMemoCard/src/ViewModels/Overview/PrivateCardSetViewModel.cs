@@ -249,8 +249,8 @@ namespace Zalravel.MemoCard.ViewModels.Overview
                 {
                     // The card set is synced before editing so the editor opens on server data.
                     // Navigation happens only if the sync did not throw.
-                    var isFalse = await SyncAccountBackGround();
-                    if (isFalse == false)
+                    var syncFailed = await SyncAccountBackGround();
+                    if (syncFailed == false)
                     {
                         await Shell.Current.GoToAsync($"TappedCardSetEdit?IsCardPageSelected=false&CardSetId={cardSetItem.CardSetId}");
                         return;
@@ -288,9 +288,9 @@ namespace Zalravel.MemoCard.ViewModels.Overview
                             // Single requires exactly one item with this id in the list. The item
                             // is removed locally after a successful server delete, without a
                             // reload.
-                            var privateCardSets = CardSetInfos.Single(x => x.CardSetId == cardSetItem.CardSetId);
+                            var deletedCardSetItem = CardSetInfos.Single(x => x.CardSetId == cardSetItem.CardSetId);
 
-                            CardSetInfos.Remove(privateCardSets);
+                            CardSetInfos.Remove(deletedCardSetItem);
                         }
                         else
                         {
@@ -709,12 +709,12 @@ namespace Zalravel.MemoCard.ViewModels.Overview
             {
                 // One learn config lookup per set, one after another. A non-null config marks the
                 // set as having learning in progress.
-                var isLearnActive = await _learnService.GetCurrentLearnConfig(cardSetInfo.CardSetId);
+                var currentLearnConfig = await _learnService.GetCurrentLearnConfig(cardSetInfo.CardSetId);
                 
                 // Needs McUser to be set, because its rights and role are copied into every item.
                 CardSetInfos.Add(cardSetInfo.ToCardSetItem(McUser.CreateCardSet,
                                                            McUser.UserRole, 
-                                                           isLearnActive != null));
+                                                           currentLearnConfig != null));
             }
         }
 
