@@ -285,8 +285,8 @@ namespace Zalravel.MemoCard.ViewModels.Learn
             var currentLearnSetting = LearnSettingInfo.ReverseMode;
 
             // ReSharper disable once ConvertIfStatementToSwitchStatement
-            if (LearnSettingInfo.WriteMode == 2 && (currentLearnSetting == 2 || currentLearnSetting == 3))
-                LearnSettingInfo.WriteMode = 1;
+            if (LearnSettingInfo.WriteMode == (int)WriteModeType.OnlyAccept && (currentLearnSetting == (int)ReverseModeType.FirstAnswer || currentLearnSetting == (int)ReverseModeType.Shuffle))
+                LearnSettingInfo.WriteMode = (int)WriteModeType.Disable;
         }
 
         /// <summary>
