@@ -209,7 +209,7 @@ namespace Zalravel.MemoCard.ViewModels.Settings
             catch (Exception ex)
             {
                 _logService.LogException($"Could not LoadWriteModeOption LearnSettingsViewModel" +
-                    $"{$"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}"}", ex, LogSeverity.Error);
+                    $"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}", ex, LogSeverity.Error);
             }
         }
 
@@ -231,7 +231,7 @@ namespace Zalravel.MemoCard.ViewModels.Settings
             catch (Exception ex)
             {
                 _logService.LogException($"Could not LoadReverseModeOption LearnSettingsViewModel" +
-                    $"{$"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}"}", ex, LogSeverity.Error);
+                    $"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}", ex, LogSeverity.Error);
             }
         }
 
@@ -248,7 +248,7 @@ namespace Zalravel.MemoCard.ViewModels.Settings
             catch (Exception ex)
             {
                 _logService.LogException($"Could not LoadShuffleModeOption LearnSettingsViewModel" +
-                    $"{$"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}"}", ex, LogSeverity.Error);
+                    $"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}", ex, LogSeverity.Error);
             }
         }
 
@@ -275,8 +275,8 @@ namespace Zalravel.MemoCard.ViewModels.Settings
             catch (Exception ex)
             {
                 _logService.LogException($"Could not set ReverseMode in LearnSettingsViewModel " +
-                    $"{$"{SelectedReverseMode.ReverseModeType} "}" +
-                    $"{$"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}"}", ex, LogSeverity.Error);
+                    $"{SelectedReverseMode.ReverseModeType} " +
+                    $"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}", ex, LogSeverity.Error);
             }
         }
 
@@ -289,8 +289,8 @@ namespace Zalravel.MemoCard.ViewModels.Settings
             catch (Exception ex)
             {
                 _logService.LogException($"Could not set ShuffleMode in LearnSettingsViewModel " +
-                    $"{$"{SelectedShuffleMode.ShuffleModeType} "}" +
-                    $"{$"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}"}", ex, LogSeverity.Error);
+                    $"{SelectedShuffleMode.ShuffleModeType} " +
+                    $"| UserId: {((AppShell)AppShell.Current).McUser?.UserId}", ex, LogSeverity.Error);
             }
         }
 
@@ -317,8 +317,8 @@ namespace Zalravel.MemoCard.ViewModels.Settings
             catch (Exception ex)
             {
                 _logService.LogException($"Could not set WriteMode in LearnSettingsViewModel " +
-                $"{$"{SelectedWriteMode.WriteModeType} | "}" +
-                $"{$"UserId: {((AppShell)AppShell.Current).McUser?.UserId}"}", ex, LogSeverity.Error);
+                $"{SelectedWriteMode.WriteModeType} | " +
+                $"UserId: {((AppShell)AppShell.Current).McUser?.UserId}", ex, LogSeverity.Error);
             }
         }
 
@@ -331,7 +331,7 @@ namespace Zalravel.MemoCard.ViewModels.Settings
             catch (Exception ex)
             {
                 _logService.LogException($"Could not set IsVibrationActive in LearnSettingsViewModel" +
-                    $"{$" {IsVibrationActive} | UserId: {((AppShell)AppShell.Current).McUser?.UserId}"}", ex, LogSeverity.Error);
+                    $" {IsVibrationActive} | UserId: {((AppShell)AppShell.Current).McUser?.UserId}", ex, LogSeverity.Error);
             }
         }
 
