@@ -282,10 +282,10 @@ namespace Zalravel.MemoCard.ViewModels.Learn
 
             // Reverse modes 2 and 3 are not combined with write mode 2. Choosing either one sets
             // write mode back to 1.
-            var currentLearnSetting = LearnSettingInfo.ReverseMode;
+            var reverseMode = LearnSettingInfo.ReverseMode;
 
             // ReSharper disable once ConvertIfStatementToSwitchStatement
-            if (LearnSettingInfo.WriteMode == (int)WriteModeType.OnlyAccept && (currentLearnSetting == (int)ReverseModeType.FirstAnswer || currentLearnSetting == (int)ReverseModeType.Shuffle))
+            if (LearnSettingInfo.WriteMode == (int)WriteModeType.OnlyAccept && (reverseMode == (int)ReverseModeType.FirstAnswer || reverseMode == (int)ReverseModeType.Shuffle))
                 LearnSettingInfo.WriteMode = (int)WriteModeType.Disable;
         }
 
