@@ -9,13 +9,6 @@ namespace Zalravel.MemoCard.Helpers.Resource
     {
     }
 
-    /// <summary>
-    /// Stands for Localization.Resources under the name some callers use.
-    /// </summary>
-    public class Resource : Localization.Resources
-    {
-    }
-
     public static class TranslationStringExtensions
     {
         /// <summary>

@@ -47,7 +47,7 @@ namespace Zalravel.MemoCard.Views.Learn.Exam
 
             var restartButton = new ToolbarItem
             {
-                Text = nameof(Helpers.Resource.Resource.ButtonRestart).GetTranslation(),
+                Text = nameof(Translation.ButtonRestart).GetTranslation(),
                 Priority = 0,
                 Order = ToolbarItemOrder.Primary
             };
