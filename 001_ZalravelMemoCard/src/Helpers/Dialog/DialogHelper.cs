@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using System;
-using System.Drawing;
 using System.Threading.Tasks;
 using Zalravel.MemoCard.Contracts.Enums;
 using XamarinColor = Xamarin.Forms.Color;
@@ -14,7 +13,7 @@ namespace Zalravel.MemoCard.Helpers.Dialog
             // The Xamarin colour is cast to System.Drawing.Color for the toast config. A blank or
             // whitespace icon path becomes null, so no icon is shown. The duration is in seconds.
             UserDialogs.Instance.Toast(new ToastConfig(message)
-                .SetBackgroundColor((Color)ResolveAlertType(alertType))
+                .SetBackgroundColor(ResolveAlertType(alertType))
                 .SetMessageTextColor(XamarinColor.White)
                 .SetDuration(TimeSpan.FromSeconds(duration))
                 .SetPosition(toastPosition)
@@ -74,7 +73,7 @@ namespace Zalravel.MemoCard.Helpers.Dialog
         public void ShowNoConnectionToast(string message)
         {
             UserDialogs.Instance.Toast(new ToastConfig(message)
-                .SetBackgroundColor((Color)ResolveAlertType(AlertType.Warning))
+                .SetBackgroundColor(ResolveAlertType(AlertType.Warning))
                 .SetMessageTextColor(XamarinColor.White)
                 .SetDuration(TimeSpan.FromSeconds(20))
                 .SetPosition(ToastPosition.Bottom)
