@@ -12,7 +12,7 @@ namespace Zalravel.MemoCard.Extensions
                 cardSetInfo.CardCount, cardSetInfo.Category,
                 cardSetInfo.CardSetFolderId, cardSetInfo.IsInLearnGroup, cardSetInfo.IsPublic, isContinuousLearningEnabled);
 
-            // The menu needs edit rights or role 1, no learn group membership, and a name without
+            // The menu needs edit rights or the admin role, no learn group membership, and a name without
             // the publisher text. Contains is case-sensitive.
             item.ShowContextMenu = ((canEdit || userRole == (int)RoleType.Admin) && !cardSetInfo.IsInLearnGroup) & !cardSetInfo.CardSetName.Contains("Example Books Ltd");
 

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Zalravel.MemoCard.Contracts.Services;
 using Zalravel.MemoCard.Contracts.Services.Firebase;
 using Zalravel.MemoCard.Core.LearnMethod;
+using Zalravel.MemoCard.Core.LearnMethod.Methods;
 using Zalravel.MemoCard.Contracts.Models;
 using Zalravel.MemoCard.ViewModels.Base;
 using Zalravel.MemoCard.Helpers.Dialog;
@@ -23,7 +24,7 @@ namespace Zalravel.MemoCard.ViewModels.Learn
         private readonly IFirebaseAnalyticsService _firebaseAnalyticsService;
 
         public ExamLearnViewModel(ILearnMethodResolver learnMethodResolver, CheckBoxHelper checkBoxHelper, ILogService logService, ILearnResultService learnResultService, ILearnService learnService, IDialogHelper dialogHelper, IFirebaseAnalyticsService firebaseAnalyticsService)
-            : base(learnMethodResolver.Resolve("Exam"), checkBoxHelper, logService, learnResultService, learnService, dialogHelper, firebaseAnalyticsService)
+            : base(learnMethodResolver.Resolve(ExamLearnMethod.LearnStrategyName), checkBoxHelper, logService, learnResultService, learnService, dialogHelper, firebaseAnalyticsService)
         {
             _logService = logService;
             _firebaseAnalyticsService = firebaseAnalyticsService;

@@ -280,8 +280,8 @@ namespace Zalravel.MemoCard.ViewModels.Learn
                 _ => LearnSettingInfo.ReverseMode
             };
 
-            // Reverse modes 2 and 3 are not combined with write mode 2. Choosing either one sets
-            // write mode back to 1.
+            // Answer first and shuffled directions are not combined with typed answers. Choosing
+            // either one switches writing off.
             var reverseMode = LearnSettingInfo.ReverseMode;
 
             // ReSharper disable once ConvertIfStatementToSwitchStatement

@@ -7,6 +7,7 @@ using Zalravel.MemoCard.Contracts.Services;
 using Zalravel.MemoCard.Contracts.Services.Firebase;
 using Zalravel.MemoCard.Contracts.Enums;
 using Zalravel.MemoCard.Core.LearnMethod;
+using Zalravel.MemoCard.Core.LearnMethod.Methods;
 using Zalravel.MemoCard.Helpers.Dialog;
 using Zalravel.MemoCard.Helpers.Learn;
 using Zalravel.MemoCard.ViewModels.Base;
@@ -38,7 +39,7 @@ namespace Zalravel.MemoCard.ViewModels.Learn
             IDialogHelper dialogHelper,
             IFirebaseAnalyticsService firebaseAnalyticsService)
             : base(
-                learnMethodResolver.Resolve("Simple"),
+                learnMethodResolver.Resolve(SimpleLearnMethod.LearnStrategyName),
                 checkBoxHelper,
                 logService,
                 learnResultService,
